@@ -1,0 +1,49 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace Tests
+{
+    public class WebAgentTests
+    {
+        // 直通车取词靠它发 POST：回复体按 Content-Length 收完整，请求带 Cookie 与正文
+        [Fact]
+        public void PostReturnsTheBodyAndSendsCookieAndData()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            string request = null;
+            var server = new Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var buf = new byte[4096];
+                    var sb = new StringBuilder();
+                    while (!sb.ToString().EndsWith("a=1"))
+                        sb.Append(Encoding.ASCII.GetString(buf, 0, stream.Read(buf, 0, buf.Length)));
+                    request = sb.ToString();
+                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 12\r\n\r\n[[\"kw\",\"1\"]]");
+                    stream.Write(reply, 0, reply.Length);
+                    Thread.Sleep(200);
+                }
+            });
+            server.Start();
+            var agent = new WebAgent.HttpWebAgent();
+            agent.UseProxy = false;
+            agent.Method = "POST";
+            agent.Cookie = "c=1";
+            agent.Url = "http://127.0.0.1:" + port + "/bidword/recommendRelative.htm?token=t";
+            agent.PostData = "a=1";
+            string body = Encoding.UTF8.GetString(agent.UploadData());
+            server.Join();
+            listener.Stop();
+            Assert.Equal("[[\"kw\",\"1\"]]", body);
+            Assert.StartsWith("POST /bidword/recommendRelative.htm?token=t HTTP/1.1", request);
+            Assert.Contains("Cookie: c=1", request);
+        }
+    }
+}
