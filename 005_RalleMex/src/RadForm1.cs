@@ -76,8 +76,9 @@ namespace RalleMex
             dt.Columns.Add("dtValue", System.Type.GetType("System.String"));
 
 
-            // This handler is attached on every click and detached before the method returns, so
-            // repeated clicks never stack subscriptions.
+            // Detached before it is attached, so repeated clicks never stack subscriptions. It stays
+            // attached after the click, so the grid runs it whenever it formats a date cell.
+            radGridView1.CellFormatting -= this.radGridView1_CellFormatting;
             radGridView1.CellFormatting += new CellFormattingEventHandler(radGridView1_CellFormatting);
 
             for (int i = 0; i < 100; i++)
@@ -107,8 +108,6 @@ namespace RalleMex
 
             radGridView1.Columns["xuhao"].ConditionalFormattingObjectList.Add(obj3);
 
-
-            this.radGridView1.CellFormatting -= this.radGridView1_CellFormatting;
 
         }
 
@@ -157,9 +156,8 @@ namespace RalleMex
 
         private void radGridView1_Scroll(object sender, ScrollEventArgs e)
         {
-            // Scrolling detaches the formatting handler. Removing a handler that is not subscribed
-            // does nothing.
-            this.radGridView1.CellFormatting -= this.radGridView1_CellFormatting;
+            // The formatting handler stays attached while scrolling, so rows scrolled into view are
+            // shaded too.
         }
 
 
