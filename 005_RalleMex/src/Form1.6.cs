@@ -630,6 +630,8 @@ namespace RalleMex
             DataTable dt = new DataTable();
             dt.Columns.Add("关键词", System.Type.GetType("System.String"));
             dt.Columns.Add("链接", System.Type.GetType("System.String"));
+            // The four engine threads add to dtKeyUrl and strkey at once; neither is thread-safe.
+            lock (dtKeyUrl)
             for (int i = 0; i < strJson.Length; i++)
             {
                 DataRow dtr = dt.NewRow();

@@ -151,8 +151,10 @@ namespace Mono.WebKit
         public void Go(int index, bool relative) { throw new NotSupportedException(); }
         public void Go(string url, LoadFlags flags) { throw new NotSupportedException(); }
         public void Home() { throw new NotSupportedException(); }
-        public void Reload() { throw new NotSupportedException(); }
-        public void Reload(ReloadOption option) { throw new NotSupportedException(); }
+        // Mono refreshes every browser when a modal dialog disables the form; with nothing drawn
+        // there is nothing to refresh.
+        public void Reload() { }
+        public void Reload(ReloadOption option) { }
         public void Stop() { throw new NotSupportedException(); }
         public bool CanGoBack { get { throw new NotSupportedException(); } }
         public bool CanGoForward { get { throw new NotSupportedException(); } }

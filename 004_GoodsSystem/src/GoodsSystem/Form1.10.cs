@@ -88,7 +88,7 @@ namespace GoodsSystem
             String curRL = loginweb.Url.ToString();
             if (curRL.IndexOf(urlstr) > -1)
             {
-                HtmlDocument htmlDoc = loginweb.Document;
+                System.Windows.Forms.HtmlDocument htmlDoc = loginweb.Document;
                 String html = htmlDoc.Body.InnerHtml.ToString();
                 String needStr1 = "BPENV.nick";
                 String needStr2 = "BPENV.imgprefix";

@@ -423,6 +423,8 @@ namespace GoodsSystem
             dt.Columns.Add("关键词", Type.GetType("System.String"));
             dt.Columns.Add("链接", Type.GetType("System.String"));
 
+            // The four engine threads add to dtKeyUrl and strkey at once; neither is thread-safe.
+            lock (dtKeyUrl)
             for (int i = 0; i < strJson.Length; i++)
             {
                 DataRow dr = dt.NewRow();
@@ -618,7 +620,7 @@ namespace GoodsSystem
             // Trim comes before the empty check, so whitespace-only input also returns an empty
             // array.
             str  = str.Trim();
-            string[] stringArray = { @"0\n0" }; 
+            string[] stringArray = { "0\n0" }; 
             int a = str.IndexOf("0\n0");
 
 

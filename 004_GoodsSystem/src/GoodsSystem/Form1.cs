@@ -142,7 +142,6 @@ namespace GoodsSystem
             btnCx.Text = "查  询";
         }
         //绑定数据
-        public delegate void MySetTaoCiData(DataTable dt);
         /// <summary>
         /// Ranks every row by Goods_ZTC, highest first, and stores in Goods_Jq the rank minus the
         /// row's Goods_ID. This is how far the ad-price order moves a row from its listed position.

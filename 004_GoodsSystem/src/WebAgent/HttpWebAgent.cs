@@ -189,6 +189,16 @@ namespace WebAgent
             _encod = System.Text.Encoding.Default;
             _timeout = 20000;
             _method = "GET";
+            // The http_proxy setting (e.g. http://127.0.0.1:8080, the host an IP address) sends the
+            // requests through that proxy, as HttpWebRequest does under Mono.
+            Uri proxy;
+            IPAddress proxyip;
+            if (Uri.TryCreate(Environment.GetEnvironmentVariable("http_proxy"), UriKind.Absolute, out proxy) && IPAddress.TryParse(proxy.Host, out proxyip))
+            {
+                _useproxy = true;
+                _proxyhost = proxy.Host;
+                _proxyport = proxy.Port;
+            }
         }
 
         /// <summary>

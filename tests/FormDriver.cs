@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GoodsSystem;
+
+namespace Tests
+{
+    /// <summary>
+    /// Drives the real GoodsSystem Form1 on the test thread. The form is shown without its start-up
+    /// routine (Form1_Load reads Versions.xml beside the running exe, which here is the test runner,
+    /// and asks the update service); the start test runs the program itself for that part.
+    /// </summary>
+    static class FormDriver
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static Form1 Open()
+        {
+            Form1 f = new Form1();
+            f.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Form1_Load");
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        public static T Get<T>(this Form1 f, string name)
+        {
+            return (T)typeof(Form1).GetField(name, Any).GetValue(f);
+        }
+
+        public static object Call(this Form1 f, string method, params object[] args)
+        {
+            return typeof(Form1).GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(f, args);
+        }
+
+        public static T Find<T>(this Form1 f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Goes to the page holding the button, as the user would, and clicks it.</summary>
+        public static void Press(this Form1 f, string button)
+        {
+            Control b = f.Find<Control>(button);
+            for (Control c = b; c != null; c = c.Parent)
+            {
+                if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            }
+            Application.DoEvents();
+            if (b is skinLibrary.skinImageButton) Raise(b, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            else ((Button)b).PerformClick();
+        }
+
+        /// <summary>Raises a control's event through its protected On... method, as a user action would.</summary>
+        public static void Raise(object control, string onEvent, EventArgs e)
+        {
+            control.GetType().GetMethod(onEvent, Any, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        }
+
+        public static void DoubleClick(DataGridView grid, int row)
+        {
+            Raise(grid, "OnCellMouseDoubleClick", new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0)));
+        }
+
+        /// <summary>
+        /// Runs action. Each file dialog it opens gets the next of paths and its Save/Open button;
+        /// each message box (Mono's MessageBoxForm: text and buttons read from its fields) is
+        /// confirmed with its first button. Returns the message box texts.
+        /// A file dialog is first sent to the Personal folder: Mono's dialog opens on its virtual
+        /// Desktop when the last folder used is gone, and a Save there never returns. A dialog still
+        /// open half a second later is answered again.
+        /// </summary>
+        public static List<string> Answer(Action action, params string[] paths)
+        {
+            List<string> said = new List<string>();
+            Dictionary<Form, int> seen = new Dictionary<Form, int>();
+            int next = 0;
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                Form d = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+                int n = 0;
+                if (d == null) return;
+                seen[d] = n = seen.TryGetValue(d, out n) ? n + 1 : 0;
+                FieldInfo text = d.GetType().GetField("msgbox_text", Any);
+                if (text == null && n == 1)
+                {
+                    Control personal = d.Controls.Cast<Control>().Single(c => c.GetType().Name == "PopupButtonPanel").Controls.Cast<Control>().Single(c => c.Text == "Personal");
+                    Raise(personal, "OnClick", EventArgs.Empty);
+                }
+                if (n % 10 != 3) return;
+                if (text != null)
+                {
+                    if (n == 3) said.Add((string)text.GetValue(d));
+                    d.BeginInvoke((Action)(() => ((Button[])d.GetType().GetField("buttons", Any).GetValue(d))[0].PerformClick()));
+                    return;
+                }
+                if (n == 3) next++;
+                d.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = paths[next - 1];
+                Button ok = d.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                d.BeginInvoke((Action)(() => ok.PerformClick()));
+            };
+            t.Start();
+            try { action(); }
+            finally { t.Dispose(); }
+            return said;
+        }
+    }
+}

@@ -1,0 +1,307 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+using GoodsSystem;
+using Xunit;
+
+namespace Tests
+{
+    public class GoodsSystemTests : IDisposable
+    {
+        private readonly Form1 f = FormDriver.Open();
+        private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "gs" + Guid.NewGuid().ToString("N"))).FullName;
+
+        public void Dispose()
+        {
+            f.Dispose();
+            Directory.Delete(dir, true);
+        }
+
+        private string Out(string name) { return Path.Combine(dir, name); }
+
+        /// <summary>按下导出按钮，在保存框里填 file，返回写出的各行</summary>
+        private string[] Export(string button, string file)
+        {
+            Assert.Contains("数据已经成功导出!", FormDriver.Answer(() => f.Press(button), Out(file)));
+            return File.ReadAllLines(Out(file), Encoding.Default);
+        }
+
+        private static object[] Col(DataGridView g, string column)
+        {
+            return g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[column].Value).ToArray();
+        }
+
+        /// <summary>columns 为 "名[:类型]" 的逗号串，cells 逐行排开</summary>
+        private static DataTable Table(string columns, params object[] cells)
+        {
+            DataTable dt = new DataTable();
+            foreach (string[] c in columns.Split(',').Select(c => c.Split(':')))
+                dt.Columns.Add(c[0], Type.GetType("System." + (c.Length > 1 ? c[1] : "String")));
+            for (int i = 0; i < cells.Length; i += dt.Columns.Count)
+                dt.Rows.Add(cells.Skip(i).Take(dt.Columns.Count).ToArray());
+            return dt;
+        }
+
+        // 与各查询线程交给绑定方法的表同列
+        private static DataTable TaoCi()
+        {
+            return Table("Goods_ID,Goods_GJC,Goods_SsTimes:Int32,Goods_ZB:Double,Goods_DjTimes:Int32,Goods_SCDJTimes:Double,Goods_SSPeoples:Int32,Goods_DJL:Double,Goods_BBCounts:Int32,Goods_ZHL:Double,Goods_ZTC:Decimal,Goods_Jq:Double",
+                "1", "连衣裙", 1200, 12.5, 300, 40.1, 900, 25.0, 5000, 3.2, 1.20m, null,
+                "2", "连衣裙 夏", 800, 8.1, 150, 30.0, 600, 18.75, 3000, 2.5, 0.80m, null,
+                "3", "连衣裙 长款", 300, 3.0, 50, 20.0, 200, 16.67, 1200, 1.5, 1.50m, null);
+        }
+
+        private static DataTable Ztc()
+        {
+            return Table("ZtcXh,ZtcXGC,ZtcSSL:Int32,ZTCSc:Double,ZtcJq:Double",
+                "1", "连衣裙", 5000, 1.2, null, "2", "连衣裙 韩版", 2000, 1.5, null, "3", "连衣裙 夏季", 800, 0.9, null);
+        }
+
+        private static DataTable Mofang()
+        {
+            return Table("Mf_ID,Mf_GJC,Mf_SsRs:Int32,Mf_SsCs:Int32,Mf_DjTimes:Int32,Mf_SCDJTimes:Double,Mf_Djl:Double,Mf_Cjs:Int32,Mf_ZHL:Double,Mf_ZTC:Decimal,Mf_Jq:Double",
+                "1", "连衣裙", 900, 1200, 300, 40.1, 25.0, 60, 3.2, 1.20m, null,
+                "2", "雪纺连衣裙", 500, 800, 150, 30.0, 18.75, 20, 2.5, 0.80m, null,
+                "3", "长款连衣裙", 100, 300, 50, 20.0, 16.67, 5, 1.5, 1.50m, null);
+        }
+
+        // ---- 程序启动与侧边菜单 ----
+
+        // 在自己的目录里起 GoodsSystem.exe：它经 http_proxy 向更新服务问版本，得到与 Versions.xml 相同的版本后照常运行
+        [Fact]
+        public void ProgramStartsAndChecksItsVersion()
+        {
+            string bin = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
+            XmlDocument ver = new XmlDocument();
+            ver.Load(Path.Combine(bin, "Versions.xml"));
+            TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "GoodsSystem.exe") { WorkingDirectory = bin, UseShellExecute = false };
+            psi.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process p = Process.Start(psi))
+            {
+                string request = "";
+                while (request.IndexOf("GetVerNumer") < 0 && proxy.Server.Poll(30000000, SelectMode.SelectRead))
+                {
+                    using (TcpClient c = proxy.AcceptTcpClient())
+                    {
+                        request = ReadRequest(c.GetStream());
+                        string body = request.IndexOf("GetVerNumer") < 0 ? "" : "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
+                            + "<GetVerNumerResponse xmlns=\"http://tempuri.org/\"><GetVerNumerResult>" + ver.SelectSingleNode("//VerdionsNum").InnerText + "</GetVerNumerResult></GetVerNumerResponse></soap:Body></soap:Envelope>";
+                        byte[] reply = Encoding.UTF8.GetBytes((body == "" ? "HTTP/1.1 404 Not Found" : "HTTP/1.1 200 OK") + "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: "
+                            + Encoding.UTF8.GetByteCount(body) + "\r\nConnection: close\r\n\r\n" + body);
+                        c.GetStream().Write(reply, 0, reply.Length);
+                    }
+                }
+                bool running = !p.WaitForExit(3000);
+                if (running) p.Kill();
+                proxy.Stop();
+                Assert.StartsWith("POST http://ws.goodssystem.local/Update.asmx", request);
+                Assert.Contains("SOAPAction: \"http://tempuri.org/GetVerNumer\"", request);
+                Assert.True(running);
+            }
+        }
+
+        private static string ReadRequest(NetworkStream s)
+        {
+            StringBuilder sb = new StringBuilder();
+            byte[] buf = new byte[8192];
+            int head;
+            while ((head = sb.ToString().IndexOf("\r\n\r\n")) < 0) sb.Append(Encoding.UTF8.GetString(buf, 0, s.Read(buf, 0, buf.Length)));
+            string h = sb.ToString(0, head);
+            int i = h.IndexOf("Content-Length: ");
+            int length = i < 0 ? 0 : int.Parse(h.Substring(i + 16).Split('\r')[0]);
+            while (Encoding.UTF8.GetByteCount(sb.ToString()) < head + 4 + length) sb.Append(Encoding.UTF8.GetString(buf, 0, s.Read(buf, 0, buf.Length)));
+            return sb.ToString();
+        }
+
+        // 侧边菜单：sib1..sib10 各翻到第 0..9 页，只有被点的那个高亮；窗体从第 0 页（登录）开始
+        [Fact]
+        public void SideMenuTurnsToItsPage()
+        {
+            TabControl tb = f.Get<TabControl>("tbGjcSX");
+            Assert.Equal(0, tb.SelectedIndex);
+            for (int i = 1; i <= 10; i++)
+            {
+                f.Press("sib" + i);
+                Assert.Equal(i - 1, tb.SelectedIndex);
+                Assert.Equal(new[] { i }, Enumerable.Range(1, 10).Where(k => f.Get<skinLibrary.skinImageButton>("sib" + k).Selected));
+            }
+        }
+
+        // ---- 关键词工具（离线部分）----
+
+        // 词根自组：主词根 × 各副词列的组合进表格，导出为文本
+        [Fact]
+        public void CombinesRootsWithModifiersAndExports()
+        {
+            Control words = f.Get<TabControl>("tbZiZC").Controls[0];
+            words.Controls["txt10"].Text = "连衣裙";
+            words.Controls["txt20"].Text = "韩版";
+            words.Controls["txt21"].Text = "夏";
+            words.Controls["txt30"].Text = "新款";
+            f.Press("btnzuci");
+            DataGridView result = f.Get<DataGridView>("datagvResult");
+            Assert.Equal(new object[] { "连衣裙 韩版", "连衣裙 夏", "连衣裙 新款", "连衣裙 韩版 新款", "连衣裙 夏 新款" }, Col(result, "zcGjc"));
+            Assert.Equal(5, result.Rows[4].Cells[0].Value);
+            Assert.Equal(Col(result, "zcGjc"), Export("btnEx", "zc.txt"));
+        }
+
+        // 直通车关键词框：导入 GB2312 文本（追加），去重（换行与 + 都分词），清空
+        [Fact]
+        public void ZtcKeywordListImportsDedupesAndClears()
+        {
+            File.WriteAllText(Out("in.txt"), "连衣裙\r\n连衣裙+韩版\r\n", Encoding.GetEncoding("GB2312"));
+            RichTextBox rtb = f.Get<RichTextBox>("rtbZTC");
+            rtb.Text = "韩版\n";
+            FormDriver.Answer(() => f.Press("btnZTC_DR"), Out("in.txt"));
+            Assert.Equal(new[] { "韩版", "连衣裙", "连衣裙+韩版" }, rtb.Lines.Where(l => l != ""));
+            f.Press("btnZTC_GL");
+            Assert.Equal(new[] { "韩版", "连衣裙" }, rtb.Lines.Where(l => l != ""));
+            f.Press("btnZTC_QC");
+            Assert.Equal("", rtb.Text);
+        }
+
+        // 关键词过滤：从三个结果表导入关键词，去重，去掉含过滤词的行，导出，清空
+        [Fact]
+        public void KeywordCleanUpImportsDedupesFiltersAndExports()
+        {
+            f.Call("SetData", Ztc());
+            f.Call("MfDataBind", Mofang());
+            f.Call("TaoCiDataBind", TaoCi());
+            TextBox box = f.Get<TextBox>("txtNoising");
+            f.Press("btnSxDR");
+            Assert.Equal(9, box.Lines.Count(l => l != ""));
+            f.Press("btnClearRepeat");
+            Assert.Equal(new[] { "连衣裙", "连衣裙 韩版", "连衣裙 夏季", "雪纺连衣裙", "长款连衣裙", "连衣裙 夏", "连衣裙 长款" }, box.Lines.Where(l => l != ""));
+            f.Get<TextBox>("txtNosingKey").Text = "夏+长款";
+            f.Press("btnNoising");
+            Assert.Equal("连衣裙\r\n连衣裙 韩版\r\n雪纺连衣裙\r\n", box.Text);
+            Assert.Equal(new[] { "连衣裙", "连衣裙 韩版", "雪纺连衣裙" }, Export("btnDaoChu", "sx.txt"));
+            f.Press("btnSxQk");
+            Assert.Equal("", box.Text);
+        }
+
+        // ---- 结果表：范围筛选、双击勾选、全选、导出 ----
+
+        // 淘词：逐鹿推荐指数 = 直通车价排名 − 序列；按搜索量区间筛选后重新编号
+        [Fact]
+        public void TaoCiRowsFilterTickAndExport()
+        {
+            f.Call("TaoCiDataBind", TaoCi());
+            DataGridView g = f.Get<DataGridView>("dtTaoCi");
+            Assert.Equal(new object[] { 1.0, 1.0, -2.0 }, Col(g, "Goods_Jq"));
+            f.Get<ComboBox>("comboBox4").SelectedItem = "搜索量";
+            f.Get<TextBox>("txt5").Text = "100";
+            f.Get<TextBox>("txt6").Text = "1000";
+            f.Press("btnSxTc");
+            Assert.Equal(new object[] { "连衣裙 夏", "连衣裙 长款" }, Col(g, "gjc"));
+            Assert.Equal(new object[] { "1", "2" }, Col(g, "xh"));
+            FormDriver.DoubleClick(g, 1);
+            Assert.Equal(new object[] { null, "True" }, Col(g, "Change"));
+            Assert.Equal("1,连衣裙 长款,300,3,50,20,200,16.67,1200,1.5,1.50,-2", Export("btnDcXz", "xz.csv")[1]);
+            Assert.Equal(new[] { "连衣裙 长款" }, Export("btnDcXZGJZ", "xz.txt"));
+            Assert.Equal(new[] { "连衣裙 夏", "连衣裙 长款" }, Export("btnDcGJZ", "all.txt"));
+            Assert.Equal("1,连衣裙 夏,800,8.1,150,30,600,18.75,3000", Export("btnDc", "all.csv")[1]);
+            f.Get<CheckBox>("ckTcQx").Checked = true;
+            Assert.Equal(new object[] { "True", "True" }, Col(g, "Change"));
+            f.Get<CheckBox>("ckTcQx").Checked = false;
+            Assert.Equal(new object[] { "False", "False" }, Col(g, "Change"));
+        }
+
+        // 直通车：推荐指数 = 平均出价排名 − 序列；搜索量只填下限时取不小于它的行
+        [Fact]
+        public void ZtcRowsFilterTickAndExport()
+        {
+            f.Call("SetData", Ztc());
+            DataGridView g = f.Get<DataGridView>("dtZTC");
+            Assert.Equal(new object[] { 1.0, -1.0, 0.0 }, Col(g, "ZtcJq"));
+            f.Get<ComboBox>("comboBox2").SelectedItem = "搜索量";
+            f.Get<TextBox>("txt1").Text = "1000";
+            f.Press("btnZtcSX");
+            Assert.Equal(new object[] { "连衣裙", "连衣裙 韩版" }, Col(g, "ZtcXGC"));
+            FormDriver.DoubleClick(g, 1);
+            Assert.Equal(new object[] { null, "True" }, Col(g, "ZtcXZ"));
+            Assert.Equal("1,连衣裙 韩版,2000,1.5,-1,", Export("btnZTC_DCXZ", "xz.csv")[1]);
+            Assert.Equal(new[] { "连衣裙 韩版" }, Export("btnZTC_XZGJC", "xz.txt"));
+            f.Get<CheckBox>("ckZtcQX").Checked = true;
+            Assert.Equal(new object[] { "True", "True" }, Col(g, "ZtcXZ"));
+        }
+
+        // 魔方类目词：推荐指数同上；按直通车价区间筛选
+        [Fact]
+        public void MofangRowsFilterTickAndExport()
+        {
+            f.Call("MfDataBind", Mofang());
+            DataGridView g = f.Get<DataGridView>("dvMofang");
+            Assert.Equal(new object[] { 1.0, 1.0, -2.0 }, Col(g, "Mf_Jq"));
+            f.Get<ComboBox>("comboBox3").SelectedItem = "直通车";
+            f.Get<TextBox>("txt3").Text = "1";
+            f.Get<TextBox>("txt4").Text = "2";
+            f.Press("btnSxMf");
+            Assert.Equal(new object[] { "连衣裙", "长款连衣裙" }, Col(g, "mfGjc"));
+            Assert.Equal("1,连衣裙,900,1200,300,40.1,25,60,3.2,1.20,", Export("btnMfDc", "all.csv")[1]);
+            Assert.Equal(new[] { "连衣裙", "长款连衣裙" }, Export("btnMfDcGJC", "all.txt"));
+            FormDriver.DoubleClick(g, 1);
+            Assert.Equal(new object[] { null, "True" }, Col(g, "mfQx"));
+            Assert.Equal("1,长款连衣裙,100,300,50,20,16.67,5,1.5,1.50,-2,", Export("btnMfDcXz", "xz.csv")[1]);
+            Assert.Equal(new[] { "长款连衣裙" }, Export("btnMfDcXzGJC", "xz.txt"));
+            f.Get<CheckBox>("ckMfQx").Checked = true;
+            Assert.Equal(new object[] { "True", "True" }, Col(g, "mfQx"));
+        }
+
+        // 一键式：同词只留搜索量最高的一条，按搜索量排序号；按转化率下限筛选
+        [Fact]
+        public void YzsRowsFilterTickAndExport()
+        {
+            f.Call("YzsDataBind", Table("Yzs_ID,Yzs_GJC,Yzs_SsTimes:Int32,Yzs_BBCounts,Yzs_ZHL:Double,Yzs_ZTC:Decimal,Yzs_Jq:Double",
+                "1", "连衣裙", 600, "100", 1.0, 0.50m, null, "2", "连衣裙 夏", 800, "3000", 2.5, 1.50m, null, "3", "连衣裙", 1200, "5000", 3.2, 1.20m, null));
+            DataGridView g = f.Get<DataGridView>("dvYzs");
+            Assert.Equal(new object[] { "连衣裙", "连衣裙 夏" }, Col(g, "yzsGjc"));
+            Assert.Equal(new object[] { 1200, 800 }, Col(g, "yzsSsl"));
+            Assert.Equal(new object[] { 1.0, -1.0 }, Col(g, "yzsJq"));
+            f.Get<ComboBox>("comboBox5").SelectedItem = "转化率";
+            f.Get<TextBox>("txt7").Text = "3";
+            f.Press("skinButton1");
+            Assert.Equal(new object[] { "连衣裙" }, Col(g, "yzsGjc"));
+            FormDriver.DoubleClick(g, 0);
+            Assert.Equal(new object[] { "True" }, Col(g, "yzsQx"));
+            Assert.Equal("1,连衣裙,1200,5000,3.2,1.20,1", Export("btnYzsDCXz", "xz.csv")[1]);
+            Assert.Equal(new[] { "连衣裙" }, Export("btnYzsDcXzGjc", "xz.txt"));
+            f.Get<CheckBox>("ckYzsQx").Checked = true;
+            f.Get<CheckBox>("ckYzsQx").Checked = false;
+            Assert.Equal(new object[] { "False" }, Col(g, "yzsQx"));
+        }
+
+        // 类目：一级类目按数据魔方给的类目号取自 FLm.xml，选中后二、三级从 SLm.xml、TLm.xml 按父类目填入，查询取最细的类目号
+        [Fact]
+        public void CategoryPickersFollowTheShippedFiles()
+        {
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Form1).Assembly.Location);   // 启动命令先进 exe 所在目录
+            ComboBox fLm = f.Get<ComboBox>("fLm"), sLm = f.Get<ComboBox>("sLm"), tLm = f.Get<ComboBox>("tLm");
+            try
+            {
+                f.Call("fLmBind", new ArrayList { "50006843", "16" });
+                Assert.Equal(new object[] { "女装/女士精品-16", "女鞋-50006843" }, fLm.Items.Cast<object>());
+                fLm.SelectedIndex = 1;
+                Assert.Equal(new object[] { "", "低帮鞋-50012027", "高帮鞋-50012028" }, sLm.Items.Cast<object>());
+                sLm.SelectedIndex = 1;
+            }
+            finally { Environment.CurrentDirectory = cwd; }
+            Assert.Equal(new object[] { "单鞋-50012032", "帆布鞋-50012033" }, tLm.Items.Cast<object>());
+            tLm.SelectedIndex = 1;
+            f.Press("btnCxMofang");
+            Assert.Equal("50012033", f.QjCid);
+        }
+    }
+}
