@@ -1,8 +1,9 @@
+extern alias RM;
 using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using RalleMex;
+using RM::RalleMex;
 using Telerik.WinControls.UI;
 using Xunit;
 

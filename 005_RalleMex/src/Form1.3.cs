@@ -77,7 +77,7 @@ namespace RalleMex
             if (JdJto >= 0)
             {
                 int xuhaojianshu = 0;
-                for (int i = 0; i < dvMofang.Rows.Count; i++)
+                for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
                 {
                     // "%" is stripped so percentage cells compare as plain numbers, so "3.25%"
                     // becomes 3.25.
@@ -105,7 +105,7 @@ namespace RalleMex
             else
             {
                 int xuhaojianshu = 0;
-                for (int i = 0; i < dvMofang.Rows.Count; i++)
+                for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
                 {
                     double Ssl = ConvertHelper.GetDouble(dvMofang.Rows[i].Cells[xuhao].Value.ToString().Replace("%", ""));
                     // Both bounds are inclusive. With both boxes empty, only rows whose value is 0

@@ -528,7 +528,7 @@ namespace RalleMex
             if (shengqiu >= 0)
             {
                 int num = 0;
-                for (int j = 0; j < dtTaoCi.Rows.Count; j++)
+                for (int j = 0; j < dtTaoCi.Rows.Count - 1; j++)
                 {
                     // The "%" is stripped so values displayed as percentages, such as "12.5%",
                     // still parse as 12.5. A null cell throws, and this branch has no catch, so

@@ -146,7 +146,7 @@ namespace RalleMex
             t2Stream.Close();
             t2Response.Close();
 
-            HtmlDocument doc = new HtmlDocument();
+            HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(t2Html);
             HtmlNode htmlRootNode = doc.DocumentNode;
 

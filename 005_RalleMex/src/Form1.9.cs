@@ -211,7 +211,7 @@ namespace RalleMex
             if (qzf >= 0)
             {
                 int ss = 0;
-                for (int v = 0; v < dvYzs.Rows.Count; v++)
+                for (int v = 0; v < dvYzs.Rows.Count - 1; v++)
                 {
                     // The "%" is stripped so that a value shown as "3.5%" compares as 3.5 against
                     // the bounds.
@@ -235,7 +235,7 @@ namespace RalleMex
             else
             {
                 int ss = 0;
-                for (int v = 0; v < dvYzs.Rows.Count; v++)
+                for (int v = 0; v < dvYzs.Rows.Count - 1; v++)
                 {
                     double grz = ConvertHelper.GetDouble(dvYzs.Rows[v].Cells[i].Value.ToString().Replace("%", ""));
 
