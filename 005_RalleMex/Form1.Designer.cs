@@ -12,7 +12,7 @@ namespace RalleMex
         private IContainer components = null;
 
         private RadGridView dtZTC, dvMofang, dtTaoCi, dvYzs, dataGvTaobao, dataGVbaidu, dataGVSouGou, dataGVSOso, datagvResult;
-        private RadButton btnZTC_DCXZ, btnZTC_GJC, btnZTC_XZGJC, btnZtcSX, btnZtcQk;
+        private RadButton btnZTC_TQ, btnMfBzb, btnMfZyb, btnZTC_DCXZ, btnZTC_GJC, btnZTC_XZGJC, btnZtcSX, btnZtcQk;
         private RadButton btnCxMofang, btnSxMf, btnMfDc, btnMfDcXz, btnMfDcGJC, btnMfDcXzGJC, btnMfQk;
         private RadButton btnCx, txtDr, btnSxTc, btnDc, btnDcXz, btnDcGJZ, btnDcXZGJZ, btnTcQk;
         private RadButton btnYzsCx, skinButton1, btnYzsDC, btnYzsDCXz, btnYzsDcGjc, btnYzsDcXzGjc, btnYzsQk;
@@ -62,7 +62,7 @@ namespace RalleMex
 
             // 直通车
             Page("直通车", this.dtZTC, 66,
-                this.rtbZTC = new RichTextBox { Width = 220, Height = 56 },
+                this.rtbZTC = new RichTextBox { Width = 220, Height = 56 }, this.btnZTC_TQ = Button("查  询", this.btnZTC_TQ_Click),
                 L("筛选"), this.comboBox2 = Combo("搜索量", "平均出价"), this.txt1 = Box(60), L("-"), this.txt2 = Box(60),
                 this.btnZtcSX = Button("筛选", this.btnZtcSX_Click), this.ckZtcQX = Check("全选"),
                 this.btnZTC_DCXZ = Button("导出选中", this.btnZTC_DCXZ_Click), this.btnZTC_GJC = Button("导出关键词", this.btnZTC_GJC_Click),
@@ -128,11 +128,15 @@ namespace RalleMex
                 this.btnClearRepeat = Button("去重复行", this.btnClearRepeat_Click), this.btnClearAll = Button("去重复词", this.btnClearAll_Click),
                 L("过滤词(a+b)"), this.txtNosingKey = Box(160), this.btnNoising = Button("过滤", this.btnNoising_Click),
                 this.btnSxQk = Button("清空", this.btnSxQk_Click), this.btnDaoChu = Button("导出", this.btnDaoChu_Click));
-            // 登录与数据页面
-            Page("直通车登录", this.loginweb = new WebBrowser(), 0);
-            Page("魔方登录", this.loginMfWeb = new WebBrowser(), 0);
-            Page("魔方页面", this.webBrowser1 = new WebBrowser(), 0);
-            Page("魔方页面2", this.webBrowser2 = new WebBrowser(), 0);
+            // 登录与数据页面：版本按钮打开魔方，魔方页面载入后 loginweb 转到直通车首页；webBrowser1 的地址是各魔方查询取 cookie 之处
+            Page("直通车登录", this.loginweb = new WebBrowser { Url = new Uri("about:blank") }, 0);
+            Page("魔方登录", this.loginMfWeb = new WebBrowser { Url = new Uri("http://mofang.taobao.com/") }, 34,
+                this.btnMfBzb = Button("数据魔方标准版", this.btnMfBb_Click), this.btnMfZyb = Button("数据魔方专业版", this.btnMfBb_Click));
+            Page("魔方页面", this.webBrowser1 = new WebBrowser { Url = new Uri("http://mofang.taobao.com/") }, 0);
+            Page("魔方页面2", this.webBrowser2 = new WebBrowser { Url = new Uri("http://mofang.taobao.com/") }, 0);
+            this.loginMfWeb.DocumentCompleted += this.webBrowser_DocumentCompleted;
+            this.webBrowser1.DocumentCompleted += this.webBrowser_DocumentCompleted;
+            this.webBrowser2.DocumentCompleted += this.webBrowser_DocumentCompleted;
 
             this.comboBox2.TextChanged += this.comboBox2_TextChanged;
             this.comboBox3.TextChanged += this.comboBox3_TextChanged;
@@ -168,6 +172,7 @@ namespace RalleMex
             this.Controls.Add(this.radTabStrip1);
             this.Name = "Form1";
             this.Text = "RalleMex";
+            this.Load += this.Form1_Load;
             // 控件名与字段名相同（ProcessDialogKey 按名字认 txtNoising、rtbZTC）
             foreach (FieldInfo field in typeof(Form1).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
             {

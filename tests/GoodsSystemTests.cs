@@ -1,12 +1,15 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using GoodsSystem;
@@ -37,6 +40,17 @@ namespace Tests
         private static object[] Col(DataGridView g, string column)
         {
             return g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[column].Value).ToArray();
+        }
+
+        private static void Pump(Func<bool> until)
+        {
+            Stopwatch w = Stopwatch.StartNew();
+            while (!until() && w.Elapsed.TotalSeconds < 30)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(until());
         }
 
         /// <summary>columns 为 "名[:类型]" 的逗号串，cells 逐行排开</summary>
@@ -71,6 +85,12 @@ namespace Tests
                 "1", "连衣裙", 900, 1200, 300, 40.1, 25.0, 60, 3.2, 1.20m, null,
                 "2", "雪纺连衣裙", 500, 800, 150, 30.0, 18.75, 20, 2.5, 0.80m, null,
                 "3", "长款连衣裙", 100, 300, 50, 20.0, 16.67, 5, 1.5, 1.50m, null);
+        }
+
+        private static DataTable Yzs()
+        {
+            return Table("Yzs_ID,Yzs_GJC,Yzs_SsTimes:Int32,Yzs_BBCounts,Yzs_ZHL:Double,Yzs_ZTC:Decimal,Yzs_Jq:Double",
+                "1", "连衣裙", 1200, "5000", 3.2, 1.20m, null, "2", "连衣裙 夏", 800, "3000", 2.5, 0.80m, null, "3", "连衣裙 长款", 600, "100", 1.0, 1.50m, null);
         }
 
         // ---- 程序启动与侧边菜单 ----
@@ -140,11 +160,14 @@ namespace Tests
 
         // ---- 关键词工具（离线部分）----
 
-        // 词根自组：主词根 × 各副词列的组合进表格，导出为文本
+        // 词根自组：主词根 × 各副词列的组合进表格，导出为文本；先前因缺主词根而未组合的词不留到下一次
         [Fact]
         public void CombinesRootsWithModifiersAndExports()
         {
             Control words = f.Get<TabControl>("tbZiZC").Controls[0];
+            words.Controls["txt22"].Text = "长款";
+            Assert.Equal(new[] { "主词根不能为空！！" }, FormDriver.Answer(() => f.Press("btnzuci")));
+            words.Controls["txt22"].Text = "";
             words.Controls["txt10"].Text = "连衣裙";
             words.Controls["txt20"].Text = "韩版";
             words.Controls["txt21"].Text = "夏";
@@ -154,6 +177,29 @@ namespace Tests
             Assert.Equal(new object[] { "连衣裙 韩版", "连衣裙 夏", "连衣裙 新款", "连衣裙 韩版 新款", "连衣裙 夏 新款" }, Col(result, "zcGjc"));
             Assert.Equal(5, result.Rows[4].Cells[0].Value);
             Assert.Equal(Col(result, "zcGjc"), Export("btnEx", "zc.txt"));
+        }
+
+        // 页面取词：未提取时按取消什么也不做；提取几次，完成处理都只挂一个（不勾引擎，四个线程即刻结束）
+        [Fact]
+        public void ExtractionCancelsOnlyWhileRunningAndCompletesOnce()
+        {
+            Button extract = f.Get<Button>("btnExtract");
+            f.Press("btnCancle");
+            Assert.Equal("提取关键词", extract.Text);
+            SynchronizationContext runner = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());   // 完成处理回到界面线程
+            try
+            {
+                f.Get<TextBox>("txtSearch").Text = "连衣裙";
+                for (int i = 0; i < 2; i++)
+                {
+                    f.Press("btnExtract");
+                    Pump(() => extract.Text == "提取关键词");
+                }
+            }
+            finally { SynchronizationContext.SetSynchronizationContext(runner); }
+            BackgroundWorker bw = f.Get<BackgroundWorker>("backgroundWorker1");
+            Assert.Single(((Delegate)typeof(BackgroundWorker).GetField("RunWorkerCompleted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bw)).GetInvocationList());
         }
 
         // 直通车关键词框：导入 GB2312 文本（追加），去重（换行与 + 都分词），清空
@@ -211,7 +257,8 @@ namespace Tests
             Assert.Equal("1,连衣裙 长款,300,3,50,20,200,16.67,1200,1.5,1.50,-2", Export("btnDcXz", "xz.csv")[1]);
             Assert.Equal(new[] { "连衣裙 长款" }, Export("btnDcXZGJZ", "xz.txt"));
             Assert.Equal(new[] { "连衣裙 夏", "连衣裙 长款" }, Export("btnDcGJZ", "all.txt"));
-            Assert.Equal("1,连衣裙 夏,800,8.1,150,30,600,18.75,3000", Export("btnDc", "all.csv")[1]);
+            Assert.Equal(new[] { "序列,关键词,搜索次数,占比(%),点击次数,商城点击比(%),搜索人数,点击率(%),当前宝贝数,转化率,直通车",
+                "1,连衣裙 夏,800,8.1,150,30,600,18.75,3000,2.5,0.80", "2,连衣裙 长款,300,3,50,20,200,16.67,1200,1.5,1.50" }, Export("btnDc", "all.csv"));
             f.Get<CheckBox>("ckTcQx").Checked = true;
             Assert.Equal(new object[] { "True", "True" }, Col(g, "Change"));
             f.Get<CheckBox>("ckTcQx").Checked = false;
@@ -235,6 +282,8 @@ namespace Tests
             Assert.Equal(new[] { "连衣裙 韩版" }, Export("btnZTC_XZGJC", "xz.txt"));
             f.Get<CheckBox>("ckZtcQX").Checked = true;
             Assert.Equal(new object[] { "True", "True" }, Col(g, "ZtcXZ"));
+            Assert.Equal(new[] { "序列,相关词,搜索量,市场平均价", "1,连衣裙,5000,1.2,", "2,连衣裙 韩版,2000,1.5," }, Export("btnZtc_DC", "all.csv"));
+            Assert.Equal(new[] { "连衣裙", "连衣裙 韩版" }, Export("btnZTC_GJC", "all.txt"));
         }
 
         // 魔方类目词：推荐指数同上；按直通车价区间筛选
@@ -280,24 +329,136 @@ namespace Tests
             f.Get<CheckBox>("ckYzsQx").Checked = true;
             f.Get<CheckBox>("ckYzsQx").Checked = false;
             Assert.Equal(new object[] { "False" }, Col(g, "yzsQx"));
+            Assert.Equal(new[] { "序列,关键词,搜索量,宝贝数量,转化率(%),直通车", "1,连衣裙,1200,5000,3.2,1.20," }, Export("btnYzsDC", "all.csv"));
+            Assert.Equal(new[] { "连衣裙" }, Export("btnYzsDcGjc", "all.txt"));
         }
 
-        // 类目：一级类目按数据魔方给的类目号取自 FLm.xml，选中后二、三级从 SLm.xml、TLm.xml 按父类目填入，查询取最细的类目号
+        // 四个筛选：区间含 0 时（只填上限；下限 0 而上限为负）新行占位也不进结果
+        [Fact]
+        public void FiltersLeaveOutTheNewRowPlaceholder()
+        {
+            f.Call("SetData", Ztc());
+            f.Call("TaoCiDataBind", TaoCi());
+            f.Call("MfDataBind", Mofang());
+            f.Call("YzsDataBind", Yzs());
+            foreach (string[] x in new[] { new[] { "comboBox2", "txt1", "txt2", "btnZtcSX", "dtZTC" }, new[] { "comboBox4", "txt5", "txt6", "btnSxTc", "dtTaoCi" },
+                new[] { "comboBox3", "txt3", "txt4", "btnSxMf", "dvMofang" }, new[] { "comboBox5", "txt7", "txt8", "skinButton1", "dvYzs" } })
+            {
+                f.Get<ComboBox>(x[0]).SelectedItem = "搜索量";
+                foreach (string[] range in new[] { new[] { "", "100000" }, new[] { "0", "-1" } })
+                {
+                    f.Get<TextBox>(x[1]).Text = range[0];
+                    f.Get<TextBox>(x[2]).Text = range[1];
+                    f.Press(x[3]);
+                    Assert.Equal(3, f.Get<DataGridView>(x[4]).Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                }
+            }
+            Assert.Equal(new object[] { 5000, 2000, 800 }, Col(f.Get<DataGridView>("dtZTC"), "ZtcSSL"));
+        }
+
+        // 逐鹿推荐指数：直通车的序列是搜索量名次；出价为 0 的行共用本次结果里头一个 0 价行的价格名次，下一次查询重新取
+        [Fact]
+        public void RecommendIndexRanksEachQueryOnItsOwn()
+        {
+            f.Call("SetData", Table("ZtcXh,ZtcXGC,ZtcSSL:Int32,ZTCSc:Double,ZtcJq:Double",
+                "1", "连衣裙 夏季", 800, 0.9, null, "2", "连衣裙", 5000, 1.2, null, "3", "连衣裙 韩版", 2000, 1.5, null));
+            Assert.Equal(new object[] { "3", "1", "2" }, Col(f.Get<DataGridView>("dtZTC"), "ZtcXh"));
+            Assert.Equal(new object[] { 0.0, 1.0, -1.0 }, Col(f.Get<DataGridView>("dtZTC"), "ZtcJq"));
+            var binders = new[] { new { Bind = "SetData", Grid = "dtZTC", Jq = "ZtcJq", Price = "ZTCSc", Rows = (Func<DataTable>)Ztc },
+                new { Bind = "TaoCiDataBind", Grid = "dtTaoCi", Jq = "Goods_Jq", Price = "Goods_ZTC", Rows = (Func<DataTable>)TaoCi },
+                new { Bind = "MfDataBind", Grid = "dvMofang", Jq = "Mf_Jq", Price = "Mf_ZTC", Rows = (Func<DataTable>)Mofang },
+                new { Bind = "YzsDataBind", Grid = "dvYzs", Jq = "yzsJq", Price = "Yzs_ZTC", Rows = (Func<DataTable>)Yzs } };
+            foreach (var b in binders)
+            {
+                // 两次查询：序列 1..3 的出价各为 1.2,0,0 与 0,0.8,1.5
+                foreach (var q in new[] { new { Prices = new[] { 1.2, 0, 0 }, Jq = new object[] { 0.0, 0.0, -1.0 } }, new { Prices = new[] { 0, 0.8, 1.5 }, Jq = new object[] { 2.0, 0.0, -2.0 } } })
+                {
+                    DataTable dt = b.Rows();
+                    for (int i = 0; i < 3; i++) dt.Rows[i][b.Price] = q.Prices[i];
+                    f.Call(b.Bind, dt);
+                    Assert.Equal(q.Jq, Col(f.Get<DataGridView>(b.Grid), b.Jq));
+                }
+            }
+        }
+
+        // 一键式：直通车首页或魔方 /p/、/s/ 页有一个在就能查询，都不在时提示登录；没有魔方页时不起查询，按钮复原；
+        // 它加的类目词与魔方类目词读同一 880 报表，直通车价（含末条）两边一样。
+        // 许可服务总是拒绝（见 GoodsSystemOnlineTests），为测它之后的状态，这里同样只摘掉 loginweb_DocumentCompleted
+        [Fact]
+        public void OneClickQueryNeedsOneLoginAndReadsCategoryWordsAsMofang()
+        {
+            Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")), "http_proxy must point at the WebHosts stand-in");
+            string engine = Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE"), cwd = Environment.CurrentDirectory;
+            SynchronizationContext runner = SynchronizationContext.Current;
+            Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");   // 页面由浏览器引擎替身载入
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Form1).Assembly.Location);   // 类目文件按相对路径读
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Form1 g = FormDriver.Open();
+            try
+            {
+                WebBrowser loginweb = g.Get<WebBrowser>("loginweb"), loginMfWeb = g.Get<WebBrowser>("loginMfWeb");
+                Button query = g.Get<Button>("btnYzsCx");
+                Action<WebBrowser, string> go = (b, url) =>
+                {
+                    if (url != null) b.Navigate(url);
+                    Pump(() => b.Url != null && b.Url.ToString().StartsWith(url ?? "http://subway.simba.taobao.com/home.htm?") && b.ReadyState == WebBrowserReadyState.Complete);
+                };
+                Pump(() => new[] { "loginweb", "loginMfWeb", "webBrowser1", "webBrowser2" }.All(n => g.Get<WebBrowser>(n).ReadyState == WebBrowserReadyState.Complete && g.Get<WebBrowser>(n).Url != null));
+                g.Get<TextBox>("txtYzsGjc").Text = "连衣裙";
+                Assert.Equal(new[] { "请先登录!" }, FormDriver.Answer(() => g.Press("btnYzsCx")));
+                Assert.Equal(0, g.Get<TabControl>("tbGjcSX").SelectedIndex);
+                loginweb.DocumentCompleted -= (WebBrowserDocumentCompletedEventHandler)Delegate.CreateDelegate(typeof(WebBrowserDocumentCompletedEventHandler), g, "loginweb_DocumentCompleted");
+                g.Press("btnMfZyb");
+                go(loginweb, null);
+                // 只有魔方页（直通车页已离开）
+                go(loginweb, "about:blank");
+                Assert.Empty(FormDriver.Answer(() => g.Press("btnYzsCx")));
+                Pump(() => query.Text == "查  询");
+                Assert.Contains("连衣裙", Col(g.Get<DataGridView>("dvYzs"), "yzsGjc"));
+                g.Get<ComboBox>("cbMoFang").SelectedItem = "昨天";
+                g.Press("btnCxMofang");
+                Pump(() => g.Get<Button>("btnCxMofang").Text == "查  询");
+                DataTable mf = Yzs().Clone();
+                g.Call("YzsMf", mf);
+                Assert.NotEmpty(Col(g.Get<DataGridView>("dvMofang"), "mfZtc"));
+                Assert.Equal(Col(g.Get<DataGridView>("dvMofang"), "mfZtc").Select(v => v.ToString()), mf.Rows.Cast<DataRow>().Select(r => r["Yzs_ZTC"].ToString()));
+                // 只有直通车页
+                go(loginweb, "http://subway.simba.taobao.com/home.htm?sign_subuser=1");
+                go(loginMfWeb, "http://mofang.taobao.com/");
+                Assert.Empty(FormDriver.Answer(() => g.Press("btnYzsCx")));
+                Assert.Equal("查  询", query.Text);
+            }
+            finally
+            {
+                g.Dispose();
+                SynchronizationContext.SetSynchronizationContext(runner);
+                Environment.CurrentDirectory = cwd;
+                Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", engine);
+            }
+        }
+
+        // 类目：一级类目按数据魔方给的类目号取自 FLm.xml（每载入一页重绑一次，不重复），选中后二、三级从 SLm.xml、TLm.xml 按父类目填入，查询取最细的类目号
         [Fact]
         public void CategoryPickersFollowTheShippedFiles()
         {
             string cwd = Environment.CurrentDirectory;
+            FieldInfo mfcid = typeof(Form1).Assembly.GetType("PELDEREN.PubData").GetField("MFCID");   // 魔方页面给的主类目号
+            object was = mfcid.GetValue(null);
             Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Form1).Assembly.Location);   // 启动命令先进 exe 所在目录
             ComboBox fLm = f.Get<ComboBox>("fLm"), sLm = f.Get<ComboBox>("sLm"), tLm = f.Get<ComboBox>("tLm");
             try
             {
+                mfcid.SetValue(null, "16");
+                f.Call("fLmBind", new ArrayList { "50006843", "16" });
+                f.Call("fLmBind");
+                Assert.Equal(new object[] { "女装/女士精品-16" }, fLm.Items.Cast<object>());
                 f.Call("fLmBind", new ArrayList { "50006843", "16" });
                 Assert.Equal(new object[] { "女装/女士精品-16", "女鞋-50006843" }, fLm.Items.Cast<object>());
                 fLm.SelectedIndex = 1;
                 Assert.Equal(new object[] { "", "低帮鞋-50012027", "高帮鞋-50012028" }, sLm.Items.Cast<object>());
                 sLm.SelectedIndex = 1;
             }
-            finally { Environment.CurrentDirectory = cwd; }
+            finally { Environment.CurrentDirectory = cwd; mfcid.SetValue(null, was); }
             Assert.Equal(new object[] { "单鞋-50012032", "帆布鞋-50012033" }, tLm.Items.Cast<object>());
             tLm.SelectedIndex = 1;
             f.Press("btnCxMofang");

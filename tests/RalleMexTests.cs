@@ -4,19 +4,25 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Xunit;
 using Form1 = RM::RalleMex.Form1;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Tests
 {
     /// <summary>
-    /// RalleMex 不联网的各项工作，都经真实的 Form1（按钮在所在页上按下，私有方法用反射调）
+    /// RalleMex 不联网的各项工作与各处错漏，都经真实的 Form1（按钮在所在页上按下，私有方法用反射调）；
+    /// 要取网页的几处由测试自己的假代理作答，浏览器用替身引擎（MONO_BROWSER_ENGINE=webkit）
     /// </summary>
     public class RalleMexTests : IDisposable
     {
@@ -26,6 +32,9 @@ namespace Tests
         // 固定目录，只清空不删除：文件对话框记住上次的目录，删掉了下次就打不开
         private readonly string dir = Path.Combine(Path.GetTempPath(), "RalleMexTests");
         private readonly Dialogs dialogs;
+        private readonly string cwd = Environment.CurrentDirectory;
+        private readonly SynchronizationContext runner = SynchronizationContext.Current;
+        private Action undo = delegate { };
 
         public RalleMexTests()
         {
@@ -41,6 +50,9 @@ namespace Tests
         {
             dialogs.Dispose();
             form.Dispose();
+            undo();
+            Environment.CurrentDirectory = cwd;
+            SynchronizationContext.SetSynchronizationContext(runner);
         }
 
         private T Get<T>(string name)
@@ -72,6 +84,56 @@ namespace Tests
         {
             Show(Get<Button>(name));
             Get<Button>(name).PerformClick();
+        }
+
+        private static void Pump(Func<bool> until)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!until() && watch.Elapsed.TotalSeconds < 30)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(until());
+        }
+
+        /// <summary>
+        /// 网站的代替：本测试里每个 HTTP 请求（程序与浏览器替身的）都由这个假代理答 reply，带一个 Cookie；返回记下的请求行
+        /// </summary>
+        private List<string> Serve(string reply)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            List<string> asked = new List<string>();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient client = listener.AcceptTcpClient())
+                        using (NetworkStream stream = client.GetStream())
+                        {
+                            StreamReader reader = new StreamReader(stream);
+                            lock (asked) asked.Add(reader.ReadLine());
+                            while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                            byte[] bytes = Encoding.UTF8.GetBytes("HTTP/1.0 200 OK\r\nSet-Cookie: t=1; Path=/\r\nContent-Type: text/html; charset=utf-8\r\n\r\n" + reply);
+                            stream.Write(bytes, 0, bytes.Length);
+                        }
+                }
+                catch (SocketException) { }
+            }) { IsBackground = true }.Start();
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            undo = () => { WebRequest.DefaultWebProxy = proxy; listener.Stop(); };
+            return asked;
+        }
+
+        /// <summary>浏览器（替身引擎，MONO_BROWSER_ENGINE=webkit）打开 url</summary>
+        private static void Open(WebBrowser web, string url)
+        {
+            Assert.True(Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE") == "webkit", "the browser engine stand-in needs MONO_BROWSER_ENGINE=webkit");
+            web.Navigate(url);
+            Pump(() => web.Url != null && web.Url.ToString() == url && web.ReadyState == WebBrowserReadyState.Complete);
         }
 
         private string[] Saved(string name)
@@ -118,51 +180,53 @@ namespace Tests
                 SelCsv = "btnYzsDCXz", AllTxt = "btnYzsDcGjc", SelTxt = "btnYzsDcXzGjc", SelCsvName = "一键式_鞋.csv", AllTxtName = "导出鞋关键词.txt", SelTxtName = "一键式_鞋.txt" } },
         };
 
-        private RadGridView Bind(string kind)
+        /// <summary>绑定前几个词，直通车价依次为 ztc（缺省三个词：1.5、2.5、3.5）</summary>
+        private RadGridView Bind(string kind, params decimal[] ztc)
         {
             Show(Get<Control>(Jobs[kind].Grid));
-            object[][] rows = new object[3][];
+            if (ztc.Length == 0) ztc = new[] { 1.5m, 2.5m, 3.5m };
+            int n = ztc.Length;
+            object[][] rows = new object[n][];
             switch (kind)
             {
                 case "ztc":
                     Set("rtbZTC", "鞋\n靴");
-                    for (int i = 0; i < 3; i++) rows[i] = new object[] { (i + 1).ToString(), Kw[i], Ss[i], 1.5 + i, 0.0 };
+                    for (int i = 0; i < n; i++) rows[i] = new object[] { (i + 1).ToString(), Kw[i], Ss[i], (double)ztc[i], 0.0 };
                     Get<RadGridView>("dtZTC").DataSource = Table("ZtcXh,ZtcXGC,ZtcSSL:Int32,ZTCSc:Double,ZtcJq:Double", rows);
                     break;
                 case "mf":
                     Set("cbMoFang", "昨天");
-                    for (int i = 0; i < 3; i++) rows[i] = new object[] { i + 1, Kw[i], 10, Ss[i], 5, "1.2", "3.4", 2, new[] { "9.5%", "12%", "3%" }[i], 1.5m + i, null };
+                    for (int i = 0; i < n; i++) rows[i] = new object[] { i + 1, Kw[i], 10, Ss[i], 5, "1.2", "3.4", 2, new[] { "9.5%", "12%", "3%" }[i], ztc[i], null };
                     Call("MfDataBind", Table("Mf_ID:Int32,Mf_GJC,Mf_SsRs:Int32,Mf_SsCs:Int32,Mf_DjTimes:Int32,Mf_SCDJTimes,Mf_Djl,Mf_Cjs:Int32,Mf_ZHL,Mf_ZTC:Decimal,Mf_Jq:Double", rows));
                     break;
                 case "tc":
                     Set("txtGjc", "鞋");
-                    for (int i = 0; i < 3; i++) rows[i] = new object[] { (i + 1).ToString(), Kw[i], Ss[i], "1.5%", 5, "2%", 9, "3%", 40, "4%", 1.5m + i, null };
+                    for (int i = 0; i < n; i++) rows[i] = new object[] { (i + 1).ToString(), Kw[i], Ss[i], "1.5%", 5, "2%", 9, "3%", 40, "4%", ztc[i], null };
                     Call("TaoCiDataBind", Table("Goods_ID,Goods_GJC,Goods_SsTimes:Int32,Goods_ZB,Goods_DjTimes:Int32,Goods_SCDJTimes,Goods_SSPeoples:Int32,Goods_DJL,Goods_BBCounts:Int32,Goods_ZHL,Goods_ZTC:Decimal,Goods_Jq:Double", rows));
                     break;
                 default:
                     Set("txtYzsGjc", "鞋");
-                    for (int i = 0; i < 3; i++) rows[i] = new object[] { i + 1, Kw[i], Ss[i], "40", "3.46%", 1.5m + i, null };
+                    for (int i = 0; i < n; i++) rows[i] = new object[] { i + 1, Kw[i], Ss[i], "40", "3.46%", ztc[i], null };
                     Call("YzsDataBind", Table("Yzs_ID:Int32,Yzs_GJC,Yzs_SsTimes:Int32,Yzs_BBCounts,Yzs_ZHL,Yzs_ZTC:Decimal,Yzs_Jq:Double", rows));
                     break;
             }
             RadGridView grid = Get<RadGridView>(Jobs[kind].Grid);
-            Assert.Equal(Kw, Column(grid, 1, 3));
+            Assert.Equal(Kw.Take(n), Column(grid, 1, n));
             return grid;
         }
 
-        // 范围筛选：按"搜索量"留下 100-600 之间的行
-        // （上限空着时只按下限）
-        [Theory, InlineData("ztc", "600"), InlineData("mf", ""), InlineData("tc", ""), InlineData("yzs", "600")]
-        public void RangeFilterKeepsRowsInRange(string kind, string max)
+        // 范围筛选：按"搜索量"留下下限到上限之间的行（上限空着时只按下限，下限空着时从 0 起）
+        [Theory, InlineData("ztc", "", "600", 3), InlineData("mf", "100", "", 2), InlineData("tc", "100", "", 2), InlineData("yzs", "100", "600", 2)]
+        public void RangeFilterKeepsRowsInRange(string kind, string min, string max, int kept)
         {
             Job job = Jobs[kind];
             RadGridView grid = Bind(kind);
             Set(job.Combo, "搜索量");
-            Set(job.Min, "100");
+            Set(job.Min, min);
             Set(job.Max, max);
             Click(job.Filter);
-            Assert.Equal(3, grid.Rows.Count);
-            Assert.Equal(new[] { "男鞋", "女鞋" }, Column(grid, 1, 2));
+            Assert.Equal(kept + 1, grid.Rows.Count);
+            Assert.Equal(Kw.Take(kept), Column(grid, 1, kept));
         }
 
         // 全选后：选中导出（CSV、TXT）写出每一行，全部关键词导出与全部导出也写出每一行
@@ -179,13 +243,15 @@ namespace Tests
             Click(job.SelTxt);
             Assert.Equal(Kw, Saved(job.SelTxtName));
             Click(job.AllTxt);
-            Assert.Equal(3, Saved(job.AllTxtName).Length);
+            Assert.Equal(Kw, Saved(job.AllTxtName));
             if (job.AllCsv != null)
             {
+                // 全部导出：每个值在它的表头下（看序列、关键词与直通车三列）
                 Click(job.AllCsv);
                 string[] all = File.ReadAllLines(dialogs.Saved.Last(), Encoding.Default);
                 Assert.StartsWith("序列,关键词,", all[0]);
-                Assert.All(Kw, k => Assert.Single(all, l => l.Contains("," + k + ",") || l.StartsWith(k + ",")));
+                int ztc = Array.IndexOf(all[0].Split(','), "直通车");
+                Assert.Equal(Kw.Select((k, i) => (i + 1) + "," + k + "," + (1.5 + i)), all.Skip(1).Select(l => l.Split(',')).Select(f => f[0] + "," + f[1] + "," + f[ztc]));
             }
             Assert.Equal(job.AllCsv != null ? 4 : 3, dialogs.Messages.Count(m => m == "数据已经成功导出!"));
         }
@@ -222,6 +288,69 @@ namespace Tests
             RadGridView grid = Bind("mf");
             grid.Sort(grid.Columns["mfZhl"], ListSortDirection.Descending);
             Assert.Equal(new[] { "女鞋", "男鞋", "童鞋" }, Column(grid, 1, 3));
+        }
+
+        // 逐鹿推荐指数（直通车价名次 − 序列）：直通车价为 0 的词共用一个名次，每次查询重新排
+        [Theory, InlineData("mf"), InlineData("tc"), InlineData("yzs")]
+        public void ZeroPricedWordsShareOneRankEachQuery(string kind)
+        {
+            RadGridView grid = Bind(kind, 0m, 2m, 0m);
+            Func<int, double> rank = i => Convert.ToDouble(grid.Rows[i].Cells[grid.Columns.Count - 2].Value) + i + 1;
+            Assert.Equal(rank(0), rank(2));
+            Bind(kind, 0m);
+            Assert.Equal(1, rank(0));
+        }
+
+        // 直通车的种子词框里只有回车当 Tab 用，别的对话键（Esc）不挪焦点
+        [Fact]
+        public void OnlyEnterMovesOnFromTheSeedBox()
+        {
+            RichTextBox box = Get<RichTextBox>("rtbZTC");
+            Show(box);
+            form.ActiveControl = box;
+            Call("ProcessDialogKey", Keys.Escape);
+            Assert.Same(box, form.ActiveControl);
+            Call("ProcessDialogKey", Keys.Enter);
+            Assert.NotSame(box, form.ActiveControl);
+        }
+
+        // 淘词：答复解析出错时报出错误，按钮回到"查  询"
+        [Fact]
+        public void TaoCiParseErrorResetsTheButton()
+        {
+            Serve("[[{\"kw\":\"鞋\"},{\"kw\":\"靴\"}]]");
+            Open(Get<WebBrowser>("webBrowser1"), "http://www.taobao.com/");
+            form.MfDLType = "p";
+            Set("txtGjc", "鞋");
+            Get<Button>("btnCx").Text = "停 止";
+            Call("TaoCiThread", "昨天");
+            Assert.Contains("IndexOutOfRange", dialogs.Messages.Single());
+            Assert.Equal("查  询", Get<Button>("btnCx").Text);
+        }
+
+        // 一键式：只进了直通车、魔方页面没打开时不查询，按钮仍是"查 询"
+        [Fact]
+        public void YzsQueryWithoutDataCubeLeavesTheButton()
+        {
+            Serve("<html></html>");
+            Open(Get<WebBrowser>("loginweb"), "http://subway.simba.taobao.com/home.htm?");
+            Set("txtYzsGjc", "鞋");
+            Click("btnYzsCx");
+            Assert.Equal("查 询", Get<Button>("btnYzsCx").Text);
+        }
+
+        // 一键式加类目热词：按所选时段查询，转化率同其它行记成百分数
+        [Fact]
+        public void YzsCategoryWordsFollowThePeriodInPercent()
+        {
+            List<string> asked = Serve("[[{\"kw\":\"鞋\",\"rs\":1,\"cs\":2,\"dj\":3,\"sc\":0.1,\"cl\":0.2,\"cj\":4,\"zh\":0.0346,\"pp\":1.5}]]");
+            Open(Get<WebBrowser>("webBrowser1"), "http://www.taobao.com/");
+            form.MfDLType = "p";
+            form.StrDrp = "最近7天";
+            DataTable dt = Table("Yzs_ID:Int32,Yzs_GJC,Yzs_SsTimes:Int32,Yzs_BBCounts,Yzs_ZHL,Yzs_ZTC:Decimal,Yzs_Jq:Double");
+            Call("YzsMf", dt);
+            lock (asked) Assert.Contains(asked, l => l.Contains("/proxy/query/1120/") && l.Contains("/tid:7/"));
+            Assert.Equal("3.46%", dt.Rows[0]["Yzs_ZHL"]);
         }
 
         // 自组词：主词根配各副词列组合，导出，清空
@@ -295,8 +424,6 @@ namespace Tests
         public void NewSeedResetsCrawlResults()
         {
             DataTable keyUrl = Get<DataTable>("dtKeyUrl");
-            keyUrl.Columns.Add("content");
-            keyUrl.Columns.Add("url");
             keyUrl.Rows.Add("鞋", "http://s.taobao.com/search?q=鞋");
             Get<ArrayList>("strkey").Add("鞋");
             string[] grids = { "dataGvTaobao", "dataGVbaidu", "dataGVSouGou", "dataGVSOso" };
@@ -307,6 +434,44 @@ namespace Tests
             Assert.Empty(Get<ArrayList>("strkey"));
             Assert.Equal(0, keyUrl.Rows.Count);
             Assert.All(grids, name => Assert.Equal(0, Get<RadGridView>(name).Rows.Count));
+        }
+
+        // 页面取词：没在提取时按取消什么也不做；每次提取结束只走一遍完成处理
+        [Fact]
+        public void CancelWaitsForARunAndEachRunCompletesOnce()
+        {
+            Click("btnCancle");
+            Button extract = Get<Button>("btnExtract");
+            Assert.Equal("提取关键词", extract.Text);
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Set("txtSearch", "鞋");
+            foreach (string ck in new[] { "taobaoCk", "baiduCk", "sougouCk", "sosoCk" })
+                Get<CheckBox>(ck).Checked = false;
+            for (int run = 0; run < 2; run++)
+            {
+                Click("btnExtract");
+                Pump(() => extract.Text == "提取关键词");
+            }
+            BackgroundWorker worker = Get<BackgroundWorker>("backgroundWorker1");
+            Assert.Single(((Delegate)typeof(BackgroundWorker).GetField("RunWorkerCompleted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(worker)).GetInvocationList());
+        }
+
+        // 页面取词：双击结果行用 IE 打开该行的链接（IExplore.exe 的替身在测试目录里，程序在自己目录里起动时找到它）
+        [Fact]
+        public void DoubleClickOpensTheLinkInIE()
+        {
+            string[] grids = { "dataGvTaobao", "dataGVbaidu", "dataGVSouGou", "dataGVSOso" };
+            string log = Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "IExplore.log");
+            File.Delete(log);
+            Environment.CurrentDirectory = Path.GetDirectoryName(log);
+            for (int i = 0; i < grids.Length; i++)
+            {
+                RadGridView grid = Get<RadGridView>(grids[i]);
+                Call("BindDataSome", Table("关键词,链接", new object[] { "鞋", "http://s.taobao.com/search?q=" + i }), grid);
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                Pump(() => File.Exists(log) && File.ReadAllLines(log).Length == i + 1);
+            }
+            Assert.Equal(grids.Select((g, i) => "http://s.taobao.com/search?q=" + i), File.ReadAllLines(log));
         }
 
         /// <summary>

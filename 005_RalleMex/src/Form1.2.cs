@@ -331,6 +331,7 @@ namespace RalleMex
                                 // This export reads cells by position, so it depends on the grid's
                                 // column order, whereas the selected export reads them by name.
                                 // Each value, the last included, is followed by a comma.
+                                sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[0].Value) + ",";
                                 sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[1].Value) + ",";
                                 sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[2].Value) + ",";
                                 sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[3].Value) + ",";
@@ -340,7 +341,6 @@ namespace RalleMex
                                 sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[7].Value) + ",";
                                 sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[8].Value) + ",";
                                 sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[9].Value) + ",";
-                                sOutput = sOutput + PubData.getString(dvMofang.Rows[i].Cells[10].Value) + ",";
                                 sOutput += "\r\n";
                             }
                         }
@@ -479,10 +479,10 @@ namespace RalleMex
                             // order mark.
                             StreamWriter f2 = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
                             f2.BaseStream.Seek(0, SeekOrigin.End);
-                            // One keyword is written per line, read from cell 2 by position.
+                            // One keyword is written per line, read from cell 1 by position.
                             for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
                             {
-                                f2.WriteLine(ConvertHelper.GetString(dvMofang.Rows[i].Cells[2].Value));
+                                f2.WriteLine(ConvertHelper.GetString(dvMofang.Rows[i].Cells[1].Value));
                             }
                             f2.Flush();
                             f2.Close();

@@ -233,6 +233,7 @@ namespace RalleMex
         {
             // This ranks all keywords by bid, highest first. rows[i][0] is Goods_ID, so JqXh is
             // the bid rank (1 = highest) and JqZtcXh is the keyword's position in the response.
+            TcPxJl = 0;
             DataRow[] rows = dt.Select("1=1", "Goods_ZTC DESC");
             DataTable dtJqZtc = new DataTable();
             dtJqZtc.Columns.Add("JqXh", Type.GetType("System.Int32"));
@@ -255,7 +256,7 @@ namespace RalleMex
                 {
                     if (jqZtcXh == ConvertHelper.GetString(dtJqZtc.Rows[k]["JqZtcXh"]))
                     {
-                        if (dt.Rows[j]["Goods_ID"].ToString() == "0")
+                        if (dt.Rows[j]["Goods_ZTC"].ToString() == "0")
                         {
                             if (TcPxJl == 0)
                             {
@@ -536,6 +537,7 @@ namespace RalleMex
             catch (Exception eor)
             {
                 MessageBox.Show(eor.ToString());
+                Invoke(new DelegateTaoCiCompleteThread(CompleteTaoCiThread));
             }
 
         }

@@ -45,13 +45,14 @@ namespace RalleMex
                         // directly in Excel on a machine with the same locale. The text exports
                         // use UTF-8 instead.
                         StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.Default);
-                        string str = "序列,关键词,搜索次数,占比(%),商城点击比(%),搜索人数，点击率(%),当前宝贝数,转化率,直通车\r\n";
+                        string str = "序列,关键词,搜索次数,占比(%),点击次数,商城点击比(%),搜索人数,点击率(%),当前宝贝数,转化率,直通车\r\n";
                         for (int q = 0; q < dtTaoCi.Rows.Count; q++)
                         {
-                            // Rows whose cell 1 is null are skipped. Cells 1 through 9 are read by
+                            // Rows whose cell 1 is null are skipped. Cells 0 through 10 are read by
                             // position, so this output depends on the grid's column order.
                             if (dtTaoCi.Rows[q].Cells[1].Value != null)
                             {
+                                str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[0].Value) + ",";
                                 str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[1].Value) + ",";
                                 str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[2].Value) + ",";
                                 str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[3].Value) + ",";
@@ -60,7 +61,8 @@ namespace RalleMex
                                 str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[6].Value) + ",";
                                 str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[7].Value) + ",";
                                 str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[8].Value) + ",";
-                                str += PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[9].Value);
+                                str = str + PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[9].Value) + ",";
+                                str += PELDEREN.PubData.getString(dtTaoCi.Rows[q].Cells[10].Value);
                                 str += "\r\n";
                             }
                         }

@@ -41,6 +41,7 @@ namespace RalleMex
                 string R4 = comboBox1.Text;
                 // CancellationPending can only become true when this is enabled.
                 backgroundWorker1.WorkerSupportsCancellation = true;
+                backgroundWorker1.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
                 backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
                 backgroundWorker1.WorkerReportsProgress = true;
                 try
@@ -651,7 +652,7 @@ namespace RalleMex
                             urlInfo = getHtmlInfo(inputUrl + d[i] + incompleteTail, null);
                             StreamReader htmls1 = new StreamReader(urlInfo, Encoding.Default);
                             string htmlCode1 = htmls1.ReadToEnd();
-                            htmls.Close();
+                            htmls1.Close();
                             string[] htmlCord1 = AnalyStrBaidu(htmlCode1);
                             getDataTable(dataGVbaidu, searchURL_head, searchURL_tail, htmlCord1);
                         }
@@ -687,7 +688,7 @@ namespace RalleMex
                             urlInfo = getHtmlInfo(inputUrl + d[i] + incompleteTail, null);
                             StreamReader htmls1 = new StreamReader(urlInfo, Encoding.Default);
                             string htmlCode1 = htmls1.ReadToEnd();
-                            htmls.Close();
+                            htmls1.Close();
                             string[] htmlCord1 = AnalyStrBaidu(htmlCode1);
                             // Repeats are kept here too. A term seen under several parents is
                             // queried once per occurrence at the next level.
@@ -711,7 +712,7 @@ namespace RalleMex
                             Stream urlInfo1 = getHtmlInfo(inputUrl + d1[i] + incompleteTail, null);
                             StreamReader htmls2 = new StreamReader(urlInfo1, Encoding.Default);
                             string htmlCode2 = htmls2.ReadToEnd();
-                            htmls.Close();
+                            htmls2.Close();
                             string[] htmlCord2 = AnalyStrBaidu(htmlCode2);
                             //写入datagridview
                             getDataTable(dataGVbaidu, searchURL_head, searchURL_tail, htmlCord2);
@@ -746,7 +747,7 @@ namespace RalleMex
                             urlInfo = getHtmlInfo(inputUrl + d[i] + incompleteTail, null);
                             StreamReader htmls1 = new StreamReader(urlInfo, Encoding.Default);
                             string htmlCode1 = htmls1.ReadToEnd();
-                            htmls.Close();
+                            htmls1.Close();
                             string[] htmlCord1 = AnalyStrBaidu(htmlCode1);
                             for (int j = 0; j < htmlCord1.Length; j++)
                             {
@@ -821,7 +822,7 @@ namespace RalleMex
                             urlInfo = getHtmlInfo(inputUrl + d[i] + incompleteTail, null);
                             StreamReader htmls1 = new StreamReader(urlInfo, Encoding.Default);
                             string htmlCode1 = htmls1.ReadToEnd();
-                            htmls.Close();
+                            htmls1.Close();
                             string[] htmlCord1 = AnalyStrBaidu(htmlCode1);
                             for (int j = 0; j < htmlCord1.Length; j++)
                             {
@@ -841,7 +842,7 @@ namespace RalleMex
                             Stream urlInfo1 = getHtmlInfo(inputUrl + d1[i] + incompleteTail, null);
                             StreamReader htmls2 = new StreamReader(urlInfo1, Encoding.Default);
                             string htmlCode2 = htmls2.ReadToEnd();
-                            htmls.Close();
+                            htmls2.Close();
                             string[] htmlCord2 = AnalyStrBaidu(htmlCode2);
                             for (int j = 0; j < htmlCord2.Length; j++)
                             {
@@ -859,7 +860,7 @@ namespace RalleMex
                             Stream urlInfo1 = getHtmlInfo(inputUrl + d2[i] + incompleteTail, null);
                             StreamReader htmls2 = new StreamReader(urlInfo1, Encoding.Default);
                             string htmlCode2 = htmls2.ReadToEnd();
-                            htmls.Close();
+                            htmls2.Close();
                             string[] htmlCord2 = AnalyStrBaidu(htmlCode2);
                             for (int j = 0; j < htmlCord2.Length; j++)
                             {

@@ -194,9 +194,9 @@ namespace RalleMex
             }
             else
             {
-                // e.Value is the double-clicked cell itself, so the text of any column is passed
-                // on, not only the link column. The three handlers below behave the same way.
-                var url = e.Value.ToString();
+                // The link column is opened, whichever cell of the row was double-clicked. The
+                // three handlers below behave the same way.
+                var url = dataGvTaobao.Rows[e.RowIndex].Cells[1].Value.ToString();
                 var start = new ProcessStartInfo("IExplore.exe");
                 start.Arguments = "\"" + url.Replace("\"", "") + "\"";
                 start.WindowStyle = ProcessWindowStyle.Maximized;
@@ -214,7 +214,7 @@ namespace RalleMex
             }
             else
             {
-                var url = e.Value.ToString();
+                var url = dataGVbaidu.Rows[e.RowIndex].Cells[1].Value.ToString();
                 var start = new ProcessStartInfo("IExplore.exe");
                 start.Arguments = "\"" + url.Replace("\"", "") + "\"";
                 start.WindowStyle = ProcessWindowStyle.Maximized;
@@ -232,7 +232,7 @@ namespace RalleMex
             }
             else
             {
-                var url = e.Value.ToString();
+                var url = dataGVSouGou.Rows[e.RowIndex].Cells[1].Value.ToString();
                 var start = new ProcessStartInfo("IExplore.exe");
                 start.Arguments = "\"" + url.Replace("\"", "") + "\"";
                 start.WindowStyle = ProcessWindowStyle.Maximized;
@@ -250,7 +250,7 @@ namespace RalleMex
             }
             else
             {
-                var url = e.Value.ToString();
+                var url = dataGVSOso.Rows[e.RowIndex].Cells[1].Value.ToString();
                 var start = new ProcessStartInfo("IExplore.exe");
                 start.Arguments = "\"" + url.Replace("\"", "") + "\"";
                 start.WindowStyle = ProcessWindowStyle.Maximized;
@@ -298,7 +298,7 @@ namespace RalleMex
 
         private void btnCancle_Click(object sender, EventArgs e)
         {
-            if (btnExtract.Text == "提取关键字")
+            if (btnExtract.Text == "提取关键词")
             {
                 return;
             }
@@ -332,7 +332,7 @@ namespace RalleMex
         {
             // Enter moves focus like Tab, except in user controls and in txtNoising, where it
             // stays a line break. ActiveControl must not be null here.
-            if ((keyData == Keys.Enter && !(ActiveControl is UserControl) && ActiveControl.Name != "txtNoising"
+            if (keyData == Keys.Enter && (!(ActiveControl is UserControl) && ActiveControl.Name != "txtNoising"
                 || ActiveControl.Name == "rtbZTC"))
             {
                 return base.ProcessDialogKey(Keys.Tab);

@@ -76,6 +76,7 @@ namespace RalleMex
 
             // dt1b maps each price rank (JqXh, 1 for the highest price) to the search rank of the
             // row holding that price (JqZtcXh).
+            YzsPxJl = 0;
             DataRow[] Yzsdr1 = dt.Select("1=1", "Yzs_ZTC DESC");
 
             DataTable dt1b = new DataTable();
@@ -102,7 +103,7 @@ namespace RalleMex
                 {
                     if (Yzs_ID == ConvertHelper.GetString(dt1b.Rows[a2]["JqZtcXh"]))
                     {
-                        if (dt.Rows[a1]["Yzs_ID"].ToString() == "0")
+                        if (dt.Rows[a1]["Yzs_ZTC"].ToString() == "0")
                         {
                             if (YzsPxJl == 0)
                             {
@@ -173,7 +174,6 @@ namespace RalleMex
             // While the button reads "停 止", a click returns without further action.
             if (btnYzsCx.Text == "查 询")
             {
-                btnYzsCx.Text = "停 止";
 
                 try
                 {
@@ -190,6 +190,7 @@ namespace RalleMex
                         // A background thread does not keep the process alive after the form
                         // closes.
                         Th1.IsBackground = true;
+                        btnYzsCx.Text = "停 止";
                         Th1.Start(Cktf);
                     }
 

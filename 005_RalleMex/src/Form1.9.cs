@@ -26,7 +26,7 @@ namespace RalleMex
         /// </summary>
         public void YzsMf(DataTable yzsDt)
         {
-            string yzsTimedl = "昨天";
+            string yzsTimedl = StrDrp == "最近7天" ? StrDrp : "昨天";
             if (yzsTimedl == "")
             {
                 return;
@@ -120,9 +120,9 @@ namespace RalleMex
                         myrow["Yzs_ID"] = yzsDt.Rows.Count + 1;
                         myrow["Yzs_GJC"] = strkey;
                         myrow["Yzs_SsTimes"] = tradeCount;
-                        // Math.Round on a decimal rounds half to even, so 2.345 is stored as 2.34
-                        // and 2.355 as 2.36.
-                        myrow["Yzs_ZHL"] = Math.Round(zhl, 2);
+                        // The rate becomes percentage text rounded to two places, as in YzsTaoci,
+                        // so 0.03456 becomes "3.46%".
+                        myrow["Yzs_ZHL"] = Math.Round(ConvertHelper.GetDouble(zhl * 100), 2) + "%";
                         myrow["Yzs_ZTC"] = ztc;
                     }
                     else
@@ -142,7 +142,7 @@ namespace RalleMex
                         myrow["Yzs_ID"] = yzsDt.Rows.Count + 1;
                         myrow["Yzs_GJC"] = strkey;
                         myrow["Yzs_SsTimes"] = tradeCount;
-                        myrow["Yzs_ZHL"] = Math.Round(zhl, 2);
+                        myrow["Yzs_ZHL"] = Math.Round(ConvertHelper.GetDouble(zhl * 100), 2) + "%";
                         myrow["Yzs_ZTC"] = ztc;
                     }
 
@@ -298,7 +298,7 @@ namespace RalleMex
                     // Encoding.Default is the system ANSI code page. FileMode.Create overwrites
                     // any existing file of the same name.
                     System.IO.StreamWriter myw = new System.IO.StreamWriter(fstrme, System.Text.Encoding.Default);
-                    string strm = "序列,关键词,搜索量,成交笔数,宝贝数量,转化率(%),直通车\r\n";
+                    string strm = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
 
                     for (int i = 0; i < dvYzs.Rows.Count; i++)
                     {

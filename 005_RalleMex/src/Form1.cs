@@ -305,7 +305,7 @@ namespace RalleMex
             if (jdbz < 0)
             {
                 int num = 0;
-                for (int i = 0; i < dtZTC.Rows.Count; i++)
+                for (int i = 0; i < dtZTC.Rows.Count - 1; i++)
                 {
                     double numberzhi = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[sxm].Value);
                     // num counts every scanned row, so ZtcXh keeps the row's position before
@@ -317,9 +317,9 @@ namespace RalleMex
                         DataRow dr = zhongtable.NewRow();
                         dr["ZtcXh"] = num.ToString();
                         dr["ZtcXGC"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXGC"].Value);
-                        dr["ZtcSSL"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
-                        dr["ZTCSc"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZTCSc"].Value);
-                        dr["ZtcJq"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcJq"].Value);
+                        dr["ZtcSSL"] = ConvertHelper.GetInteger(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
+                        dr["ZTCSc"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZTCSc"].Value);
+                        dr["ZtcJq"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZtcJq"].Value);
 
                         zhongtable.Rows.Add(dr);
                     }
@@ -333,7 +333,7 @@ namespace RalleMex
             else
             {
                 int num = 0;
-                for (int i = 0; i < dtZTC.Rows.Count; i++)
+                for (int i = 0; i < dtZTC.Rows.Count - 1; i++)
                 {
                     double numberzhi = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[sxm].Value);
                     num++;
@@ -343,9 +343,9 @@ namespace RalleMex
                         DataRow dr = zhongtable.NewRow();
                         dr["ZtcXh"] = num.ToString();
                         dr["ZtcXGC"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXGC"].Value);
-                        dr["ZtcSSL"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
-                        dr["ZTCSc"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZTCSc"].Value);
-                        dr["ZtcJq"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcJq"].Value);
+                        dr["ZtcSSL"] = ConvertHelper.GetInteger(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
+                        dr["ZTCSc"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZTCSc"].Value);
+                        dr["ZtcJq"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZtcJq"].Value);
 
                         zhongtable.Rows.Add(dr);
                     }
@@ -483,6 +483,7 @@ namespace RalleMex
             #region 将Mf_ZTC排序生成index,按第一指标，就是按Mf_ID排名，然后 自己数据
             // Rows are ranked by Mf_ZTC, highest first. dr[i][0] is matched against Mf_ID below,
             // so the first column of dt must be Mf_ID.
+            MfPxJl = 0;
             DataRow[] dr = dt.Select("1=1", "Mf_ZTC DESC");
             DataTable jqtable = new DataTable();
 

@@ -354,7 +354,7 @@ namespace GoodsSystem
             if (txtNum >= 0)
             {
                 int k = 0;
-                for (int i = 0; i < dvYzs.Rows.Count; i++)
+                for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
                 {
                     double yzsDou =YingLuo.Common.ConvertHelper.GetDouble(dvYzs.Rows[i].Cells[yzsIndex].Value);
                     if (yzsDou >= txtNum)
@@ -376,7 +376,7 @@ namespace GoodsSystem
             else
             {
                 int k = 0;
-                for (int i = 0; i < dvYzs.Rows.Count; i++)
+                for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
                 {
                     double yzsDou =YingLuo.Common.ConvertHelper.GetDouble(dvYzs.Rows[i].Cells[yzsIndex].Value);
                     if (yzsDou >= txt1Num && yzsDou <= txt2Num)
@@ -666,6 +666,7 @@ namespace GoodsSystem
         #region | 类目绑定三个ComboBox |
         public void fLmBind()
         {
+            fLm.Items.Clear();
             String fID = PELDEREN.PubData.MFCID;
             XmlDocument fdoc = new XmlDocument();
             fdoc.XmlResolver = null;
@@ -685,6 +686,7 @@ namespace GoodsSystem
 
         public void fLmBind(ArrayList list)
         {
+            fLm.Items.Clear();
             String fID = PELDEREN.PubData.MFCID;
             XmlDocument fdoc = new XmlDocument();
             fdoc.XmlResolver = null;

@@ -371,7 +371,7 @@ namespace GoodsSystem
             if (UnSelP >= 0)
             {
                 int rowID = 0;
-                for (int i = 0; i < dtTaoCi.Rows.Count; i++)
+                for (int i = 0; i < dtTaoCi.Rows.Count - 1; i++)
                 {
                     double dzx = ConvertHelper.GetDouble(dtTaoCi.Rows[i].Cells[j].Value);
                     if (dzx >= UnSelP)
@@ -399,7 +399,7 @@ namespace GoodsSystem
                 try
                 {
                     int rowID = 0;
-                    for (int i = 0; i < dtTaoCi.Rows.Count; i++)
+                    for (int i = 0; i < dtTaoCi.Rows.Count - 1; i++)
                     {
                         double dzx = ConvertHelper.GetDouble(dtTaoCi.Rows[i].Cells[j].Value);
                         if (dzx >= p1 && dzx <= p2)
@@ -560,13 +560,13 @@ namespace GoodsSystem
         }
         private void SetData(DataTable dt)
         {
+            PxJl = 0;
             DataRow[] drs = dt.Select("1=1", "ZtcSSL DESC");//按照搜索量进行降序排序
             for (int i = 0; i < drs.Length; i++)
             {
-                // Only the length of drs is used here. ZtcXh is rewritten in table order as 1..n,
-                // which makes it unique across the rows collected for all keywords, and the match
-                // below relies on that.
-                dt.Rows[i]["ZtcXh"] = (i + 1).ToString();
+                // ZtcXh becomes the rank by search volume, 1..n, which makes it unique across the
+                // rows collected for all keywords, and the match below relies on that.
+                drs[i]["ZtcXh"] = (i + 1).ToString();
             }
             DataRow[] drs1 = dt.Select("1=1", "ZTCSc DESC");
 
@@ -593,8 +593,8 @@ namespace GoodsSystem
                         if (dt.Rows[i]["ZTCSc"].ToString() == "0")//如果0
                         {
                             // PxJl is set only while it is 0, so every zero-competition row reuses
-                            // the first such row's competition position, and the value carries
-                            // into later calls. With PxJl 8, a row with ZtcXh 9 gets 8 - 9 = -1.
+                            // the first such row's competition position. With PxJl 8, a row with
+                            // ZtcXh 9 gets 8 - 9 = -1.
                             if (PxJl == 0)
                             {
                                 PxJl = ConvertHelper.GetInteger(dtJqs.Rows[c]["JqXh"]);

@@ -90,12 +90,12 @@ namespace GoodsSystem
                     string str = "序列,相关词,搜索量,市场平均价" + "\r\n";
                     for (int i = 0; i < dtZTC.Rows.Count; i++)
                     {
-                        if (this.dtZTC.Rows[i].Cells[0].Value != null)
+                        if (this.dtZTC.Rows[i].Cells[1].Value != null)
                         {
-                            str = str + PubData.getString(this.dtZTC.Rows[i].Cells[0].Value) + ",";
                             str = str + PubData.getString(this.dtZTC.Rows[i].Cells[1].Value) + ",";
                             str = str + PubData.getString(this.dtZTC.Rows[i].Cells[2].Value) + ",";
                             str = str + PubData.getString(this.dtZTC.Rows[i].Cells[3].Value) + ",";
+                            str = str + PubData.getString(this.dtZTC.Rows[i].Cells[4].Value) + ",";
                             str = str + "\r\n";
                         }
                     }
@@ -220,7 +220,7 @@ namespace GoodsSystem
                         // in ToString, and the catch below reports it.
                         for (int c = 0; c < this.dtZTC.Rows.Count - 1; c++)
                         {
-                            myStreamWriter.WriteLine(this.dtZTC.Rows[c].Cells[1].Value.ToString());
+                            myStreamWriter.WriteLine(this.dtZTC.Rows[c].Cells["ZtcXGC"].Value.ToString());
                         }
                         myStreamWriter.Flush();
                         myStreamWriter.Close();
@@ -341,7 +341,7 @@ namespace GoodsSystem
             if (cm >= 0)
             {
                 int f = 0;
-                for (int i = 0; i < dtZTC.Rows.Count; i++)
+                for (int i = 0; i < dtZTC.Rows.Count - 1; i++)
                 {
                     double cv = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[fX].Value);
                     // f counts every scanned row, so ZtcXh holds the row's old position, not its
@@ -352,9 +352,9 @@ namespace GoodsSystem
                         DataRow row = dt.NewRow();
                         row["ZtcXh"] = f.ToString();
                         row["ZtcXGC"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXGC"].Value);
-                        row["ZtcSSL"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
-                        row["ZTCSc"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZTCSc"].Value);
-                        row["ZtcJq"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcJq"].Value);
+                        row["ZtcSSL"] = ConvertHelper.GetInteger(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
+                        row["ZTCSc"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZTCSc"].Value);
+                        row["ZtcJq"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZtcJq"].Value);
                         dt.Rows.Add(row);
                     }
                 }
@@ -362,7 +362,7 @@ namespace GoodsSystem
             else
             {
                 int f = 0;
-                for (int i = 0; i < dtZTC.Rows.Count; i++)
+                for (int i = 0; i < dtZTC.Rows.Count - 1; i++)
                 {
                     f++;
                     double cv = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[fX].Value);
@@ -371,9 +371,9 @@ namespace GoodsSystem
                         DataRow row = dt.NewRow();
                         row["ZtcXh"] = f.ToString();
                         row["ZtcXGC"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXGC"].Value);
-                        row["ZtcSSL"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
-                        row["ZTCSc"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZTCSc"].Value);
-                        row["ZtcJq"] = ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcJq"].Value);
+                        row["ZtcSSL"] = ConvertHelper.GetInteger(dtZTC.Rows[i].Cells["ZtcSSL"].Value);
+                        row["ZTCSc"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZTCSc"].Value);
+                        row["ZtcJq"] = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells["ZtcJq"].Value);
                         dt.Rows.Add(row);
                     }
                 }
@@ -442,6 +442,7 @@ namespace GoodsSystem
         /// </summary>
         private void MfDataBind(DataTable dt)
         {
+            MfPxJl = 0;
             DataTable dtGm = new DataTable();
             dtGm.Columns.Add("JqXh", Type.GetType("System.Int32"));
             dtGm.Columns.Add("JqZtcXh", Type.GetType("System.Int32"));
@@ -465,8 +466,7 @@ namespace GoodsSystem
                         if (dt.Rows[i]["Mf_ZTC"].ToString() == "0")
                         {
                             // All rows whose Mf_ZTC reads exactly "0" share one rank, taken from
-                            // the first such row met. MfPxJl is set only while it is 0 and is not
-                            // reset here, so a rank from an earlier bind carries over.
+                            // the first such row met.
                             if (MfPxJl == 0)
                             {
                                 MfPxJl = ConvertHelper.GetInteger(dtGm.Rows[j]["JqXh"]);

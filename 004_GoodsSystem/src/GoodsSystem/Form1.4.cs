@@ -639,7 +639,7 @@ namespace GoodsSystem
                 int num2 = 0;
                 // The filter reads the rows currently in the grid. Repeated filters therefore
                 // narrow the result further, and IDs are renumbered from 1.
-                for (int i = 0; i < dvMofang.Rows.Count; i++)
+                for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
                 {
                     double zdValueHJ = YingLuo.Common.ConvertHelper.GetDouble(dvMofang.Rows[i].Cells[num].Value);
                     if (zdValueHJ >= zdValue3)
@@ -664,7 +664,7 @@ namespace GoodsSystem
             else
             {
                 int num2 = 0;
-                for (int i = 0; i < dvMofang.Rows.Count; i++)
+                for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
                 {
                     double zdValueHJ = YingLuo.Common.ConvertHelper.GetDouble(dvMofang.Rows[i].Cells[num].Value);
                     // Both bounds are inclusive.

@@ -120,6 +120,10 @@ namespace GoodsSystem
             // When listImport points at this list, this also empties it.
             listTotal.Clear();
             datagvResult.Rows.Clear();
+            list1.Clear();
+            list2.Clear();
+            list3.Clear();
+            list4.Clear();
             setArraylist();
             int m;
             int n;
@@ -266,13 +270,6 @@ namespace GoodsSystem
                             }
                         }
                     }
-                    // The four input lists are cleared only here, so the early returns above leave
-                    // them filled. setArraylist's Contains checks keep the next read from adding
-                    // those words twice.
-                    list1.Clear();
-                    list2.Clear();
-                    list3.Clear();
-                    list4.Clear();
                     listResult.Clear();
                     listResultList2List4.Clear();
                     listResultList3List4.Clear();
@@ -367,6 +364,7 @@ namespace GoodsSystem
                 // does nothing for any other text.
                 string wyse = comboBox1.Text;
                 backgroundWorker1.WorkerSupportsCancellation = true;
+                backgroundWorker1.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
                 backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
                 backgroundWorker1.WorkerReportsProgress = true;
                 try

@@ -934,7 +934,7 @@ namespace GoodsSystem
 
         private void btnCancle_Click(object sender, EventArgs e)
         {
-            if (btnExtract.Text == "提取关键字")
+            if (btnExtract.Text == "提取关键词")
             {
                 return;
             }
@@ -956,6 +956,7 @@ namespace GoodsSystem
         /// </summary>
         public void YzsDataBind(DataTable dt1)
         {
+            YzsPxJl = 0;
             DataTable dt = new DataTable();
             dt.Columns.Add("Yzs_ID", Type.GetType("System.String"));
             dt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
@@ -1019,7 +1020,7 @@ namespace GoodsSystem
                 {
                     if (ss == ConvertHelper.GetString(dtOk.Rows[j2]["JqZtcXh"]))
                     {
-                        if (dt.Rows[i]["Yzs_ID"].ToString() == "0")
+                        if (dt.Rows[i]["Yzs_ZTC"].ToString() == "0")
                         {
                             if (YzsPxJl == 0)
                             {
@@ -1067,7 +1068,7 @@ namespace GoodsSystem
 
             // Refuses the query and returns to the login tab when the browser controls are not on
             // the advertising or analytics pages.
-            if (loginweb.Url.ToString().IndexOf(turl) < 0 && (loginMfWeb.Url.ToString().IndexOf(tmurl) < 0 || loginMfWeb.Url.ToString().IndexOf(tmurlhs) < 0))
+            if (loginweb.Url.ToString().IndexOf(turl) < 0 && (loginMfWeb.Url.ToString().IndexOf(tmurl) < 0 && loginMfWeb.Url.ToString().IndexOf(tmurlhs) < 0))
             {
                 MessageBox.Show("请先登录!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 tbGjcSX.SelectedIndex = 0;
@@ -1093,7 +1094,8 @@ namespace GoodsSystem
                         th1.IsBackground = true;
                         th1.Start(tfState);
                     }
-
+                    else
+                    { btnYzsCx.Text = "查  询"; }
 
                 }
 

@@ -479,7 +479,7 @@ namespace GoodsSystem
                     string[] str = System.Text.RegularExpressions.Regex.Split(shuju, ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     DataRow dr = yzsDt.NewRow();
                     // Only the cost trim differs between the branches. The last piece also carries
-                    // the response's closing characters, so four characters are cut there instead
+                    // the response's closing characters, so three characters are cut there instead
                     // of two.
                     if (q == shuju2.Length - 1)
                     {
@@ -505,7 +505,7 @@ namespace GoodsSystem
                         // The rate here is favourites (items plus shops) per pv, as a percentage:
                         // (3 + 2) / 400 * 100 = 1.25.
                         dr["Yzs_ZHL"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(mp4favItems + mp4favShops) / ConvertHelper.GetDouble(mp4pv) * 100), 2);
-                        costs = costs.Substring(0, costs.Length - 4);
+                        costs = costs.Substring(0, costs.Length - 3);
                         // Unlike YzsTaoci, the cost is stored without rounding.
                         dr["Yzs_ZTC"] = ConvertHelper.GetDecimal(costs);
                     }
@@ -574,18 +574,17 @@ namespace GoodsSystem
                         // Encoding.Default on .NET Framework is the machine's ANSI code page, so
                         // the Chinese header and keywords are written in that code page.
                         System.IO.StreamWriter sw = new System.IO.StreamWriter(file, Encoding.Default);
-                        string str = "序列,关键词,搜索量,成交笔数,宝贝数量,转化率(%),直通车\r\n";
-                        // Cells are read by position 0 to 6, so the grid's column order must match
-                        // the header. Rows whose first cell is null, such as the new-row
-                        // placeholder, are skipped.
+                        string str = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车\r\n";
+                        // Cells are read by position 1 to 6, so the grid's column order must match
+                        // the header. Rows whose cell 1 is null, such as the new-row placeholder,
+                        // are skipped.
                         for (int i = 0; i < dvYzs.Rows.Count; i++)
                         {
-                            if (dvYzs.Rows[i].Cells[0].Value != null)
+                            if (dvYzs.Rows[i].Cells[1].Value != null)
                             {
-                                str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[0].Value) + ",";//序列
-                                str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[1].Value) + ",";//关键词
-                                str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[2].Value) + ",";//搜索量
-                                str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[3].Value) + ",";//成交笔数
+                                str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[1].Value) + ",";//序列
+                                str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[2].Value) + ",";//关键词
+                                str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[3].Value) + ",";//搜索量
                                 str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[4].Value) + ",";//宝贝数量
                                 str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[5].Value) + ",";//转化率(%)
                                 str = str + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[6].Value) + ",";//直通车

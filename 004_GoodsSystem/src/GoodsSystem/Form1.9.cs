@@ -145,11 +145,11 @@ namespace GoodsSystem
                         // Encoding.UTF8 writes a byte-order mark at the start of the file.
                         sw = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8);
                         sw.BaseStream.Seek(0, System.IO.SeekOrigin.End);
-                        // This export ignores the ticks and writes cell 1 of every row above the
+                        // This export ignores the ticks and writes cell 2 of every row above the
                         // blank new-entry row.
                         for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
                         {
-                            sw.WriteLine(YingLuo.Common.ConvertHelper.GetString(dvYzs.Rows[i].Cells[1].Value));
+                            sw.WriteLine(YingLuo.Common.ConvertHelper.GetString(dvYzs.Rows[i].Cells[2].Value));
                         }
                         sw.Flush();
                         sw.Close();

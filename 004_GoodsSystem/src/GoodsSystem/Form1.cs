@@ -150,6 +150,7 @@ namespace GoodsSystem
         /// </summary>
         private void TaoCiDataBind(DataTable dt)
         {
+            TcPxJl = 0;
             // "1=1" selects all rows. Goods_ZTC is a decimal column, so the ordering is numeric,
             // not textual.
             DataRow[] drs = dt.Select("1=1", "Goods_ZTC DESC");
@@ -174,7 +175,7 @@ namespace GoodsSystem
                 { 
                 if (id == ConvertHelper.GetString(dtZtc.Rows[k]["JqZtcXh"]))
                 {
-                    if (dt.Rows[i]["Goods_ID"].ToString() == "0")
+                    if (dt.Rows[i]["Goods_ZTC"].ToString() == "0")
                     {
                         if (TcPxJl == 0)
                         {
@@ -626,9 +627,9 @@ namespace GoodsSystem
                     FileStream sw = File.Open(selectPath, FileMode.Create);
                     // Written in the system ANSI code page, not UTF-8.
                     StreamWriter sws = new StreamWriter(sw, System.Text.Encoding.Default);
-                    string fh = "序列,关键词,搜索次数,占比(%),商城点击比(%),搜索人数，点击率(%),当前宝贝数,转化率,直通车\r\n";
+                    string fh = "序列,关键词,搜索次数,占比(%),点击次数,商城点击比(%),搜索人数,点击率(%),当前宝贝数,转化率,直通车\r\n";
                     // The whole file is built in one string before writing. Each row writes cells
-                    // 1 through 9 in grid order.
+                    // 1 through 11 in grid order.
                     for (int i = 0; i < dtTaoCi.Rows.Count; i++)
                     {
                         if (dtTaoCi.Rows[i].Cells[1].Value != null)
@@ -641,7 +642,9 @@ namespace GoodsSystem
                             fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[6].Value) + ",";
                             fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[7].Value) + ",";
                             fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[8].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[9].Value);
+                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[9].Value) + ",";
+                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[10].Value) + ",";
+                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[11].Value);
                             fh += "\r\n";
                         }
                     }

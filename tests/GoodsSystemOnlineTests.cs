@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using GoodsSystem;
+using Xunit;
+
+namespace Tests
+{
+    // 登录后的工作：数据魔方与直通车页面由浏览器引擎替身经 http_proxy 从网站替身取得，cookie 在 WinINet 替身里
+    public class GoodsSystemOnlineTests : IDisposable
+    {
+        private static readonly string Bin = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
+        private readonly Form1 f;
+        private readonly string cwd = Environment.CurrentDirectory;
+        private readonly SynchronizationContext runner = SynchronizationContext.Current;
+
+        public GoodsSystemOnlineTests()
+        {
+            Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")), "http_proxy must point at the WebHosts stand-in");
+            Environment.CurrentDirectory = Bin;   // 启动命令先进 exe 所在目录，类目文件按相对路径读
+            // 页面载入完成回到界面线程，与程序在 Application.Run 下一样
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            f = FormDriver.Open();
+        }
+
+        public void Dispose()
+        {
+            f.Dispose();
+            SynchronizationContext.SetSynchronizationContext(runner);
+            Environment.CurrentDirectory = cwd;
+        }
+
+        // PELDEREN.PubData 是程序的内部类，登录所得存在它的静态字段里
+        private static string Pub(string field)
+        {
+            return (string)typeof(Form1).Assembly.GetType("PELDEREN.PubData").GetField(field).GetValue(null);
+        }
+
+        private static void Pump(Func<bool> until)
+        {
+            Stopwatch w = Stopwatch.StartNew();
+            while (!until() && w.Elapsed.TotalSeconds < 30)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(until());
+        }
+
+        private static object[] Col(DataGridView g, string column)
+        {
+            return g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[column].Value).ToArray();
+        }
+
+        // 类目文件里的各类目，写成类目框的"名称-类目号"
+        private static string[] Cats(string file)
+        {
+            return XDocument.Load(Path.Combine(Bin, file)).Descendants("item_cat").Select(c => (string)c.Element("name") + "-" + (string)c.Element("cid")).ToArray();
+        }
+
+        // 逐鹿推荐指数 = 按直通车价从高到低的名次 − 序号：名次排遍 1..n，且名次越前价越高
+        private static void AssertRanked(DataGridView g, string id, string price, string index)
+        {
+            object[] ids = Col(g, id), prices = Col(g, price), jq = Col(g, index);
+            int[] rank = Enumerable.Range(0, ids.Length).Select(i => (int)(double)jq[i] + int.Parse((string)ids[i])).ToArray();
+            Assert.Equal(Enumerable.Range(1, ids.Length), rank.OrderBy(r => r));
+            decimal[] byRank = Enumerable.Range(0, ids.Length).OrderBy(i => rank[i]).Select(i => Convert.ToDecimal(prices[i])).ToArray();
+            Assert.Equal(byRank.OrderByDescending(p => p), byRank);
+        }
+
+        // 选版本登录魔方。许可服务总是拒绝，loginweb 一到直通车首页它的处理程序就提示并退出程序；
+        // 为测许可检查之后的工作，这里像 FormDriver 摘掉 Form1_Load 那样只摘掉 loginweb_DocumentCompleted，其余照常
+        private void SignIn()
+        {
+            WebBrowser loginweb = f.Get<WebBrowser>("loginweb");
+            loginweb.DocumentCompleted -= (WebBrowserDocumentCompletedEventHandler)Delegate.CreateDelegate(typeof(WebBrowserDocumentCompletedEventHandler), f, "loginweb_DocumentCompleted");
+            f.Press("btnMfBzb");
+            Pump(() => Convert.ToString(loginweb.Url).StartsWith("http://subway.simba.taobao.com/home.htm?") && loginweb.ReadyState == WebBrowserReadyState.Complete);
+            Assert.Equal("s", f.MfDLType);
+        }
+
+        // 选数据魔方专业版：魔方页面给出类目号与用户类目，loginweb 转到直通车首页，许可服务拒绝，提示后程序退出
+        [Fact]
+        public void EditionSignInEndsAtTheLicenceRefusal()
+        {
+            // 测试进程的配置是 Tests.dll.config：服务地址照 GoodsSystem.exe.config 填进程序的设置
+            var settings = (SettingsBase)typeof(Form1).Assembly.GetType("GoodsSystem.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["GoodsSystem_localWebService_Service"] = XDocument.Load(Path.Combine(Bin, "GoodsSystem.exe.config")).Descendants("setting")
+                .Single(s => (string)s.Attribute("name") == "GoodsSystem_localWebService_Service").Element("value").Value;
+            List<string> said = new List<string>();
+            string[] seen = null;
+            // 记下魔方页面第一次载入完成时登录所得（之后拒绝的处理又把 loginMfWeb 送回标准版页面）
+            f.Get<WebBrowser>("loginMfWeb").DocumentCompleted += (o, e) => seen = seen ?? new[] { f.MfDLType, Pub("MFCID") }.Concat(f.Get<ComboBox>("fLm").Items.Cast<string>()).ToArray();
+            FieldInfo text = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 20 })
+            {
+                // 每个提示框一出现就确认（提示框开着时浏览器照样载入页面）
+                t.Tick += delegate
+                {
+                    foreach (Form d in Application.OpenForms.Cast<Form>().Where(d => d.Modal && d.Visible && d.DialogResult == DialogResult.None).ToList())
+                    {
+                        said.Add((string)text.GetValue(d));
+                        d.DialogResult = DialogResult.OK;
+                    }
+                };
+                t.Start();
+                f.Press("btnMfZyb");
+                Pump(() => f.IsDisposed);
+            }
+            Assert.Equal("您的账户信息无法获取，请检查您的网络...", said[0]);
+            Assert.Equal("p", seen[0]);
+            Assert.Contains(seen[1], Cats("FLm.xml").Select(c => c.Split('-').Last()));
+            Assert.Equal(Cats("FLm.xml"), seen.Skip(2));
+            Assert.Equal("您的账户信息无法获取，请检查您的网络", f.Get<Label>("lbCustInfo").Text);
+        }
+
+        // 淘词：魔方 1022 报表，所查词排第一，序号依次，逐鹿推荐指数按直通车价排名
+        [Fact]
+        public void TaoCiQueryListsTheKeywordFirst()
+        {
+            SignIn();
+            f.Get<TextBox>("txtGjc").Text = "连衣裙";
+            f.Get<ComboBox>("ComTaoci").SelectedItem = "昨天";
+            f.Press("btnCx");
+            Assert.Equal("停 止", f.Get<Button>("btnCx").Text);
+            Pump(() => f.Get<Button>("btnCx").Text == "查  询");
+            DataGridView g = f.Get<DataGridView>("dtTaoCi");
+            Assert.Equal(10, Col(g, "gjc").Length);
+            Assert.Equal("连衣裙", Col(g, "gjc")[0]);
+            Assert.Equal(Enumerable.Range(1, 10).Select(i => (object)i.ToString()), Col(g, "xh"));
+            Assert.Equal(100, Col(g, "zb").Sum(z => (double)z), 0);
+            AssertRanked(g, "xh", "ztc", "Goods_Jq");
+        }
+
+        // 魔方类目词：一、二、三级类目逐级选到帆布鞋，按它的类目号查 880 报表，点击率与推荐指数由各数算出
+        [Fact]
+        public void CategoryHotWordsFollowTheChosenCategory()
+        {
+            SignIn();
+            ComboBox fLm = f.Get<ComboBox>("fLm"), sLm = f.Get<ComboBox>("sLm"), tLm = f.Get<ComboBox>("tLm");
+            fLm.SelectedItem = "女鞋-50006843";
+            sLm.SelectedItem = "低帮鞋-50012027";
+            tLm.SelectedItem = "帆布鞋-50012033";
+            f.Get<ComboBox>("cbMoFang").SelectedItem = "最近7天";
+            f.Press("btnCxMofang");
+            Assert.Equal("50012033", f.QjCid);
+            Pump(() => f.Get<Button>("btnCxMofang").Text == "查  询");
+            DataGridView g = f.Get<DataGridView>("dvMofang");
+            object[] words = Col(g, "mfGjc");
+            Assert.Equal(20, words.Length);
+            Assert.Equal(Enumerable.Range(1, 20).Select(i => (object)i.ToString()), Col(g, "mfXh"));
+            Assert.Contains("帆布鞋", (string)words[0]);
+            object[] searches = Col(g, "mfScs"), clicks = Col(g, "mfDjcs");
+            Assert.Equal(Enumerable.Range(0, 20).Select(i => (object)Math.Round((int)clicks[i] * 100.0 / (int)searches[i], 2)), Col(g, "mfDjl"));
+            AssertRanked(g, "mfXh", "mfZtc", "Mf_Jq");
+        }
+
+        // 一键式：每个词一份 1022 报表，合并后同词只留一条、按搜索量排号；勾选"加入类目词"再并入所登录类目的 880 报表
+        [Fact]
+        public void OneClickQueryMergesKeywordsAndCategoryWords()
+        {
+            SignIn();
+            DataGridView g = f.Get<DataGridView>("dvYzs");
+            f.Get<TextBox>("txtYzsGjc").Text = "连衣裙+帆布鞋";
+            f.Press("btnYzsCx");
+            Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
+            object[] words = Col(g, "yzsGjc");
+            Assert.Contains("连衣裙", words);
+            Assert.Contains("帆布鞋", words);
+            Assert.Equal(words.Distinct(), words);
+            Assert.True(words.Length > 10 && words.Length <= 20);
+            Assert.Equal(Col(g, "yzsSsl").OrderByDescending(n => (int)n), Col(g, "yzsSsl"));
+            Assert.Equal(Enumerable.Range(1, words.Length).Select(i => (object)i.ToString()), Col(g, "yzsXh"));
+            AssertRanked(g, "yzsXh", "zysZtc", "yzsJq");
+            f.Get<CheckBox>("ckTandF").Checked = true;
+            f.Press("btnYzsCx");
+            Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
+            object[] more = Col(g, "yzsGjc");
+            Assert.Equal(more.Distinct(), more);
+            Assert.Subset(new HashSet<object>(more), new HashSet<object>(words));
+            Assert.Contains("", Col(g, "yzsBbsl"));   // 类目词的报表没有宝贝数
+        }
+
+        // 直通车相关词：token 与推广计划号取自 loginweb 的直通车首页，每行关键词各取一批相关词，合表后排序号与推荐指数
+        [Fact]
+        public void ZtcRelatedWordsUseTheSubwayPageToken()
+        {
+            SignIn();
+            f.Get<RichTextBox>("rtbZTC").Text = "连衣裙\n\n帆布鞋";
+            f.Press("btnZTC_TQ");
+            Pump(() => f.Get<Button>("btnZTC_TQ").Text == "查  询");
+            Assert.Matches("^[0-9a-f]{8}$", Pub("TaobaoToken"));
+            Assert.Matches("^[0-9]+$", Pub("TaobaoCampId"));
+            DataGridView g = f.Get<DataGridView>("dtZTC");
+            object[] words = Col(g, "ZtcXGC");
+            Assert.Equal(20, words.Length);
+            Assert.Equal("连衣裙", words[0]);
+            Assert.Contains("帆布鞋", words.Skip(10));
+            object[] ranks = Col(g, "ZtcXh"), searches = Col(g, "ZtcSSL");   // 序列是搜索量的名次
+            Assert.Equal(searches.OrderByDescending(n => (int)n), Enumerable.Range(0, 20).OrderBy(i => int.Parse((string)ranks[i])).Select(i => searches[i]));
+            AssertRanked(g, "ZtcXh", "ZTCSc", "ZtcJq");
+        }
+
+        // 类目工具"导入一级类目"：经开放平台接口取顶级类目追加进当前目录的 FirstLm.xml，有子类目的再取其子类目追加进 SecondLm.xml
+        [Fact]
+        public void CategoryToolAppendsTheOpenPlatformCategories()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "lm" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                Environment.CurrentDirectory = dir;
+                foreach (string file in new[] { "FirstLm.xml", "SecondLm.xml" })
+                    File.WriteAllText(file, "<itemcats_get_response><item_cats /></itemcats_get_response>");
+                f.Press("button1");
+                Assert.Equal(Cats("FLm.xml"), Cats(Path.Combine(dir, "FirstLm.xml")));
+                Assert.Equal(Cats("SLm.xml"), Cats(Path.Combine(dir, "SecondLm.xml")));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = Bin;
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
