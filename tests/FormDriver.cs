@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Configuration;
+using System.Xml.Linq;
 using System.Windows.Forms;
 using GoodsSystem;
 
@@ -18,6 +20,10 @@ namespace Tests
 
         public static Form1 Open()
         {
+            // 测试进程不读 GoodsSystem.exe.config：服务地址照它填进程序的设置
+            SettingsBase settings = (SettingsBase)typeof(Form1).Assembly.GetType("GoodsSystem.Properties.Settings").GetProperty("Default").GetValue(null);
+            foreach (XElement e in XDocument.Load(typeof(Form1).Assembly.Location + ".config").Descendants("setting"))
+                settings[(string)e.Attribute("name")] = e.Element("value").Value;
             Form1 f = new Form1();
             f.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Form1_Load");
             f.Show();

@@ -90,10 +90,6 @@ namespace Tests
         [Fact]
         public void EditionSignInEndsAtTheLicenceRefusal()
         {
-            // 测试进程的配置是 Tests.dll.config：服务地址照 GoodsSystem.exe.config 填进程序的设置
-            var settings = (SettingsBase)typeof(Form1).Assembly.GetType("GoodsSystem.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings["GoodsSystem_localWebService_Service"] = XDocument.Load(Path.Combine(Bin, "GoodsSystem.exe.config")).Descendants("setting")
-                .Single(s => (string)s.Attribute("name") == "GoodsSystem_localWebService_Service").Element("value").Value;
             List<string> said = new List<string>();
             string[] seen = null;
             // 记下魔方页面第一次载入完成时登录所得（之后拒绝的处理又把 loginMfWeb 送回标准版页面）
@@ -114,7 +110,7 @@ namespace Tests
                 f.Press("btnMfZyb");
                 Pump(() => f.IsDisposed);
             }
-            Assert.Equal("您的账户信息无法获取，请检查您的网络...", said[0]);
+            Assert.Equal(new[] { "您的账户信息无法获取，请检查您的网络..." }, said);   // 一次拒绝、一个提示，确认后退出
             Assert.Equal("p", seen[0]);
             Assert.Contains(seen[1], Cats("FLm.xml").Select(c => c.Split('-').Last()));
             Assert.Equal(Cats("FLm.xml"), seen.Skip(2));
@@ -137,6 +133,18 @@ namespace Tests
             Assert.Equal(Enumerable.Range(1, 10).Select(i => (object)i.ToString()), Col(g, "xh"));
             Assert.Equal(100, Col(g, "zb").Sum(z => (double)z), 0);
             AssertRanked(g, "xh", "ztc", "Goods_Jq");
+        }
+
+        // 未登录就查淘词：webBrowser1 的页面没有 cookie，照样提示并复原按钮，工作线程不带着异常结束进程
+        [Fact]
+        public void TaoCiBeforeSignInTellsTheUser()
+        {
+            WebBrowser wb = f.Get<WebBrowser>("webBrowser1");
+            wb.Navigate("http://nocookie.example/");
+            Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            f.Get<TextBox>("txtGjc").Text = "连衣裙";
+            List<string> said = FormDriver.Answer(() => { f.Press("btnCx"); Pump(() => f.Get<Button>("btnCx").Text == "查  询"); });
+            Assert.Equal("页面与软件帐号不能同时登录!", said[0]);
         }
 
         // 魔方类目词：一、二、三级类目逐级选到帆布鞋，按它的类目号查 880 报表，点击率与推荐指数由各数算出

@@ -95,16 +95,21 @@ namespace Tests
 
         // ---- 程序启动与侧边菜单 ----
 
-        // 在自己的目录里起 GoodsSystem.exe：它经 http_proxy 向更新服务问版本，得到与 Versions.xml 相同的版本后照常运行
-        [Fact]
-        public void ProgramStartsAndChecksItsVersion()
+        private static readonly string Bin = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
+
+        private static string Version()
         {
-            string bin = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
             XmlDocument ver = new XmlDocument();
-            ver.Load(Path.Combine(bin, "Versions.xml"));
+            ver.Load(Path.Combine(Bin, "Versions.xml"));
+            return ver.SelectSingleNode("//VerdionsNum").InnerText;
+        }
+
+        // 在自己的目录里起 GoodsSystem.exe，经 http_proxy 问版本时由这里的小代理答 version；then 之后结束它，返回它问的请求
+        private static string RunProgram(string version, Action<Process> then)
+        {
             TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
             proxy.Start();
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "GoodsSystem.exe") { WorkingDirectory = bin, UseShellExecute = false };
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "GoodsSystem.exe") { WorkingDirectory = Bin, UseShellExecute = false };
             psi.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process p = Process.Start(psi))
@@ -116,19 +121,67 @@ namespace Tests
                     {
                         request = ReadRequest(c.GetStream());
                         string body = request.IndexOf("GetVerNumer") < 0 ? "" : "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
-                            + "<GetVerNumerResponse xmlns=\"http://tempuri.org/\"><GetVerNumerResult>" + ver.SelectSingleNode("//VerdionsNum").InnerText + "</GetVerNumerResult></GetVerNumerResponse></soap:Body></soap:Envelope>";
+                            + "<GetVerNumerResponse xmlns=\"http://tempuri.org/\"><GetVerNumerResult>" + version + "</GetVerNumerResult></GetVerNumerResponse></soap:Body></soap:Envelope>";
                         byte[] reply = Encoding.UTF8.GetBytes((body == "" ? "HTTP/1.1 404 Not Found" : "HTTP/1.1 200 OK") + "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: "
                             + Encoding.UTF8.GetByteCount(body) + "\r\nConnection: close\r\n\r\n" + body);
                         c.GetStream().Write(reply, 0, reply.Length);
                     }
                 }
-                bool running = !p.WaitForExit(3000);
-                if (running) p.Kill();
+                then(p);
+                if (!p.HasExited) p.Kill();
                 proxy.Stop();
-                Assert.StartsWith("POST http://ws.goodssystem.local/Update.asmx", request);
-                Assert.Contains("SOAPAction: \"http://tempuri.org/GetVerNumer\"", request);
-                Assert.True(running);
+                return request;
             }
+        }
+
+        // 它向更新服务问版本，得到与 Versions.xml 相同的版本后照常运行
+        [Fact]
+        public void ProgramStartsAndChecksItsVersion()
+        {
+            bool running = false;
+            string request = RunProgram(Version(), p => running = !p.WaitForExit(3000));
+            Assert.StartsWith("POST http://ws.goodssystem.local/Update.asmx", request);
+            Assert.Contains("SOAPAction: \"http://tempuri.org/GetVerNumer\"", request);
+            Assert.True(running);
+        }
+
+        // 更新服务报出新版本：提示"已经发布最新版本，请更新"，确认后程序退出并起动它旁边的 ZcUpdate.exe
+        [Fact]
+        public void NewerVersionEndsTheProgramAndStartsTheUpdater()
+        {
+            string log = Path.Combine(Bin, "ZcUpdate.log");
+            File.Delete(log);
+            bool exited = false;
+            RunProgram(Version() + ".1", p =>
+            {
+                // 提示框有输入焦点：按回车确认（框出现之前的回车只在主窗体里移焦点）
+                for (int i = 0; i < 20 && !exited; i++)
+                {
+                    Process.Start("xdotool", "key Return").WaitForExit();
+                    exited = p.WaitForExit(1000);
+                }
+            });
+            Assert.True(exited);
+            for (int i = 0; i < 100 && !File.Exists(log); i++) Thread.Sleep(100);
+            Assert.True(File.Exists(log));
+        }
+
+        // 检查更新：与更新服务（网站替身）的版本相同时显示"已是最新版本,无需更新"，链接文字复原。
+        // 程序在 Application.StartupPath（这里是测试运行器的目录）读 Versions.xml，测试期间放一份在那里
+        [Fact]
+        public void CheckForUpdateSaysUpToDate()
+        {
+            string copy = Path.Combine(Application.StartupPath, "Versions.xml");
+            File.Copy(Path.Combine(Bin, "Versions.xml"), copy, true);
+            try
+            {
+                LinkLabel link = f.Get<LinkLabel>("lbtnGx");
+                FormDriver.Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
+                for (int i = 0; i < 300 && link.Text != "检查更新"; i++) { Application.DoEvents(); Thread.Sleep(10); }
+                Assert.Equal("检查更新", link.Text);
+                Assert.Equal("已是最新版本,无需更新", f.Get<Label>("lbBbTs").Text);
+            }
+            finally { File.Delete(copy); }
         }
 
         private static string ReadRequest(NetworkStream s)

@@ -161,6 +161,17 @@ namespace Tests
             Assert.All(Column(grid, "Goods_ZHL"), s => Assert.EndsWith("%", s));
         }
 
+        // 未登录就查淘词：webBrowser1 的页面没有 cookie，照样提示并复原按钮，工作线程不带着异常结束进程
+        [Fact]
+        public void TaoCiBeforeSignInTellsTheUser()
+        {
+            WebBrowser wb = Get<WebBrowser>("webBrowser1");
+            wb.Navigate("http://nocookie.example/");
+            Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            Get<TextBox>("txtGjc").Text = "连衣裙";
+            Assert.Equal("页面与软件帐号不能同时登录!", FormDriver.Answer(() => Run("btnCx", "查  询"))[0]);
+        }
+
         // G1：一键式按 + 分开的各词查询，勾了"加类目热词"再加上用户类目的热词（它们没有宝贝数量）
         [Fact]
         public void OneClickQueryJoinsEachKeywordAndTheCategoryWords()

@@ -96,12 +96,12 @@ namespace RalleMex
                         }
                     }
                 }
-                // Cookies come from the embedded browser's current page, so the request runs in
-                // the user's logged-in session, and that page must already be loaded.
-                string CookieCookieString = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
                 string html = "";
                 try
                 {
+                    // Cookies come from the embedded browser's current page, so the request runs in
+                    // the user's logged-in session, and that page must already be loaded.
+                    string CookieCookieString = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
                     html = this.GetHtml_POST(MF_Url, CookieCookieString, System.Text.Encoding.UTF8);
                 }
                 catch//页面与软件帐号不能同时登录!

@@ -355,12 +355,12 @@ namespace RalleMex
                     url = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + star + "/r2:" + end1 + "/f0:" + end1 + "/tfix:200/tid:1/dfix:1/query:" + juzi + "?31278-254597-376153";
                 }
             }
-            // This takes the cookies of the page currently loaded in webBrowser1, so the request
-            // runs under the browser's logged-in session.
-            string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
             string strHtml = "";
             try
             {
+                // This takes the cookies of the page currently loaded in webBrowser1, so the request
+                // runs under the browser's logged-in session.
+                string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
                 strHtml = GetHtml_POST(url, cookies, Encoding.UTF8);
                 // An empty body is read as the account's edition lacking access to this query.
                 if (strHtml == "")

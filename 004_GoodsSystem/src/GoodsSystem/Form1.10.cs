@@ -126,10 +126,10 @@ namespace GoodsSystem
                             }
                             else
                             {
+                                MessageBox.Show("您的帐号授权已到期，请联系企业QQ 12345678 找客服购买授权！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 paZTC.Visible = true;
                                 loginMfWeb.Navigate("http://mofang.taobao.com/s");
                                 loginweb.Navigate("https://login.taobao.com/member/login.jhtml?redirectURL=http%3A%2F%2Fmember1.taobao.com%2Fmember%2Fyahoo_subway_entry.htm%3Fsign_subuser%3D1");
-                                MessageBox.Show("您的帐号授权已到期，请联系企业QQ 12345678 找客服购买授权！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 Application.Exit();
                                 lbCustInfo.Text = "您的帐号授权已到期，请联系企业QQ 12345678 找客服购买授权！";
                                 lbDlzt.Text = "未登录";
@@ -138,20 +138,20 @@ namespace GoodsSystem
                     }
                     else if (type == 2)
                     {
+                        MessageBox.Show("您的帐号已被暂停使用，请及时与我们客服联系 企业QQ 12345678", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         paZTC.Visible = true;
                         loginMfWeb.Navigate("http://mofang.taobao.com/s");
                         loginweb.Navigate("https://login.taobao.com/member/login.jhtml?redirectURL=http%3A%2F%2Fmember1.taobao.com%2Fmember%2Fyahoo_subway_entry.htm%3Fsign_subuser%3D1");
-                        MessageBox.Show("您的帐号已被暂停使用，请及时与我们客服联系 企业QQ 12345678", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         Application.Exit();
                         lbCustInfo.Text = "您的帐号已被暂停使用，请及时与我们客服联系 企业QQ 12345678";
                         lbDlzt.Text = "未登录";
                     }
                     else
                     {
+                        MessageBox.Show("您的帐号不存在");
                         paZTC.Visible = true;
                         loginMfWeb.Navigate("http://mofang.taobao.com/s");
                         loginweb.Navigate("https://login.taobao.com/member/login.jhtml?redirectURL=http%3A%2F%2Fmember1.taobao.com%2Fmember%2Fyahoo_subway_entry.htm%3Fsign_subuser%3D1");
-                        MessageBox.Show("您的帐号不存在");
                         Application.Exit();
                         lbCustInfo.Text = "您的帐号不存在";
                         lbDlzt.Text = "未登录";
@@ -159,10 +159,10 @@ namespace GoodsSystem
                 }
                 else
                 {
+                    MessageBox.Show("您的账户信息无法获取，请检查您的网络...");
                     paZTC.Visible = true;
                     loginMfWeb.Navigate("http://mofang.taobao.com/s");
                     loginweb.Navigate("https://login.taobao.com/member/login.jhtml?redirectURL=http%3A%2F%2Fmember1.taobao.com%2Fmember%2Fyahoo_subway_entry.htm%3Fsign_subuser%3D1");
-                    MessageBox.Show("您的账户信息无法获取，请检查您的网络...");
                     Application.Exit();
                     lbCustInfo.Text = "您的账户信息无法获取，请检查您的网络";
                     lbDlzt.Text = "未登录";

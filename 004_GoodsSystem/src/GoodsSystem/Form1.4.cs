@@ -92,12 +92,12 @@ namespace GoodsSystem
                     }
                 }
 
-                // The request reuses the cookies of the embedded browser's current page, so it
-                // carries whatever session that page holds.
-                string AllCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);//获取网站cookie
                 string Mf_HTML = "";
                 try
                 {
+                    // The request reuses the cookies of the embedded browser's current page, so it
+                    // carries whatever session that page holds.
+                    string AllCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);//获取网站cookie
                     //获取网址源码
                     Mf_HTML = HtmlHelper.GetHtml(Mf_URL, true, AllCookie);
                 }

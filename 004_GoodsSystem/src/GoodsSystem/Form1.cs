@@ -256,13 +256,13 @@ namespace GoodsSystem
                     path = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + r1 + "/r2:" + r2 + "/f0:" + r2 + "/tfix:200/tid:1/dfix:1/query:" + txtgjc + "?27648-254597-375314";
                 }
             }
-            // Requests reuse webBrowser1's session cookies, so the user must be logged in there
-            // first.
-            string strcookies = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url,true);
             string temhtml = "";
 
             try
             {
+                // Requests reuse webBrowser1's session cookies, so the user must be logged in there
+                // first.
+                string strcookies = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url,true);
                 temhtml = ClassLibrary.HtmlHelper.GetHtml(path, true, strcookies);
                 // An empty body is taken to mean the account lacks the required subscription.
                 // Parsing still runs below and produces an empty table.
