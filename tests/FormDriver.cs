@@ -31,6 +31,18 @@ namespace Tests
             return f;
         }
 
+        /// <summary>Lets the form work (page loads, worker results) until the condition holds, at most a minute.</summary>
+        public static void Pump(Func<bool> until)
+        {
+            System.Diagnostics.Stopwatch w = System.Diagnostics.Stopwatch.StartNew();
+            while (!until() && w.Elapsed.TotalSeconds < 60)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Xunit.Assert.True(until());
+        }
+
         public static T Get<T>(this Form1 f, string name)
         {
             return (T)typeof(Form1).GetField(name, Any).GetValue(f);

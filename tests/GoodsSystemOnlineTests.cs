@@ -43,17 +43,6 @@ namespace Tests
             return (string)typeof(Form1).Assembly.GetType("PELDEREN.PubData").GetField(field).GetValue(null);
         }
 
-        private static void Pump(Func<bool> until)
-        {
-            Stopwatch w = Stopwatch.StartNew();
-            while (!until() && w.Elapsed.TotalSeconds < 30)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(until());
-        }
-
         private static object[] Col(DataGridView g, string column)
         {
             return g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[column].Value).ToArray();
@@ -82,7 +71,7 @@ namespace Tests
             WebBrowser loginweb = f.Get<WebBrowser>("loginweb");
             loginweb.DocumentCompleted -= (WebBrowserDocumentCompletedEventHandler)Delegate.CreateDelegate(typeof(WebBrowserDocumentCompletedEventHandler), f, "loginweb_DocumentCompleted");
             f.Press("btnMfBzb");
-            Pump(() => Convert.ToString(loginweb.Url).StartsWith("http://subway.simba.taobao.com/home.htm?") && loginweb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Pump(() => Convert.ToString(loginweb.Url).StartsWith("http://subway.simba.taobao.com/home.htm?") && loginweb.ReadyState == WebBrowserReadyState.Complete);
             Assert.Equal("s", f.MfDLType);
         }
 
@@ -108,7 +97,7 @@ namespace Tests
                 };
                 t.Start();
                 f.Press("btnMfZyb");
-                Pump(() => f.IsDisposed);
+                FormDriver.Pump(() => f.IsDisposed);
             }
             Assert.Equal(new[] { "您的账户信息无法获取，请检查您的网络..." }, said);   // 一次拒绝、一个提示，确认后退出
             Assert.Equal("p", seen[0]);
@@ -126,7 +115,7 @@ namespace Tests
             f.Get<ComboBox>("ComTaoci").SelectedItem = "昨天";
             f.Press("btnCx");
             Assert.Equal("停 止", f.Get<Button>("btnCx").Text);
-            Pump(() => f.Get<Button>("btnCx").Text == "查  询");
+            FormDriver.Pump(() => f.Get<Button>("btnCx").Text == "查  询");
             DataGridView g = f.Get<DataGridView>("dtTaoCi");
             Assert.Equal(10, Col(g, "gjc").Length);
             Assert.Equal("连衣裙", Col(g, "gjc")[0]);
@@ -141,9 +130,9 @@ namespace Tests
         {
             WebBrowser wb = f.Get<WebBrowser>("webBrowser1");
             wb.Navigate("http://nocookie.example/");
-            Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
             f.Get<TextBox>("txtGjc").Text = "连衣裙";
-            List<string> said = FormDriver.Answer(() => { f.Press("btnCx"); Pump(() => f.Get<Button>("btnCx").Text == "查  询"); });
+            List<string> said = FormDriver.Answer(() => { f.Press("btnCx"); FormDriver.Pump(() => f.Get<Button>("btnCx").Text == "查  询"); });
             Assert.Equal("页面与软件帐号不能同时登录!", said[0]);
         }
 
@@ -159,7 +148,7 @@ namespace Tests
             f.Get<ComboBox>("cbMoFang").SelectedItem = "最近7天";
             f.Press("btnCxMofang");
             Assert.Equal("50012033", f.QjCid);
-            Pump(() => f.Get<Button>("btnCxMofang").Text == "查  询");
+            FormDriver.Pump(() => f.Get<Button>("btnCxMofang").Text == "查  询");
             DataGridView g = f.Get<DataGridView>("dvMofang");
             object[] words = Col(g, "mfGjc");
             Assert.Equal(20, words.Length);
@@ -178,7 +167,7 @@ namespace Tests
             DataGridView g = f.Get<DataGridView>("dvYzs");
             f.Get<TextBox>("txtYzsGjc").Text = "连衣裙+帆布鞋";
             f.Press("btnYzsCx");
-            Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
+            FormDriver.Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
             object[] words = Col(g, "yzsGjc");
             Assert.Contains("连衣裙", words);
             Assert.Contains("帆布鞋", words);
@@ -189,7 +178,7 @@ namespace Tests
             AssertRanked(g, "yzsXh", "zysZtc", "yzsJq");
             f.Get<CheckBox>("ckTandF").Checked = true;
             f.Press("btnYzsCx");
-            Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
+            FormDriver.Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
             object[] more = Col(g, "yzsGjc");
             Assert.Equal(more.Distinct(), more);
             Assert.Subset(new HashSet<object>(more), new HashSet<object>(words));
@@ -203,7 +192,7 @@ namespace Tests
             SignIn();
             f.Get<RichTextBox>("rtbZTC").Text = "连衣裙\n\n帆布鞋";
             f.Press("btnZTC_TQ");
-            Pump(() => f.Get<Button>("btnZTC_TQ").Text == "查  询");
+            FormDriver.Pump(() => f.Get<Button>("btnZTC_TQ").Text == "查  询");
             Assert.Matches("^[0-9a-f]{8}$", Pub("TaobaoToken"));
             Assert.Matches("^[0-9]+$", Pub("TaobaoCampId"));
             DataGridView g = f.Get<DataGridView>("dtZTC");

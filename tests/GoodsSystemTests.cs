@@ -42,17 +42,6 @@ namespace Tests
             return g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[column].Value).ToArray();
         }
 
-        private static void Pump(Func<bool> until)
-        {
-            Stopwatch w = Stopwatch.StartNew();
-            while (!until() && w.Elapsed.TotalSeconds < 30)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(until());
-        }
-
         /// <summary>columns 为 "名[:类型]" 的逗号串，cells 逐行排开</summary>
         private static DataTable Table(string columns, params object[] cells)
         {
@@ -247,7 +236,7 @@ namespace Tests
                 for (int i = 0; i < 2; i++)
                 {
                     f.Press("btnExtract");
-                    Pump(() => extract.Text == "提取关键词");
+                    FormDriver.Pump(() => extract.Text == "提取关键词");
                 }
             }
             finally { SynchronizationContext.SetSynchronizationContext(runner); }
@@ -454,9 +443,9 @@ namespace Tests
                 Action<WebBrowser, string> go = (b, url) =>
                 {
                     if (url != null) b.Navigate(url);
-                    Pump(() => b.Url != null && b.Url.ToString().StartsWith(url ?? "http://subway.simba.taobao.com/home.htm?") && b.ReadyState == WebBrowserReadyState.Complete);
+                    FormDriver.Pump(() => b.Url != null && b.Url.ToString().StartsWith(url ?? "http://subway.simba.taobao.com/home.htm?") && b.ReadyState == WebBrowserReadyState.Complete);
                 };
-                Pump(() => new[] { "loginweb", "loginMfWeb", "webBrowser1", "webBrowser2" }.All(n => g.Get<WebBrowser>(n).ReadyState == WebBrowserReadyState.Complete && g.Get<WebBrowser>(n).Url != null));
+                FormDriver.Pump(() => new[] { "loginweb", "loginMfWeb", "webBrowser1", "webBrowser2" }.All(n => g.Get<WebBrowser>(n).ReadyState == WebBrowserReadyState.Complete && g.Get<WebBrowser>(n).Url != null));
                 g.Get<TextBox>("txtYzsGjc").Text = "连衣裙";
                 Assert.Equal(new[] { "请先登录!" }, FormDriver.Answer(() => g.Press("btnYzsCx")));
                 Assert.Equal(0, g.Get<TabControl>("tbGjcSX").SelectedIndex);
@@ -466,11 +455,11 @@ namespace Tests
                 // 只有魔方页（直通车页已离开）
                 go(loginweb, "about:blank");
                 Assert.Empty(FormDriver.Answer(() => g.Press("btnYzsCx")));
-                Pump(() => query.Text == "查  询");
+                FormDriver.Pump(() => query.Text == "查  询");
                 Assert.Contains("连衣裙", Col(g.Get<DataGridView>("dvYzs"), "yzsGjc"));
                 g.Get<ComboBox>("cbMoFang").SelectedItem = "昨天";
                 g.Press("btnCxMofang");
-                Pump(() => g.Get<Button>("btnCxMofang").Text == "查  询");
+                FormDriver.Pump(() => g.Get<Button>("btnCxMofang").Text == "查  询");
                 DataTable mf = Yzs().Clone();
                 g.Call("YzsMf", mf);
                 Assert.NotEmpty(Col(g.Get<DataGridView>("dvMofang"), "mfZtc"));

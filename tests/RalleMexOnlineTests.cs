@@ -36,7 +36,7 @@ namespace Tests
             SynchronizationContext.SetSynchronizationContext(ui);
             form = new Form1();
             form.Show();
-            Pump(() => Get<WebBrowser>("webBrowser1").ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Pump(() => Get<WebBrowser>("webBrowser1").ReadyState == WebBrowserReadyState.Complete);
         }
 
         public void Dispose()
@@ -56,17 +56,6 @@ namespace Tests
             return (string)typeof(Form1).Assembly.GetType("PELDEREN.PubData").GetField(name).GetValue(null);
         }
 
-        private void Pump(Func<bool> until)
-        {
-            Stopwatch w = Stopwatch.StartNew();
-            while (!until() && w.Elapsed.TotalSeconds < 60)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(until());
-        }
-
         /// <summary>切到按钮所在的页，按下</summary>
         private Button Press(string button)
         {
@@ -84,7 +73,7 @@ namespace Tests
         {
             Button b = Press(button);
             Assert.Equal("停 止", b.Text);
-            Pump(() => b.Text == idle);
+            FormDriver.Pump(() => b.Text == idle);
         }
 
         /// <summary>结果表绑定的表里的一列</summary>
@@ -100,7 +89,7 @@ namespace Tests
         {
             Press("btnMfZyb");
             WebBrowser loginweb = Get<WebBrowser>("loginweb");
-            Pump(() => Get<ComboBox>("fLm").Items.Count > 0 && loginweb.ReadyState == WebBrowserReadyState.Complete && loginweb.Url.ToString().Contains("/home.htm?"));
+            FormDriver.Pump(() => Get<ComboBox>("fLm").Items.Count > 0 && loginweb.ReadyState == WebBrowserReadyState.Complete && loginweb.Url.ToString().Contains("/home.htm?"));
             Assert.Equal("p", form.MfDLType);
             Assert.Contains("cid: '" + Pub("MFCID") + "'", Get<WebBrowser>("loginMfWeb").Document.Body.InnerHtml);
         }
@@ -167,7 +156,7 @@ namespace Tests
         {
             WebBrowser wb = Get<WebBrowser>("webBrowser1");
             wb.Navigate("http://nocookie.example/");
-            Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
             Get<TextBox>("txtGjc").Text = "连衣裙";
             Assert.Equal("页面与软件帐号不能同时登录!", FormDriver.Answer(() => Run("btnCx", "查  询"))[0]);
         }
@@ -208,7 +197,7 @@ namespace Tests
         public void CrawlFillsTheFourEngineGridsBeyondTheFirstBatch()
         {
             Extract("连衣裙", "2");
-            Pump(() => Get<Button>("btnExtract").Text == "提取关键词");
+            FormDriver.Pump(() => Get<Button>("btnExtract").Text == "提取关键词");
             string[] grids = { "dataGvTaobao", "dataGVbaidu", "dataGVSouGou", "dataGVSOso" };
             string[] links = { "http://search1.taobao.com/browse/search_auction.htm?at_topsearch=1&q=", "http://www.baidu.com/s?wd=", "http://www.sogou.com/web?query=", "http://www.soso.com/q?pid=s.idx&w=" };
             for (int g = 0; g < 4; g++)
@@ -227,10 +216,10 @@ namespace Tests
             bool? cancelled = null;
             Get<BackgroundWorker>("backgroundWorker1").RunWorkerCompleted += (o, e) => cancelled = e.Cancelled;
             Extract("连衣裙", "5", false);
-            Pump(() => Get<RadGridView>("dataGvTaobao").Rows.Count > 0);
+            FormDriver.Pump(() => Get<RadGridView>("dataGvTaobao").Rows.Count > 0);
             Press("btnCancle");
             Assert.Equal("提取关键词", Get<Button>("btnExtract").Text);
-            Pump(() => cancelled != null);
+            FormDriver.Pump(() => cancelled != null);
             Assert.True(cancelled);
         }
 
@@ -239,7 +228,7 @@ namespace Tests
         public void CrawlExportsKeywordsAndKeywordLinks()
         {
             Extract("手机壳", "1");
-            Pump(() => Get<Button>("btnExtract").Text == "提取关键词");
+            FormDriver.Pump(() => Get<Button>("btnExtract").Text == "提取关键词");
             DataTable keyUrl = Get<DataTable>("dtKeyUrl");
             string txt = Path.Combine(dir, "k.txt"), csv = Path.Combine(dir, "k.csv");
             File.Delete(txt);
@@ -255,12 +244,12 @@ namespace Tests
         public void DoubleClickOpensTheLinkInTheBrowser()
         {
             Extract("手机壳", "1");
-            Pump(() => Get<Button>("btnExtract").Text == "提取关键词");
+            FormDriver.Pump(() => Get<Button>("btnExtract").Text == "提取关键词");
             string log = Path.Combine(Environment.CurrentDirectory, "IExplore.log");
             File.Delete(log);
             RadGridView grid = Get<RadGridView>("dataGVbaidu");
             typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 0) });
-            Pump(() => File.Exists(log) && new FileInfo(log).Length > 0);
+            FormDriver.Pump(() => File.Exists(log) && new FileInfo(log).Length > 0);
             Assert.Equal(new[] { (string)grid.Rows[0].Cells[1].Value }, File.ReadAllLines(log));
         }
     }

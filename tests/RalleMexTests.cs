@@ -86,17 +86,6 @@ namespace Tests
             Get<Button>(name).PerformClick();
         }
 
-        private static void Pump(Func<bool> until)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!until() && watch.Elapsed.TotalSeconds < 30)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(until());
-        }
-
         /// <summary>
         /// 网站的代替：本测试里每个 HTTP 请求（程序与浏览器替身的）都由这个假代理答 reply，带一个 Cookie；返回记下的请求行
         /// </summary>
@@ -133,7 +122,7 @@ namespace Tests
         {
             Assert.True(Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE") == "webkit", "the browser engine stand-in needs MONO_BROWSER_ENGINE=webkit");
             web.Navigate(url);
-            Pump(() => web.Url != null && web.Url.ToString() == url && web.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Pump(() => web.Url != null && web.Url.ToString() == url && web.ReadyState == WebBrowserReadyState.Complete);
         }
 
         private string[] Saved(string name)
@@ -450,7 +439,7 @@ namespace Tests
             for (int run = 0; run < 2; run++)
             {
                 Click("btnExtract");
-                Pump(() => extract.Text == "提取关键词");
+                FormDriver.Pump(() => extract.Text == "提取关键词");
             }
             BackgroundWorker worker = Get<BackgroundWorker>("backgroundWorker1");
             Assert.Single(((Delegate)typeof(BackgroundWorker).GetField("RunWorkerCompleted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(worker)).GetInvocationList());
@@ -469,7 +458,7 @@ namespace Tests
                 RadGridView grid = Get<RadGridView>(grids[i]);
                 Call("BindDataSome", Table("关键词,链接", new object[] { "鞋", "http://s.taobao.com/search?q=" + i }), grid);
                 typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
-                Pump(() => File.Exists(log) && File.ReadAllLines(log).Length == i + 1);
+                FormDriver.Pump(() => File.Exists(log) && File.ReadAllLines(log).Length == i + 1);
             }
             Assert.Equal(grids.Select((g, i) => "http://s.taobao.com/search?q=" + i), File.ReadAllLines(log));
         }

@@ -42,17 +42,6 @@ namespace Tests
             return f.Get<DataGridView>(grid).Rows.Cast<DataGridViewRow>().Select(r => new[] { (string)r.Cells[0].Value, (string)r.Cells[1].Value }).ToArray();
         }
 
-        private void Pump(Func<bool> until)
-        {
-            Stopwatch w = Stopwatch.StartNew();
-            while (!until() && w.Elapsed.TotalSeconds < 60)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(until());
-        }
-
         // 后台任务完成时回到界面线程，与程序在 Application.Run 下一样
         private void Start()
         {
@@ -68,7 +57,7 @@ namespace Tests
                 f.Get<CheckBox>(ck).Checked = engines.Contains(ck);
             Start();
             Assert.Equal("正在提取...", f.Get<Button>("btnExtract").Text);
-            Pump(() => !f.Get<BackgroundWorker>("backgroundWorker1").IsBusy);
+            FormDriver.Pump(() => !f.Get<BackgroundWorker>("backgroundWorker1").IsBusy);
             Application.DoEvents();
         }
 
@@ -104,10 +93,10 @@ namespace Tests
             f.Get<CheckBox>("taobaoCk").Checked = true;
             Start();
             DataGridView grid = f.Get<DataGridView>("dataGvTaobao");
-            Pump(() => grid.Rows.Count > 0);
+            FormDriver.Pump(() => grid.Rows.Count > 0);
             f.Press("btnCancle");
             Assert.Equal("提取关键词", f.Get<Button>("btnExtract").Text);
-            Pump(() => cancelled != null);
+            FormDriver.Pump(() => cancelled != null);
             Assert.True(cancelled);
         }
 
