@@ -15,8 +15,6 @@ namespace RalleMex
     /// </summary>
     public partial class Form1 : RadForm
     {
-        private delegate void MySetData(DataTable dt);
-
         #region 窗体初始化事件
 
         private void Form1_Load(object sender, EventArgs e)
@@ -54,15 +52,15 @@ namespace RalleMex
         {
             WebBrowser web = (WebBrowser)sender;
             string strURL = web.Url.ToString();
-            if (strURL.IndexOf("http://mofang.taobao.com/s/") > -1)
-            {
-                MfDLType = "s";
-            }
             if (strURL.IndexOf("http://mofang.taobao.com/p/") > -1)
             {
                 MfDLType = "p";
             }
-            else if (strURL.IndexOf("http://mofang.taobao.com/s/") < 0)
+            else if (strURL.IndexOf("http://mofang.taobao.com/s/") > -1)
+            {
+                MfDLType = "s";
+            }
+            else
             {
                 return;
             }
@@ -200,7 +198,7 @@ namespace RalleMex
                     // 绑定的是副本：下一个词的行还要加进 dtJQ
                     if (this.InvokeRequired)
                     {
-                        this.Invoke(new MySetData(SetData), dtJQ.Copy());
+                        this.Invoke(new MySetTaoCiData(SetData), dtJQ.Copy());
                     }
                 }
                 catch
