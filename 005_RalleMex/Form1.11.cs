@@ -212,13 +212,14 @@ namespace RalleMex
         }
 
         /// <summary>
-        /// 重新编序列，逐鹿推荐指数 = 市场平均价名次 − 序列（平均价为 0 的行共用第一个这样的行的名次）
+        /// 序列按搜索量从高到低重编，逐鹿推荐指数 = 市场平均价名次 − 序列（平均价为 0 的行共用第一个这样的行的名次）
         /// </summary>
         private void SetData(DataTable dt)
         {
-            for (int i = 0; i < dt.Rows.Count; i++)
+            DataRow[] drs = dt.Select("1=1", "ZtcSSL DESC");
+            for (int i = 0; i < drs.Length; i++)
             {
-                dt.Rows[i]["ZtcXh"] = (i + 1).ToString();
+                drs[i]["ZtcXh"] = (i + 1).ToString();
             }
             DataRow[] drs1 = dt.Select("1=1", "ZTCSc DESC");
             int PxJl = 0;

@@ -94,7 +94,7 @@ namespace Tests
             Assert.Contains("cid: '" + Pub("MFCID") + "'", Get<WebBrowser>("loginMfWeb").Document.Body.InnerHtml);
         }
 
-        // A0：rtbZTC 每行一个词，token 与推广计划 id 取自直通车首页；序列 1..n，逐鹿推荐指数 = 平均价名次 − 序列
+        // A0：rtbZTC 每行一个词，token 与推广计划 id 取自直通车首页；序列按搜索量排 1..n，逐鹿推荐指数 = 平均价名次 − 序列
         [Fact]
         public void ZtcFillsRelatedWordsWithBidsAndRank()
         {
@@ -109,10 +109,13 @@ namespace Tests
             Assert.Equal(20, words.Length);
             Assert.Contains("连衣裙", words);
             Assert.Contains("T恤", words);
-            Assert.Equal(Enumerable.Range(1, 20).Select(i => i.ToString()), Column(grid, "ZtcXh"));
             Assert.All(Column(grid, "ZtcSSL"), s => Assert.True(int.Parse(s) > 0));
+            int[] xh = Column(grid, "ZtcXh").Select(int.Parse).ToArray();
+            int[] ssl = Column(grid, "ZtcSSL").Select(int.Parse).ToArray();
+            Assert.Equal(Enumerable.Range(1, 20), xh.OrderBy(x => x));
+            Assert.Equal(ssl.OrderByDescending(v => v), Enumerable.Range(1, 20).Select(x => ssl[Array.IndexOf(xh, x)]));
             double[] price = Column(grid, "ZTCSc").Select(double.Parse).ToArray();
-            int[] rank = Column(grid, "ZtcJq").Select((s, i) => (int)double.Parse(s) + i + 1).ToArray();
+            int[] rank = Column(grid, "ZtcJq").Select((s, i) => (int)double.Parse(s) + xh[i]).ToArray();
             Assert.Equal(Enumerable.Range(1, 20), rank.OrderBy(r => r));
             Assert.Equal(price.OrderByDescending(p => p), Enumerable.Range(1, 20).Select(r => price[Array.IndexOf(rank, r)]));
         }
