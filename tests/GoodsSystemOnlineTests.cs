@@ -75,18 +75,13 @@ namespace Tests
             Assert.Equal("s", f.MfDLType);
         }
 
-        // 选数据魔方专业版：魔方页面给出类目号与用户类目，loginweb 转到直通车首页，许可服务拒绝，提示后程序退出
-        [Fact]
-        public void EditionSignInEndsAtTheLicenceRefusal()
+        // 选版本登录，每个提示框一出现就确认（提示框开着时浏览器照样载入页面），直到程序退出；返回各提示
+        private List<string> SignInUntilExit(string edition)
         {
             List<string> said = new List<string>();
-            string[] seen = null;
-            // 记下魔方页面第一次载入完成时登录所得（之后拒绝的处理又把 loginMfWeb 送回标准版页面）
-            f.Get<WebBrowser>("loginMfWeb").DocumentCompleted += (o, e) => seen = seen ?? new[] { f.MfDLType, Pub("MFCID") }.Concat(f.Get<ComboBox>("fLm").Items.Cast<string>()).ToArray();
             FieldInfo text = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 20 })
             {
-                // 每个提示框一出现就确认（提示框开着时浏览器照样载入页面）
                 t.Tick += delegate
                 {
                     foreach (Form d in Application.OpenForms.Cast<Form>().Where(d => d.Modal && d.Visible && d.DialogResult == DialogResult.None).ToList())
@@ -96,14 +91,33 @@ namespace Tests
                     }
                 };
                 t.Start();
-                f.Press("btnMfZyb");
+                f.Press(edition);
                 FormDriver.Pump(() => f.IsDisposed);
             }
-            Assert.Equal(new[] { "您的账户信息无法获取，请检查您的网络..." }, said);   // 一次拒绝、一个提示，确认后退出
+            return said;
+        }
+
+        // 选数据魔方专业版：魔方页面给出类目号与用户类目，loginweb 转到直通车首页，许可服务拒绝，提示后程序退出
+        [Fact]
+        public void EditionSignInEndsAtTheLicenceRefusal()
+        {
+            string[] seen = null;
+            // 记下魔方页面第一次载入完成时登录所得（之后拒绝的处理又把 loginMfWeb 送回标准版页面）
+            f.Get<WebBrowser>("loginMfWeb").DocumentCompleted += (o, e) => seen = seen ?? new[] { f.MfDLType, Pub("MFCID") }.Concat(f.Get<ComboBox>("fLm").Items.Cast<string>()).ToArray();
+            Assert.Equal(new[] { "您的账户信息无法获取，请检查您的网络..." }, SignInUntilExit("btnMfZyb"));   // 一次拒绝、一个提示，确认后退出
             Assert.Equal("p", seen[0]);
             Assert.Contains(seen[1], Cats("FLm.xml").Select(c => c.Split('-').Last()));
             Assert.Equal(Cats("FLm.xml"), seen.Skip(2));
             Assert.Equal("您的账户信息无法获取，请检查您的网络", f.Get<Label>("lbCustInfo").Text);
+        }
+
+        // 许可服务连不上（地址设置指向替身没有的页面）：同样是取不到账户信息，提示后程序退出，不留下登录后的界面
+        [Fact]
+        public void UnreachableLicenceServiceEndsTheProgramToo()
+        {
+            SettingsBase settings = (SettingsBase)typeof(Form1).Assembly.GetType("GoodsSystem.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["GoodsSystem_localWebService_Service"] = "http://ws.goodssystem.local/Missing.asmx";
+            Assert.Equal(new[] { "您的账户信息无法获取，请检查您的网络..." }, SignInUntilExit("btnMfBzb"));
         }
 
         // 淘词：魔方 1022 报表，所查词排第一，序号依次，逐鹿推荐指数按直通车价排名

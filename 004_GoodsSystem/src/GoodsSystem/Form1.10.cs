@@ -96,12 +96,17 @@ namespace GoodsSystem
                 int i2 = html.IndexOf(needStr2);
                 int curLength = i2 - (i + 12);
 
-                String sub = html.Substring(i + 12, curLength).Trim();
-                int k = sub.IndexOf('"');
-                sub = sub.Substring(0, k);
+                string[] Custinfo = new string[0];
+                try
+                {
+                    String sub = html.Substring(i + 12, curLength).Trim();
+                    int k = sub.IndexOf('"');
+                    sub = sub.Substring(0, k);
 
-                GoodsSystem.localWebService.Service lSer = new GoodsSystem.localWebService.Service();
-                string[] Custinfo = lSer.GetCustInfo(sub);
+                    GoodsSystem.localWebService.Service lSer = new GoodsSystem.localWebService.Service();
+                    Custinfo = lSer.GetCustInfo(sub);
+                }
+                catch { }
                 if (Custinfo.Length > 0)
                 {
                     int type = YingLuo.Common.ConvertHelper.GetInteger(Custinfo[6]);
