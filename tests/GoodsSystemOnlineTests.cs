@@ -199,11 +199,13 @@ namespace Tests
             Assert.Contains("", Col(g, "yzsBbsl"));   // 类目词的报表没有宝贝数
         }
 
-        // 直通车相关词：token 与推广计划号取自 loginweb 的直通车首页，每行关键词各取一批相关词，合表后排序号与推荐指数
+        // 直通车相关词：token 与推广计划号取自 loginweb 的直通车首页，每行关键词各取一批相关词，合表后排序号与推荐指数；
+        // 先前的提示框（空表导出）关掉后，直通车首页仍在
         [Fact]
         public void ZtcRelatedWordsUseTheSubwayPageToken()
         {
             SignIn();
+            Assert.Equal(new[] { "筛选结果为空！" }, FormDriver.Answer(() => f.Press("btnZtc_DC")));
             f.Get<RichTextBox>("rtbZTC").Text = "连衣裙\n\n帆布鞋";
             f.Press("btnZTC_TQ");
             FormDriver.Pump(() => f.Get<Button>("btnZTC_TQ").Text == "查  询");

@@ -7,6 +7,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -21,6 +22,8 @@ namespace Mono.WebKit
     {
         private const uint INTERNET_COOKIE_HTTPONLY = 0x2000;
         private Document document;
+        private bool loading;
+        private IntPtr handle;
         private int serial;
 
         // The store built beside this assembly; the programs reach the same loaded library as
@@ -54,7 +57,7 @@ namespace Mono.WebKit
         public event StatusChangedEventHandler StatusChanged;
 
         // Called by the control as it is built, shown, hidden, sized, focused and disposed.
-        public bool Load(IntPtr handle, int width, int height) { return true; }
+        public bool Load(IntPtr handle, int width, int height) { this.handle = handle; return true; }
         public void Activate() { }
         public void Deactivate() { }
         public void Resize(int width, int height) { }
@@ -76,6 +79,7 @@ namespace Mono.WebKit
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) uri = new Uri("http://" + url);
             int id = ++serial;
             SynchronizationContext ui = SynchronizationContext.Current ?? new SynchronizationContext();
+            loading = true;
             LoadStarted?.Invoke(this, new LoadStartedEventArgs(uri.AbsoluteUri, null));
             ThreadPool.QueueUserWorkItem(delegate
             {
@@ -83,6 +87,7 @@ namespace Mono.WebKit
                 ui.Post(delegate
                 {
                     if (id != serial) return;
+                    loading = false;
                     document = doc;
                     LoadCommited?.Invoke(this, new LoadCommitedEventArgs(doc.Url));
                     LoadFinished?.Invoke(this, new LoadFinishedEventArgs(doc.Url));
@@ -102,6 +107,7 @@ namespace Mono.WebKit
                     bool plain = uri.Scheme == Uri.UriSchemeHttps && WebRequest.DefaultWebProxy?.IsBypassed(uri) == false;
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(plain ? new UriBuilder(uri) { Scheme = "http", Port = uri.IsDefaultPort ? -1 : uri.Port }.Uri : uri);
                     request.AllowAutoRedirect = false;
+                    request.KeepAlive = false;   // a new connection to the proxy each time: a kept one may be closed under the next request
                     request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                     request.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)";
                     string cookie = GetCookies(uri.AbsoluteUri, INTERNET_COOKIE_HTTPONLY);
@@ -151,10 +157,19 @@ namespace Mono.WebKit
         public void Go(int index, bool relative) { throw new NotSupportedException(); }
         public void Go(string url, LoadFlags flags) { throw new NotSupportedException(); }
         public void Home() { throw new NotSupportedException(); }
-        // Mono refreshes every browser when a modal dialog disables the form; with nothing drawn
-        // there is nothing to refresh.
-        public void Reload() { }
-        public void Reload(ReloadOption option) { }
+        // Mono's WebBrowser drops its document whenever it is refreshed, and it is refreshed at each
+        // change of Enabled: when a modal dialog disables the form and when the dialog closes. It takes
+        // a document back only from a finished load, which raises DocumentCompleted and would run the
+        // page's handlers again (a licence refusal under its own dialog, the category pickers reset).
+        // A refresh on Windows raises no page events: the page shown stays, and the control is told
+        // that its document is ready again. A page still loading brings its own document.
+        public void Reload() { throw new NotSupportedException(); }
+        public void Reload(ReloadOption option)
+        {
+            System.Windows.Forms.Control control = System.Windows.Forms.Control.FromHandle(handle);
+            if (document != null && !loading && control != null)
+                typeof(System.Windows.Forms.WebBrowserBase).GetField("documentReady", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(control, true);
+        }
         public void Stop() { throw new NotSupportedException(); }
         public bool CanGoBack { get { throw new NotSupportedException(); } }
         public bool CanGoForward { get { throw new NotSupportedException(); } }
