@@ -138,47 +138,40 @@ namespace WebHosts
                     string line = ReadLine(input), h, v;
                     if (line == null) return;
                     string[] parts = line.Split(' ');
+                    if (parts.Length < 2) return;
                     var r = new Request { Method = parts[0] };
                     while (!string.IsNullOrEmpty(h = ReadLine(input)))
                         if (h.IndexOf(':') > 0) r.Headers[h.Substring(0, h.IndexOf(':')).Trim()] = h.Substring(h.IndexOf(':') + 1).Trim();
                     Reply reply;
-                    if (r.Method == "CONNECT" || parts.Length < 2)
+                    if (r.Headers.TryGetValue("Expect", out v) && v.ToLower() == "100-continue")
+                        Write(ns, Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
+                    if (r.Headers.TryGetValue("Content-Length", out v))
                     {
-                        reply = new Reply("CONNECT is not supported; send the https URL as a plain request.", "text/plain", 501);
-                        r.Host = parts.Length > 1 ? parts[1] : ""; r.Path = "";
+                        var body = new byte[int.Parse(v)];
+                        for (int n = 0, got; n < body.Length; n += got)
+                            if ((got = input.Read(body, n, body.Length - n)) <= 0) break;
+                        r.Body = Encoding.UTF8.GetString(body);
+                    }
+                    string t = parts[1];
+                    int p = t.IndexOf("://");
+                    if (p > 0)
+                    {
+                        t = t.Substring(p + 3);
+                        int s = t.IndexOf('/');
+                        r.Host = s < 0 ? t : t.Substring(0, s);
+                        t = s < 0 ? "/" : t.Substring(s);
                     }
                     else
-                    {
-                        if (r.Headers.TryGetValue("Expect", out v) && v.ToLower() == "100-continue")
-                            Write(ns, Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
-                        if (r.Headers.TryGetValue("Content-Length", out v))
-                        {
-                            var body = new byte[int.Parse(v)];
-                            for (int n = 0, got; n < body.Length; n += got)
-                                if ((got = input.Read(body, n, body.Length - n)) <= 0) break;
-                            r.Body = Encoding.UTF8.GetString(body);
-                        }
-                        string t = parts[1];
-                        int p = t.IndexOf("://");
-                        if (p > 0)
-                        {
-                            t = t.Substring(p + 3);
-                            int s = t.IndexOf('/');
-                            r.Host = s < 0 ? t : t.Substring(0, s);
-                            t = s < 0 ? "/" : t.Substring(s);
-                        }
-                        else
-                            r.Host = r.Headers.TryGetValue("Host", out v) ? v : "";
-                        r.Host = r.Host.Split(':')[0].ToLower();
-                        int q = t.IndexOf('?');
-                        r.Path = q < 0 ? t : t.Substring(0, q);
-                        r.Query = q < 0 ? "" : t.Substring(q + 1);
-                        try { reply = Dispatch(r) ?? new Reply("No such page: " + r.Url, "text/plain", 404); }
-                        catch (Exception ex) { reply = new Reply(ex.Message, "text/plain", 500); }
-                    }
+                        r.Host = r.Headers.TryGetValue("Host", out v) ? v : "";
+                    r.Host = r.Host.Split(':')[0].ToLower();
+                    int q = t.IndexOf('?');
+                    r.Path = q < 0 ? t : t.Substring(0, q);
+                    r.Query = q < 0 ? "" : t.Substring(q + 1);
+                    try { reply = Dispatch(r) ?? new Reply("No such page: " + r.Url, "text/plain", 404); }
+                    catch (Exception ex) { reply = new Reply(ex.Message, "text/plain", 500); }
                     Console.WriteLine(r.Method + " " + r.Url + " -> " + reply.Status);
                     byte[] data = Encoding.UTF8.GetBytes(reply.Body);
-                    var head = new StringBuilder("HTTP/1.1 " + reply.Status + " " + (reply.Status == 200 ? "OK" : reply.Status == 302 ? "Found" : reply.Status == 404 ? "Not Found" : reply.Status == 501 ? "Not Implemented" : "Internal Server Error") + "\r\n");
+                    var head = new StringBuilder("HTTP/1.1 " + reply.Status + " " + (reply.Status == 200 ? "OK" : reply.Status == 302 ? "Found" : reply.Status == 404 ? "Not Found" : "Internal Server Error") + "\r\n");
                     head.Append("Content-Type: " + reply.Type + "\r\n");
                     foreach (string x in reply.Headers) head.Append(x + "\r\n");
                     // HttpWebAgent finds the body end only by this exact "Content-Length: " header.
@@ -330,7 +323,6 @@ namespace WebHosts
             try { call = XDocument.Parse(r.Body).Root.Elements().First(e => e.Name.LocalName == "Body").Elements().First(); }
             catch (Exception) { return null; }
             string m = call.Name.LocalName, result = null;
-            if (m == "HelloWorld") result = "<HelloWorldResult>Hello World</HelloWorldResult>";
             if (m == "GetVerNumer" && update) result = "<GetVerNumerResult>" + WebUtility.HtmlEncode(ConfigurationManager.AppSettings["VerNumer"] ?? "1.0.0") + "</GetVerNumerResult>";
             // The licence service knows no customer: it always answers an empty array.
             if (m == "GetCustInfo" && !update) result = "<GetCustInfoResult />";

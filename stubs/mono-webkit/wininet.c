@@ -97,7 +97,7 @@ static int path_match(const char *path, const char *cpath)
     return strncmp(path, cpath, n) == 0 && (path[n] == 0 || path[n] == '/' || cpath[n - 1] == '/');
 }
 
-/* Stores "name=value; domain=..; path=..; httponly" (name may be given apart). */
+/* Stores "name=value; domain=..; path=..; httponly" (callers pass no separate name). */
 int InternetSetCookieW(const uint16_t *url16, const uint16_t *name16, const uint16_t *data16)
 {
     char *url, *data, *host, *upath, *field, *rest, *name, *value, *domain = NULL, *path = NULL;
@@ -108,12 +108,9 @@ int InternetSetCookieW(const uint16_t *url16, const uint16_t *name16, const uint
     data = from16(data16);
     rest = data;
     field = strsep(&rest, ";");
-    if (name16) { name = from16(name16); value = strdup(trim(field)); }
-    else {
-        char *eq = strchr(field, '=');
-        if (eq) { *eq = 0; name = strdup(trim(field)); value = strdup(trim(eq + 1)); }
-        else { name = strdup(""); value = strdup(trim(field)); }
-    }
+    char *eq = strchr(field, '=');
+    if (eq) { *eq = 0; name = strdup(trim(field)); value = strdup(trim(eq + 1)); }
+    else { name = strdup(""); value = strdup(trim(field)); }
     while ((field = strsep(&rest, ";"))) {
         char *eq = strchr(field, '='), *key;
         if (eq) *eq = 0;
@@ -153,25 +150,25 @@ int InternetSetCookieW(const uint16_t *url16, const uint16_t *name16, const uint
     return 1;
 }
 
-/* Writes "n1=v1; n2=v2" for the URL. With no buffer it answers the size needed in
-   characters; no cookie gives ERROR_NO_MORE_ITEMS. HttpOnly cookies only with the flag. */
+/* Writes "n1=v1; n2=v2" for the URL (callers ask for no single name). With no buffer it answers
+   the size needed in characters; no cookie gives ERROR_NO_MORE_ITEMS. HttpOnly cookies only with
+   the flag. */
 int InternetGetCookieExW(const uint16_t *url16, const uint16_t *name16, uint16_t *buf, uint32_t *size, uint32_t flags, void *reserved)
 {
-    char *url, *host, *path, *name = name16 ? from16(name16) : NULL, *out = NULL;
+    char *url, *host, *path, *out = NULL;
     size_t len = 0, n;
-    if (!url16 || !size) { free(name); errno = ERROR_INVALID_PARAMETER; return 0; }
+    if (!url16 || !size) { errno = ERROR_INVALID_PARAMETER; return 0; }
     url = from16(url16);
-    if (!split_url(url, &host, &path)) { free(url); free(name); errno = ERROR_INVALID_PARAMETER; return 0; }
+    if (!split_url(url, &host, &path)) { free(url); errno = ERROR_INVALID_PARAMETER; return 0; }
     pthread_mutex_lock(&lock);
     for (cookie *c = jar; c; c = c->next) {
-        if (!domain_match(host, c->domain) || !path_match(path, c->path) || (c->httponly && !(flags & INTERNET_COOKIE_HTTPONLY))
-            || (name && strcmp(name, c->name))) continue;
+        if (!domain_match(host, c->domain) || !path_match(path, c->path) || (c->httponly && !(flags & INTERNET_COOKIE_HTTPONLY))) continue;
         n = strlen(c->name) + strlen(c->value) + 3;
         out = realloc(out, len + n + 1);
         len += sprintf(out + len, "%s%s%s%s", len ? "; " : "", c->name, *c->name ? "=" : "", c->value);
     }
     pthread_mutex_unlock(&lock);
-    free(url); free(host); free(path); free(name);
+    free(url); free(host); free(path);
     if (!out) { errno = ERROR_NO_MORE_ITEMS; return 0; }
     n = to16(out, NULL);
     if (!buf) { *size = n + 1; free(out); return 1; }
