@@ -136,14 +136,25 @@ namespace Tests
             Assert.Equal("页面与软件帐号不能同时登录!", said[0]);
         }
 
-        // 魔方类目词：一、二、三级类目逐级选到帆布鞋，按它的类目号查 880 报表，点击率与推荐指数由各数算出
+        // 魔方类目词：一级类目取自 FLm.xml，二、三级从 SLm.xml、TLm.xml 按父类目填入，逐级选到帆布鞋，按它的类目号查 880 报表，点击率与推荐指数由各数算出
         [Fact]
         public void CategoryHotWordsFollowTheChosenCategory()
         {
             SignIn();
             ComboBox fLm = f.Get<ComboBox>("fLm"), sLm = f.Get<ComboBox>("sLm"), tLm = f.Get<ComboBox>("tLm");
+            // 魔方页每载入一次重绑一级类目，不重复；没取到用户类目时只列魔方页给的主类目
+            f.Call("fLmBind");
+            Assert.Equal(Cats("FLm.xml").Where(c => c.EndsWith("-" + Pub("MFCID"))), fLm.Items.Cast<string>());
+            WebBrowser mf = f.Get<WebBrowser>("loginMfWeb");
+            bool loaded = false;
+            mf.DocumentCompleted += (o, e) => loaded = true;
+            mf.Navigate(mf.Url);
+            FormDriver.Pump(() => loaded);
+            Assert.Equal(Cats("FLm.xml"), fLm.Items.Cast<string>());
             fLm.SelectedItem = "女鞋-50006843";
+            Assert.Equal(new[] { "", "低帮鞋-50012027", "高帮鞋-50012028" }, sLm.Items.Cast<string>());
             sLm.SelectedItem = "低帮鞋-50012027";
+            Assert.Equal(new[] { "单鞋-50012032", "帆布鞋-50012033" }, tLm.Items.Cast<string>());
             tLm.SelectedItem = "帆布鞋-50012033";
             f.Get<ComboBox>("cbMoFang").SelectedItem = "最近7天";
             f.Press("btnCxMofang");
@@ -159,13 +170,18 @@ namespace Tests
             AssertRanked(g, "mfXh", "mfZtc", "Mf_Jq");
         }
 
-        // 一键式：每个词一份 1022 报表，合并后同词只留一条、按搜索量排号；勾选"加入类目词"再并入所登录类目的 880 报表
+        // 一键式：未登录时提示登录；每个词一份 1022 报表，合并后同词只留一条、按搜索量排号；勾选"加入类目词"再并入所登录类目的 880 报表，
+        // 直通车价（含末条）与魔方类目词一样；魔方页离开后不起查询，按钮复原
         [Fact]
         public void OneClickQueryMergesKeywordsAndCategoryWords()
         {
+            WebBrowser loginweb = f.Get<WebBrowser>("loginweb"), loginMfWeb = f.Get<WebBrowser>("loginMfWeb");
+            FormDriver.Pump(() => new[] { loginweb, loginMfWeb }.All(b => b.Url != null && b.ReadyState == WebBrowserReadyState.Complete));
+            f.Get<TextBox>("txtYzsGjc").Text = "连衣裙+帆布鞋";
+            Assert.Equal(new[] { "请先登录!" }, FormDriver.Answer(() => f.Press("btnYzsCx")));
+            Assert.Equal(0, f.Get<TabControl>("tbGjcSX").SelectedIndex);
             SignIn();
             DataGridView g = f.Get<DataGridView>("dvYzs");
-            f.Get<TextBox>("txtYzsGjc").Text = "连衣裙+帆布鞋";
             f.Press("btnYzsCx");
             FormDriver.Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
             object[] words = Col(g, "yzsGjc");
@@ -183,6 +199,34 @@ namespace Tests
             Assert.Equal(more.Distinct(), more);
             Assert.Subset(new HashSet<object>(more), new HashSet<object>(words));
             Assert.Contains("", Col(g, "yzsBbsl"));   // 类目词的报表没有宝贝数
+            f.Get<ComboBox>("cbMoFang").SelectedItem = "昨天";
+            f.Press("btnCxMofang");
+            FormDriver.Pump(() => f.Get<Button>("btnCxMofang").Text == "查  询");
+            DataGridView mofang = f.Get<DataGridView>("dvMofang");
+            Dictionary<object, object> price = g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).ToDictionary(r => r.Cells["yzsGjc"].Value, r => r.Cells["zysZtc"].Value);
+            Assert.Equal(Col(mofang, "mfZtc"), Col(mofang, "mfGjc").Select(w => price[w]));
+            loginMfWeb.Navigate("http://mofang.taobao.com/");
+            FormDriver.Pump(() => loginMfWeb.Url.ToString() == "http://mofang.taobao.com/" && loginMfWeb.ReadyState == WebBrowserReadyState.Complete);
+            Assert.Empty(FormDriver.Answer(() => f.Press("btnYzsCx")));
+            Assert.Equal("查  询", f.Get<Button>("btnYzsCx").Text);
+        }
+
+        // 重新登录提醒：未登录时计时器到点什么也不做；登录后（登录面板藏起）到点提示失效、停表，loginweb 回登录页，回到登录面板与第一页
+        [Fact]
+        public void TimerAsksToSignInAgainOnceSignedIn()
+        {
+            System.Windows.Forms.Timer timer = f.Get<System.Windows.Forms.Timer>("timer1");
+            WebBrowser loginweb = f.Get<WebBrowser>("loginweb");
+            timer.Start();   // Form1_Load 起动它
+            Assert.Empty(FormDriver.Answer(() => FormDriver.Raise(timer, "OnTick", EventArgs.Empty)));
+            SignIn();
+            f.Press("sib3");
+            Assert.Equal(new[] { "直通车登录信息已失效，建议重新登录！" }, FormDriver.Answer(() => FormDriver.Raise(timer, "OnTick", EventArgs.Empty)));
+            Assert.False(timer.Enabled);
+            Assert.True(f.Get<Panel>("paZTC").Visible);
+            Assert.Equal(0, f.Get<TabControl>("tbGjcSX").SelectedIndex);
+            Assert.True(f.Get<skinLibrary.skinImageButton>("sib1").Selected);
+            FormDriver.Pump(() => loginweb.Url.ToString() == "http://subway.simba.taobao.com/home.htm?sign_subuser=1");   // 登录页转回直通车
         }
 
         // 直通车相关词：token 与推广计划号取自 loginweb 的直通车首页，每行关键词各取一批相关词，合表后排序号与推荐指数

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
@@ -8,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -198,6 +198,78 @@ namespace Tests
                 Assert.Equal(i - 1, tb.SelectedIndex);
                 Assert.Equal(new[] { i }, Enumerable.Range(1, 10).Where(k => f.Get<skinLibrary.skinImageButton>("sib" + k).Selected));
             }
+        }
+
+        // ---- 窗口：托盘、拖动、提示条、回车 ----
+
+        [DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+        [DllImport("libX11")] static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, ref IntPtr data, int count);
+        [DllImport("libX11")] static extern int XCloseDisplay(IntPtr display);
+
+        // 关窗或最小化都藏进托盘；双击托盘图标或菜单"打开"复原，"退出"结束程序。
+        // Xvfb 上没有窗口管理器：最小化由这里像窗口管理器那样给窗口标上 _NET_WM_STATE_HIDDEN
+        [Fact]
+        public void TrayHidesAndRestoresTheWindow()
+        {
+            NotifyIcon icon = f.Get<NotifyIcon>("notifyIcon1");
+            Action<bool> inTray = yes => Assert.Equal(new[] { yes, !yes }, new[] { icon.Visible, f.Visible });
+            f.Close();
+            inTray(true);
+            FormDriver.Raise(icon, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+            inTray(false);
+            f.Close();
+            f.Get<ToolStripMenuItem>("打开ToolStripMenuItem").PerformClick();
+            inTray(false);
+            Type hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+            IntPtr window = (IntPtr)hwnd.GetProperty("WholeWindow").GetValue(hwnd.GetMethod("ObjectFromHandle").Invoke(null, new object[] { f.Handle }));
+            IntPtr x = XOpenDisplay(IntPtr.Zero), hidden = XInternAtom(x, "_NET_WM_STATE_HIDDEN", false);
+            XChangeProperty(x, window, XInternAtom(x, "_NET_WM_STATE", false), (IntPtr)4, 32, 0, ref hidden, 1);
+            XCloseDisplay(x);
+            FormDriver.Pump(() => !f.Visible);
+            inTray(true);
+            f.Get<ToolStripMenuItem>("退出ToolStripMenuItem").PerformClick();
+            FormDriver.Pump(() => f.IsDisposed);
+        }
+
+        // 按住左键在 panel1 上移动，窗口随鼠标移动；不按键移动不动
+        [Fact]
+        public void DraggingTheTopPanelMovesTheWindow()
+        {
+            Panel panel = f.Get<Panel>("panel1");
+            f.Location = new System.Drawing.Point(100, 100);
+            FormDriver.Raise(panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+            FormDriver.Raise(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 30, 25, 0));
+            Assert.Equal(new System.Drawing.Point(120, 115), f.Location);
+            FormDriver.Raise(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 50, 50, 0));
+            Assert.Equal(new System.Drawing.Point(120, 115), f.Location);
+        }
+
+        // 登录页的提示条由"关闭"藏起
+        [Fact]
+        public void NoticeClosesWithItsButton()
+        {
+            Control notice = f.Get<Control>("show");
+            Assert.True(notice.Visible);
+            f.Press("btnIn");
+            Assert.False(notice.Visible);
+        }
+
+        // 回车当 Tab：焦点移到下一个框；关键词过滤框里的回车不移焦点
+        [Fact]
+        public void EnterMovesFocusExceptInTheFilterBox()
+        {
+            Func<Control, Control> enter = c =>
+            {
+                for (Control p = c; p != null; p = p.Parent)
+                    if (p is TabPage) ((TabControl)p.Parent).SelectedTab = (TabPage)p;
+                c.Focus();
+                typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { Keys.Enter });
+                return f.ActiveControl;
+            };
+            Control words = f.Get<TabControl>("tbZiZC").Controls[0];
+            Assert.Same(words.Controls["txt11"], enter(words.Controls["txt10"]));
+            Assert.Same(f.Get<TextBox>("txtNoising"), enter(f.Get<TextBox>("txtNoising")));
         }
 
         // ---- 关键词工具（离线部分）----
@@ -421,90 +493,6 @@ namespace Tests
                     Assert.Equal(q.Jq, Col(f.Get<DataGridView>(b.Grid), b.Jq));
                 }
             }
-        }
-
-        // 一键式：直通车首页或魔方 /p/、/s/ 页有一个在就能查询，都不在时提示登录；没有魔方页时不起查询，按钮复原；
-        // 它加的类目词与魔方类目词读同一 880 报表，直通车价（含末条）两边一样。
-        // 许可服务总是拒绝（见 GoodsSystemOnlineTests），为测它之后的状态，这里同样只摘掉 loginweb_DocumentCompleted
-        [Fact]
-        public void OneClickQueryNeedsOneLoginAndReadsCategoryWordsAsMofang()
-        {
-            Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")), "http_proxy must point at the WebHosts stand-in");
-            string engine = Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE"), cwd = Environment.CurrentDirectory;
-            SynchronizationContext runner = SynchronizationContext.Current;
-            Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");   // 页面由浏览器引擎替身载入
-            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Form1).Assembly.Location);   // 类目文件按相对路径读
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            Form1 g = FormDriver.Open();
-            try
-            {
-                WebBrowser loginweb = g.Get<WebBrowser>("loginweb"), loginMfWeb = g.Get<WebBrowser>("loginMfWeb");
-                Button query = g.Get<Button>("btnYzsCx");
-                Action<WebBrowser, string> go = (b, url) =>
-                {
-                    if (url != null) b.Navigate(url);
-                    FormDriver.Pump(() => b.Url != null && b.Url.ToString().StartsWith(url ?? "http://subway.simba.taobao.com/home.htm?") && b.ReadyState == WebBrowserReadyState.Complete);
-                };
-                FormDriver.Pump(() => new[] { "loginweb", "loginMfWeb", "webBrowser1", "webBrowser2" }.All(n => g.Get<WebBrowser>(n).ReadyState == WebBrowserReadyState.Complete && g.Get<WebBrowser>(n).Url != null));
-                g.Get<TextBox>("txtYzsGjc").Text = "连衣裙";
-                Assert.Equal(new[] { "请先登录!" }, FormDriver.Answer(() => g.Press("btnYzsCx")));
-                Assert.Equal(0, g.Get<TabControl>("tbGjcSX").SelectedIndex);
-                loginweb.DocumentCompleted -= (WebBrowserDocumentCompletedEventHandler)Delegate.CreateDelegate(typeof(WebBrowserDocumentCompletedEventHandler), g, "loginweb_DocumentCompleted");
-                g.Press("btnMfZyb");
-                go(loginweb, null);
-                // 只有魔方页（直通车页已离开）
-                go(loginweb, "about:blank");
-                Assert.Empty(FormDriver.Answer(() => g.Press("btnYzsCx")));
-                FormDriver.Pump(() => query.Text == "查  询");
-                Assert.Contains("连衣裙", Col(g.Get<DataGridView>("dvYzs"), "yzsGjc"));
-                g.Get<ComboBox>("cbMoFang").SelectedItem = "昨天";
-                g.Press("btnCxMofang");
-                FormDriver.Pump(() => g.Get<Button>("btnCxMofang").Text == "查  询");
-                DataTable mf = Yzs().Clone();
-                g.Call("YzsMf", mf);
-                Assert.NotEmpty(Col(g.Get<DataGridView>("dvMofang"), "mfZtc"));
-                Assert.Equal(Col(g.Get<DataGridView>("dvMofang"), "mfZtc").Select(v => v.ToString()), mf.Rows.Cast<DataRow>().Select(r => r["Yzs_ZTC"].ToString()));
-                // 只有直通车页
-                go(loginweb, "http://subway.simba.taobao.com/home.htm?sign_subuser=1");
-                go(loginMfWeb, "http://mofang.taobao.com/");
-                Assert.Empty(FormDriver.Answer(() => g.Press("btnYzsCx")));
-                Assert.Equal("查  询", query.Text);
-            }
-            finally
-            {
-                g.Dispose();
-                SynchronizationContext.SetSynchronizationContext(runner);
-                Environment.CurrentDirectory = cwd;
-                Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", engine);
-            }
-        }
-
-        // 类目：一级类目按数据魔方给的类目号取自 FLm.xml（每载入一页重绑一次，不重复），选中后二、三级从 SLm.xml、TLm.xml 按父类目填入，查询取最细的类目号
-        [Fact]
-        public void CategoryPickersFollowTheShippedFiles()
-        {
-            string cwd = Environment.CurrentDirectory;
-            FieldInfo mfcid = typeof(Form1).Assembly.GetType("PELDEREN.PubData").GetField("MFCID");   // 魔方页面给的主类目号
-            object was = mfcid.GetValue(null);
-            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Form1).Assembly.Location);   // 启动命令先进 exe 所在目录
-            ComboBox fLm = f.Get<ComboBox>("fLm"), sLm = f.Get<ComboBox>("sLm"), tLm = f.Get<ComboBox>("tLm");
-            try
-            {
-                mfcid.SetValue(null, "16");
-                f.Call("fLmBind", new ArrayList { "50006843", "16" });
-                f.Call("fLmBind");
-                Assert.Equal(new object[] { "女装/女士精品-16" }, fLm.Items.Cast<object>());
-                f.Call("fLmBind", new ArrayList { "50006843", "16" });
-                Assert.Equal(new object[] { "女装/女士精品-16", "女鞋-50006843" }, fLm.Items.Cast<object>());
-                fLm.SelectedIndex = 1;
-                Assert.Equal(new object[] { "", "低帮鞋-50012027", "高帮鞋-50012028" }, sLm.Items.Cast<object>());
-                sLm.SelectedIndex = 1;
-            }
-            finally { Environment.CurrentDirectory = cwd; mfcid.SetValue(null, was); }
-            Assert.Equal(new object[] { "单鞋-50012032", "帆布鞋-50012033" }, tLm.Items.Cast<object>());
-            tLm.SelectedIndex = 1;
-            f.Press("btnCxMofang");
-            Assert.Equal("50012033", f.QjCid);
         }
     }
 }

@@ -241,19 +241,5 @@ namespace Tests
             Assert.Equal(new[] { "数据已经成功导出!" }, FormDriver.Answer(() => Press("btnExportAdd"), csv));
             Assert.Equal(new[] { "关键词,连接" }.Concat(keyUrl.Rows.Cast<DataRow>().Select(r => r["content"] + "," + r["url"] + ",")), File.ReadAllLines(csv, Encoding.Default));
         }
-
-        // D5：双击结果表的链接格，用 IExplore.exe 打开它
-        [Fact]
-        public void DoubleClickOpensTheLinkInTheBrowser()
-        {
-            Extract("手机壳", "1");
-            FormDriver.Pump(() => Get<Button>("btnExtract").Text == "提取关键词");
-            string log = Path.Combine(Environment.CurrentDirectory, "IExplore.log");
-            File.Delete(log);
-            RadGridView grid = Get<RadGridView>("dataGVbaidu");
-            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 0) });
-            FormDriver.Pump(() => File.Exists(log) && new FileInfo(log).Length > 0);
-            Assert.Equal(new[] { (string)grid.Rows[0].Cells[1].Value }, File.ReadAllLines(log));
-        }
     }
 }

@@ -45,5 +45,41 @@ namespace Tests
             Assert.StartsWith("POST /bidword/recommendRelative.htm?token=t HTTP/1.1", request);
             Assert.Contains("Cookie: c=1", request);
         }
+
+        // GET：请求行带路径与查询串、Host 带端口，没有正文头；回复没有 Content-Length 时读到对方关闭；
+        // Cookie 换成回复各 Set-Cookie 的"名=值"；连不上时得到一个 0 字节
+        [Fact]
+        public void GetReadsToTheCloseAndTakesTheReplyCookies()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            string request = null;
+            var server = new Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var buf = new byte[4096];
+                    var sb = new StringBuilder();
+                    while (!sb.ToString().EndsWith("\r\n\r\n"))
+                        sb.Append(Encoding.ASCII.GetString(buf, 0, stream.Read(buf, 0, buf.Length)));
+                    request = sb.ToString();
+                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nSet-Cookie: a=1; path=/\r\nSet-Cookie: b=2; path=/\r\n\r\nbody");
+                    stream.Write(reply, 0, reply.Length);
+                }
+            });
+            server.Start();
+            var agent = new WebAgent.HttpWebAgent { UseProxy = false, Cookie = "c=1", Url = "http://127.0.0.1:" + port + "/sug?q=1" };
+            string body = Encoding.UTF8.GetString(agent.UploadData());
+            server.Join();
+            listener.Stop();
+            Assert.Equal("body", body);
+            Assert.StartsWith("GET /sug?q=1 HTTP/1.1\r\n", request);
+            Assert.Contains("\r\nHost: 127.0.0.1:" + port + "\r\n", request);
+            Assert.DoesNotContain("Content-", request);
+            Assert.Equal("a=1; b=2", agent.Cookie);
+            Assert.Equal(new byte[] { 0 }, new WebAgent.HttpWebAgent { UseProxy = false, Url = "http://127.0.0.1:" + port + "/" }.UploadData());
+        }
     }
 }
