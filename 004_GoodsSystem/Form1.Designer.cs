@@ -193,6 +193,9 @@ namespace GoodsSystem
             this.dataGVbaidu.RowPostPaint += new DataGridViewRowPostPaintEventHandler(this.dataGVbaidu_RowPostPaint);
             this.dataGVSouGou = Grid("dataGVSouGou", false, "sgGjc|搜狗关键词||sgLj|链接|");
             this.dataGVSOso = Grid("dataGVSOso", false, "ssGjc|搜搜关键词||ssLj|链接|");
+            // 行号按行样式的字体画：Windows 上它随表格的字体，Mono 上行样式不带字体，四个表给各行的默认单元格样式一个字体
+            foreach (DataGridView g in new[] { this.dataGvTaobao, this.dataGVbaidu, this.dataGVSouGou, this.dataGVSOso })
+                g.RowTemplate.DefaultCellStyle.Font = g.Font;
             TableLayoutPanel four = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 2 };
             four.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
             four.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
@@ -220,7 +223,7 @@ namespace GoodsSystem
             pages[6].Controls.AddRange(new Control[] { this.datagvResult, Bar(Btn("btnzuci", "组合", this.btnzuci_Click), Btn("btnEx", "导出", this.btnEx_Click)), this.tbZiZC });
 
             // 第 7 页：关键词过滤
-            this.txtNoising = new TextBox { Name = "txtNoising", Multiline = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
+            this.txtNoising = new CrLfTextBox { Name = "txtNoising", Multiline = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
             this.txtNosingKey = new TextBox { Name = "txtNosingKey", Width = 200 };
             pages[7].Controls.AddRange(new Control[] { this.txtNoising,
                 Bar(Btn("btnSxDR", "导入结果词", this.btnSxDR_Click), Btn("btnImport", "导入文件", this.btnImport_Click), Btn("btnClearRepeat", "去除重复", this.btnClearRepeat_Click),
@@ -311,6 +314,16 @@ namespace GoodsSystem
             {
                 get { return base.Text; }
                 set { base.Text = value == null ? null : value.Replace("\r\n", "\n"); }
+            }
+        }
+
+        /// <summary>行尾读作 "\r\n" 的 TextBox，与 Windows 上的控件一致（Mono 把键入的回车存成 "\n"），txtNoising 的各项按 "\r\n" 分行</summary>
+        private class CrLfTextBox : TextBox
+        {
+            public override string Text
+            {
+                get { return base.Text.Replace("\r\n", "\n").Replace("\n", "\r\n"); }
+                set { base.Text = value; }
             }
         }
 

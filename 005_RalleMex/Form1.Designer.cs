@@ -101,6 +101,8 @@ namespace RalleMex
                 engines.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25F));
                 grid.Dock = DockStyle.Fill;
                 grid.RowPostPaint += this.dataGVbaidu_RowPostPaint;
+                // 行号按行样式的字体画：Windows 上它随表格的字体，Mono 上行样式不带字体，给各行的默认单元格样式一个字体
+                grid.RowTemplate.DefaultCellStyle.Font = grid.Font;
                 engines.Controls.Add(grid);
             }
             Page("页面取词", engines, 34,
@@ -123,7 +125,7 @@ namespace RalleMex
                 }
             }
             // 关键词筛选
-            Page("关键词筛选", this.txtNoising = new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical }, 34,
+            Page("关键词筛选", this.txtNoising = new CrLfTextBox { Multiline = true, ScrollBars = ScrollBars.Vertical }, 34,
                 this.btnSxDR = Button("导入表格关键词", this.btnSxDR_Click), this.btnImport = Button("导入文本", this.btnImport_Click),
                 this.btnClearRepeat = Button("去重复行", this.btnClearRepeat_Click), this.btnClearAll = Button("去重复词", this.btnClearAll_Click),
                 L("过滤词(a+b)"), this.txtNosingKey = Box(160), this.btnNoising = Button("过滤", this.btnNoising_Click),
@@ -138,10 +140,11 @@ namespace RalleMex
             this.webBrowser1.DocumentCompleted += this.webBrowser_DocumentCompleted;
             this.webBrowser2.DocumentCompleted += this.webBrowser_DocumentCompleted;
 
-            this.comboBox2.TextChanged += this.comboBox2_TextChanged;
-            this.comboBox3.TextChanged += this.comboBox3_TextChanged;
-            this.comboBox4.TextChanged += this.comboBox4_TextChanged;
-            this.comboBox5.TextChanged += this.comboBox5_TextChanged;
+            // 换了筛选项就清空界限：Mono 的下拉列表框不引发 TextChanged，挂在 SelectedIndexChanged 上
+            this.comboBox2.SelectedIndexChanged += this.comboBox2_TextChanged;
+            this.comboBox3.SelectedIndexChanged += this.comboBox3_TextChanged;
+            this.comboBox4.SelectedIndexChanged += this.comboBox4_TextChanged;
+            this.comboBox5.SelectedIndexChanged += this.comboBox5_TextChanged;
             this.fLm.SelectedIndexChanged += this.fLm_SelectedIndexChanged;
             this.txtSearch.TextChanged += this.txtSearch_TextChanged;
             this.ckZtcQX.ToggleStateChanged += this.ckZtcQX_ToggleStateChanged;
@@ -243,6 +246,18 @@ namespace RalleMex
         private static Label L(string text)
         {
             return new Label { Text = text, AutoSize = true, Margin = new Padding(3, 8, 3, 0) };
+        }
+
+        /// <summary>
+        /// 行尾读作 "\r\n" 的 TextBox，与 Windows 上的控件一致（Mono 把键入的回车存成 "\n"），txtNoising 的各项按 "\r\n" 分行
+        /// </summary>
+        private class CrLfTextBox : TextBox
+        {
+            public override string Text
+            {
+                get { return base.Text.Replace("\r\n", "\n").Replace("\n", "\r\n"); }
+                set { base.Text = value; }
+            }
         }
     }
 }

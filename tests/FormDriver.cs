@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Configuration;
+using System.Drawing;
 using System.Xml.Linq;
 using System.Windows.Forms;
 using GoodsSystem;
@@ -75,6 +76,28 @@ namespace Tests
         public static void Raise(object control, string onEvent, EventArgs e)
         {
             control.GetType().GetMethod(onEvent, Any, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        }
+
+        /// <summary>
+        /// Types keys (xdotool key names) into the box. The box gets the focus directly (a click where
+        /// another test has just clicked would be taken by Mono for a double click); the pointer rests on
+        /// it, so X hands the keys to the form.
+        /// </summary>
+        public static void Type(TextBox box, string keys)
+        {
+            box.Focus();
+            Point at = box.PointToScreen(new Point(20, 20));
+            System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " key " + keys).WaitForExit();
+        }
+
+        /// <summary>Whether the control, drawn as on screen, has a pixel of the colour inside area.</summary>
+        public static bool Draws(Control control, Rectangle area, Color color)
+        {
+            using (Bitmap bmp = new Bitmap(control.Width, control.Height))
+            {
+                control.DrawToBitmap(bmp, new Rectangle(0, 0, control.Width, control.Height));
+                return Enumerable.Range(area.X, area.Width).Any(x => Enumerable.Range(area.Y, area.Height).Any(y => bmp.GetPixel(x, y).ToArgb() == color.ToArgb()));
+            }
         }
 
         public static void DoubleClick(DataGridView grid, int row)

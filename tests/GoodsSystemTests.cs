@@ -279,6 +279,18 @@ namespace Tests
             Assert.Equal("", box.Text);
         }
 
+        // 关键词过滤：在框里键入的词（回车分行）照样逐行去重
+        [Fact]
+        public void TypedKeywordLinesAreDeduped()
+        {
+            TextBox box = f.Get<TextBox>("txtNoising");
+            f.Press("sib8");
+            FormDriver.Type(box, "a a Return b b Return a a");
+            FormDriver.Pump(() => box.Lines.Length == 3 && box.Lines[2] == "aa");
+            f.Press("btnClearRepeat");
+            Assert.Equal("aa\r\nbb\r\n", box.Text);
+        }
+
         // ---- 结果表：范围筛选、双击勾选、全选、导出 ----
 
         // 淘词：逐鹿推荐指数 = 直通车价排名 − 序列；按搜索量区间筛选后重新编号

@@ -218,6 +218,17 @@ namespace Tests
             Assert.Equal(Kw.Take(kept), Column(grid, 1, kept));
         }
 
+        // 换一个筛选项，两个界限清空
+        [Theory, InlineData("ztc"), InlineData("mf"), InlineData("tc"), InlineData("yzs")]
+        public void PickingAnotherMeasureClearsTheBounds(string kind)
+        {
+            Job job = Jobs[kind];
+            Set(job.Min, "100");
+            Set(job.Max, "600");
+            Get<ComboBox>(job.Combo).SelectedIndex = 1;
+            Assert.Equal("", Get<TextBox>(job.Min).Text + Get<TextBox>(job.Max).Text);
+        }
+
         // 全选后：选中导出（CSV、TXT）写出每一行，全部关键词导出与全部导出也写出每一行
         [Theory, InlineData("ztc"), InlineData("mf"), InlineData("tc"), InlineData("yzs")]
         public void TickAllThenExportsWriteEveryRow(string kind)
@@ -399,6 +410,18 @@ namespace Tests
             Assert.Equal(expected, Get<TextBox>("txtNoising").Text);
         }
 
+        // 关键词筛选：在框里键入的词（回车分行）照样逐行去重
+        [Fact]
+        public void TypedKeywordLinesAreDeduped()
+        {
+            TextBox box = Get<TextBox>("txtNoising");
+            Show(box);
+            FormDriver.Type(box, "a a Return b b Return a a");
+            FormDriver.Pump(() => box.Lines.Length == 3 && box.Lines[2] == "aa");
+            Click("btnClearRepeat");
+            Assert.Equal("aa\r\nbb\r\n", box.Text);
+        }
+
         // 关键词筛选：导出为"筛选关键词.txt"，一行一词
         [Fact]
         public void CleanUpExportWritesLines()
@@ -406,6 +429,16 @@ namespace Tests
             Set("txtNoising", "红鞋\r\n蓝鞋");
             Click("btnDaoChu");
             Assert.Equal(new[] { "红鞋", "蓝鞋" }, Saved("筛选关键词.txt"));
+        }
+
+        // 页面取词：结果表的行头里画着行号（看第 2 行，第 1 行的行头是当前行的箭头）
+        [Fact]
+        public void ResultGridsNumberTheirRows()
+        {
+            RadGridView grid = Get<RadGridView>("dataGVbaidu");
+            Show(grid);
+            Call("BindDataSome", Table("关键词,链接", new object[] { "鞋", "u1" }, new object[] { "靴", "u2" }), grid);
+            Assert.True(FormDriver.Draws(grid, grid.GetCellDisplayRectangle(-1, 1, false), grid.RowHeadersDefaultCellStyle.ForeColor));
         }
 
         // 页面取词：换了关键词，已取的词、词与链接表和四个结果表都清空

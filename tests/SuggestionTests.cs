@@ -82,6 +82,19 @@ namespace Tests
             Assert.Equal("提取关键词", f.Get<Button>("btnExtract").Text);
         }
 
+        // 结果表的行头里画着行号（看第 2 行，第 1 行的行头是当前行的箭头）
+        [Fact]
+        public void ResultGridsNumberTheirRows()
+        {
+            f.Press("sib6");
+            DataGridView g = f.Get<DataGridView>("dataGVbaidu");
+            DataTable rows = f.Get<DataTable>("dtKeyUrl").Clone();
+            rows.Rows.Add("连衣裙", "u1");
+            rows.Rows.Add("连衣裙 夏", "u2");
+            f.Call("BindDataSome", rows, g);
+            Assert.True(FormDriver.Draws(g, g.GetCellDisplayRectangle(-1, 1, false), g.RowHeadersDefaultCellStyle.ForeColor));
+        }
+
         // 取消：后台线程在下一次请求前看到取消并停下，按钮恢复
         [Fact]
         public void CancelStopsTheExtraction()
