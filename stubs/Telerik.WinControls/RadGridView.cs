@@ -1,6 +1,6 @@
 // Stand-in for the Telerik UI library (grid), written from the project's callers alone: RadGridView is
 // a DataGridView whose Telerik-named events (CellFormatting, CellDoubleClick, CustomSorting) are raised
-// from the DataGridView ones.
+// from the DataGridView ones, and whose columns' conditional formats colour the cells they match.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,12 +16,18 @@ namespace Telerik.WinControls.UI
 
     public enum ConditionTypes { Equal }
 
-    /// <summary>A conditional format kept in its column's list; the grid does not apply it.</summary>
+    /// <summary>
+    /// A conditional format in its column's list: when the grid formats a cell of that column whose
+    /// value equals tvalue1 (as text), the cell takes CellForeColor and CellBackColor. Only the cell is
+    /// formatted (the callers pass applyToRow false).
+    /// </summary>
     public class ConditionalFormattingObject
     {
-        public ConditionalFormattingObject(string name, ConditionTypes type, string tvalue1, string tvalue2, bool applyToRow) { }
+        private readonly string value;
+        public ConditionalFormattingObject(string name, ConditionTypes type, string tvalue1, string tvalue2, bool applyToRow) { value = tvalue1; }
         public Color CellForeColor { get; set; }
         public Color CellBackColor { get; set; }
+        internal bool Matches(object cellValue) { return Convert.ToString(cellValue) == value; }
     }
 
     public class GridViewDataColumn : DataGridViewTextBoxColumn
@@ -133,7 +139,18 @@ namespace Telerik.WinControls.UI
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
             base.OnCellFormatting(e);
-            if (CellFormatting == null || e.RowIndex < 0 || e.ColumnIndex < 0)
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+                return;
+            // The column's conditional formats first: a CellFormatting handler may still change the looks.
+            GridViewDataColumn column = base.Columns[e.ColumnIndex] as GridViewDataColumn;
+            if (column != null)
+                foreach (ConditionalFormattingObject format in column.ConditionalFormattingObjectList)
+                    if (format.Matches(e.Value))
+                    {
+                        if (!format.CellForeColor.IsEmpty) e.CellStyle.ForeColor = format.CellForeColor;
+                        if (!format.CellBackColor.IsEmpty) e.CellStyle.BackColor = format.CellBackColor;
+                    }
+            if (CellFormatting == null)
                 return;
             GridCellElement cell = new GridCellElement(e.ColumnIndex, Convert.ToString(e.Value));
             CellFormatting(this, new CellFormattingEventArgs(cell));
