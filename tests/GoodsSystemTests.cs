@@ -491,7 +491,8 @@ namespace Tests
             }
         }
 
-        // 类目：一级类目按数据魔方给的类目号取自 FLm.xml（每载入一页重绑一次，不重复），选中后二、三级从 SLm.xml、TLm.xml 按父类目填入，查询取最细的类目号
+        // 类目：一级类目按数据魔方给的类目号取自 FLm.xml（每载入一页重绑一次，不重复），选中后二、三级从 SLm.xml、TLm.xml 按父类目填入，查询取最细的类目号；
+        // 另选一级类目后不再留着旧的三级类目
         [Fact]
         public void CategoryPickersFollowTheShippedFiles()
         {
@@ -511,12 +512,15 @@ namespace Tests
                 fLm.SelectedIndex = 1;
                 Assert.Equal(new object[] { "", "低帮鞋-50012027", "高帮鞋-50012028" }, sLm.Items.Cast<object>());
                 sLm.SelectedIndex = 1;
+                Assert.Equal(new object[] { "单鞋-50012032", "帆布鞋-50012033" }, tLm.Items.Cast<object>());
+                tLm.SelectedIndex = 1;
+                f.Press("btnCxMofang");
+                Assert.Equal("50012033", f.QjCid);
+                fLm.SelectedIndex = 0;
+                f.Press("btnCxMofang");
+                Assert.Equal("16", f.QjCid);
             }
             finally { Environment.CurrentDirectory = cwd; mfcid.SetValue(null, was); }
-            Assert.Equal(new object[] { "单鞋-50012032", "帆布鞋-50012033" }, tLm.Items.Cast<object>());
-            tLm.SelectedIndex = 1;
-            f.Press("btnCxMofang");
-            Assert.Equal("50012033", f.QjCid);
         }
     }
 }

@@ -353,11 +353,16 @@ namespace Tests
             Assert.Equal("3.46%", dt.Rows[0]["Yzs_ZHL"]);
         }
 
-        // 自组词：主词根配各副词列组合，导出，清空
+        // 自组词：主词根配各副词列组合（先前因缺副词而未组合的词不留到下一次），导出，清空后导出无词可写
         [Fact]
         public void ZuciCombinesExportsAndClears()
         {
             Control page = Get<TabItem>("tabItem5").ContentPanel;
+            page.Controls["txt10"].Text = "衬衫";
+            page.Controls["txt11"].Text = "卫衣";
+            Click("btnzuci");
+            Assert.Equal(new[] { "请填写副词列！！" }, dialogs.Messages);
+            page.Controls["txt11"].Text = "";
             page.Controls["txt10"].Text = "鞋";
             page.Controls["txt20"].Text = "男";
             page.Controls["txt30"].Text = "夏季";
@@ -371,6 +376,8 @@ namespace Tests
             Assert.Equal(expected, Saved("自组词关键词.txt"));
             Click("btnZhQk");
             Assert.Equal(0, grid.Rows.Count);
+            Click("btnEx");
+            Assert.Equal("请提取关键词", dialogs.Messages.Last());
         }
 
         // 关键词筛选：从三个结果表导入关键词

@@ -398,6 +398,11 @@ namespace RalleMex
         {
             listTotal.Clear();
             datagvResult.Rows.Clear();
+            // setArraylist only appends, so the lists are emptied before it reads the boxes.
+            list1.Clear();
+            list2.Clear();
+            list3.Clear();
+            list4.Clear();
             setArraylist();
             int length1 = list1.Count;
             if (length1 == 0)
@@ -526,12 +531,6 @@ namespace RalleMex
                     }
                 }
             }
-            // setArraylist only appends. These lists must be emptied here, or the next click would
-            // carry over words from text boxes that have since been cleared.
-            list1.Clear();
-            list2.Clear();
-            list3.Clear();
-            list4.Clear();
             list23.Clear();
             list24.Clear();
             list34.Clear();
@@ -590,6 +589,7 @@ namespace RalleMex
         private void btnZhQk_Click(object sender, EventArgs e)
         {
             datagvResult.Rows.Clear();
+            listTotal.Clear();
         }
 
         private void datagvResult_CellFormatting(object sender, CellFormattingEventArgs e)

@@ -718,6 +718,7 @@ namespace GoodsSystem
         public void sLmBind(String cid)
         {
             sLm.Items.Clear();
+            tLm.Items.Clear();
             XmlDocument sdoc = new XmlDocument();
             sdoc.XmlResolver = null;
             sdoc.Load("SLm.xml");
