@@ -150,7 +150,8 @@ namespace Tests
             Assert.Equal("页面与软件帐号不能同时登录!", said[0]);
         }
 
-        // 魔方类目词：一级类目取自 FLm.xml，二、三级从 SLm.xml、TLm.xml 按父类目填入，逐级选到帆布鞋，按它的类目号查 880 报表，点击率与推荐指数由各数算出
+        // 魔方类目词：一级类目取自 FLm.xml，二、三级从 SLm.xml、TLm.xml 按父类目填入，逐级选到帆布鞋，按它的类目号查 880 报表，点击率与推荐指数由各数算出；
+        // 另选一级类目就按它查
         [Fact]
         public void CategoryHotWordsFollowTheChosenCategory()
         {
@@ -182,6 +183,11 @@ namespace Tests
             object[] searches = Col(g, "mfScs"), clicks = Col(g, "mfDjcs");
             Assert.Equal(Enumerable.Range(0, 20).Select(i => (object)Math.Round((int)clicks[i] * 100.0 / (int)searches[i], 2)), Col(g, "mfDjl"));
             AssertRanked(g, "mfXh", "mfZtc", "Mf_Jq");
+            // 另选一级类目后不再留着旧的三级类目
+            fLm.SelectedItem = "女装/女士精品-16";
+            f.Press("btnCxMofang");
+            Assert.Equal("16", f.QjCid);
+            FormDriver.Pump(() => f.Get<Button>("btnCxMofang").Text == "查  询");
         }
 
         // 一键式：未登录时提示登录；每个词一份 1022 报表，合并后同词只留一条、按搜索量排号；勾选"加入类目词"再并入所登录类目的 880 报表，

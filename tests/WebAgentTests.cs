@@ -8,13 +8,11 @@ namespace Tests
 {
     public class WebAgentTests
     {
-        // 直通车取词靠它发 POST：回复体按 Content-Length 收完整，请求带 Cookie 与正文
-        [Fact]
-        public void PostReturnsTheBodyAndSendsCookieAndData()
+        // 只接一个连接的 HTTP 服务：读到以 end 结尾的请求后写回 reply，稍候关闭；call 向它的端口发请求，返回它收到的请求
+        private static string Exchange(string end, string reply, System.Action<int> call)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             string request = null;
             var server = new Thread(() =>
             {
@@ -23,24 +21,36 @@ namespace Tests
                     var stream = client.GetStream();
                     var buf = new byte[4096];
                     var sb = new StringBuilder();
-                    while (!sb.ToString().EndsWith("a=1"))
+                    while (!sb.ToString().EndsWith(end))
                         sb.Append(Encoding.ASCII.GetString(buf, 0, stream.Read(buf, 0, buf.Length)));
                     request = sb.ToString();
-                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 12\r\n\r\n[[\"kw\",\"1\"]]");
-                    stream.Write(reply, 0, reply.Length);
+                    byte[] data = Encoding.ASCII.GetBytes(reply);
+                    stream.Write(data, 0, data.Length);
                     Thread.Sleep(200);
                 }
             });
             server.Start();
-            var agent = new WebAgent.HttpWebAgent();
-            agent.UseProxy = false;
-            agent.Method = "POST";
-            agent.Cookie = "c=1";
-            agent.Url = "http://127.0.0.1:" + port + "/bidword/recommendRelative.htm?token=t";
-            agent.PostData = "a=1";
-            string body = Encoding.UTF8.GetString(agent.UploadData());
+            call(((IPEndPoint)listener.LocalEndpoint).Port);
             server.Join();
             listener.Stop();
+            return request;
+        }
+
+        // 直通车取词靠它发 POST：回复体按 Content-Length 收完整，请求带 Cookie 与正文
+        [Fact]
+        public void PostReturnsTheBodyAndSendsCookieAndData()
+        {
+            string body = null;
+            string request = Exchange("a=1", "HTTP/1.1 200 OK\r\nContent-Length: 12\r\n\r\n[[\"kw\",\"1\"]]", port =>
+            {
+                var agent = new WebAgent.HttpWebAgent();
+                agent.UseProxy = false;
+                agent.Method = "POST";
+                agent.Cookie = "c=1";
+                agent.Url = "http://127.0.0.1:" + port + "/bidword/recommendRelative.htm?token=t";
+                agent.PostData = "a=1";
+                body = Encoding.UTF8.GetString(agent.UploadData());
+            });
             Assert.Equal("[[\"kw\",\"1\"]]", body);
             Assert.StartsWith("POST /bidword/recommendRelative.htm?token=t HTTP/1.1", request);
             Assert.Contains("Cookie: c=1", request);
@@ -51,35 +61,21 @@ namespace Tests
         [Fact]
         public void GetReadsToTheCloseAndTakesTheReplyCookies()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            string request = null;
-            var server = new Thread(() =>
+            string body = null;
+            int at = 0;
+            var agent = new WebAgent.HttpWebAgent { UseProxy = false, Cookie = "c=1" };
+            string request = Exchange("\r\n\r\n", "HTTP/1.1 200 OK\r\nSet-Cookie: a=1; path=/\r\nSet-Cookie: b=2; path=/\r\n\r\nbody", port =>
             {
-                using (var client = listener.AcceptTcpClient())
-                {
-                    var stream = client.GetStream();
-                    var buf = new byte[4096];
-                    var sb = new StringBuilder();
-                    while (!sb.ToString().EndsWith("\r\n\r\n"))
-                        sb.Append(Encoding.ASCII.GetString(buf, 0, stream.Read(buf, 0, buf.Length)));
-                    request = sb.ToString();
-                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nSet-Cookie: a=1; path=/\r\nSet-Cookie: b=2; path=/\r\n\r\nbody");
-                    stream.Write(reply, 0, reply.Length);
-                }
+                at = port;
+                agent.Url = "http://127.0.0.1:" + port + "/sug?q=1";
+                body = Encoding.UTF8.GetString(agent.UploadData());
             });
-            server.Start();
-            var agent = new WebAgent.HttpWebAgent { UseProxy = false, Cookie = "c=1", Url = "http://127.0.0.1:" + port + "/sug?q=1" };
-            string body = Encoding.UTF8.GetString(agent.UploadData());
-            server.Join();
-            listener.Stop();
             Assert.Equal("body", body);
             Assert.StartsWith("GET /sug?q=1 HTTP/1.1\r\n", request);
-            Assert.Contains("\r\nHost: 127.0.0.1:" + port + "\r\n", request);
+            Assert.Contains("\r\nHost: 127.0.0.1:" + at + "\r\n", request);
             Assert.DoesNotContain("Content-", request);
             Assert.Equal("a=1; b=2", agent.Cookie);
-            Assert.Equal(new byte[] { 0 }, new WebAgent.HttpWebAgent { UseProxy = false, Url = "http://127.0.0.1:" + port + "/" }.UploadData());
+            Assert.Equal(new byte[] { 0 }, new WebAgent.HttpWebAgent { UseProxy = false, Url = "http://127.0.0.1:" + at + "/" }.UploadData());
         }
     }
 }
