@@ -317,8 +317,8 @@ namespace GoodsSystem
             }
         }
 
-        /// <summary>行尾读作 "\r\n" 的 TextBox，与 Windows 上的控件一致（Mono 把键入的回车存成 "\n"），txtNoising 的各项按 "\r\n" 分行</summary>
-        private class CrLfTextBox : TextBox
+        /// <summary>行尾读作 "\r\n" 的 TextBox，与 Windows 上的控件一致（Mono 把键入的回车存成 "\n"），txtNoising 的各项按 "\r\n" 分行；RalleMex 的 txtNoising 也用它</summary>
+        public class CrLfTextBox : TextBox
         {
             public override string Text
             {

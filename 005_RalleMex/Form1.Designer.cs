@@ -1,3 +1,4 @@
+extern alias GS;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -125,7 +126,7 @@ namespace RalleMex
                 }
             }
             // 关键词筛选
-            Page("关键词筛选", this.txtNoising = new CrLfTextBox { Multiline = true, ScrollBars = ScrollBars.Vertical }, 34,
+            Page("关键词筛选", this.txtNoising = new GS::GoodsSystem.Form1.CrLfTextBox { Multiline = true, ScrollBars = ScrollBars.Vertical }, 34,
                 this.btnSxDR = Button("导入表格关键词", this.btnSxDR_Click), this.btnImport = Button("导入文本", this.btnImport_Click),
                 this.btnClearRepeat = Button("去重复行", this.btnClearRepeat_Click), this.btnClearAll = Button("去重复词", this.btnClearAll_Click),
                 L("过滤词(a+b)"), this.txtNosingKey = Box(160), this.btnNoising = Button("过滤", this.btnNoising_Click),
@@ -246,18 +247,6 @@ namespace RalleMex
         private static Label L(string text)
         {
             return new Label { Text = text, AutoSize = true, Margin = new Padding(3, 8, 3, 0) };
-        }
-
-        /// <summary>
-        /// 行尾读作 "\r\n" 的 TextBox，与 Windows 上的控件一致（Mono 把键入的回车存成 "\n"），txtNoising 的各项按 "\r\n" 分行
-        /// </summary>
-        private class CrLfTextBox : TextBox
-        {
-            public override string Text
-            {
-                get { return base.Text.Replace("\r\n", "\n").Replace("\n", "\r\n"); }
-                set { base.Text = value; }
-            }
         }
     }
 }

@@ -19,12 +19,17 @@ namespace Tests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
+        /// <summary>The program's settings (GoodsSystem.Properties.Settings.Default, an internal class).</summary>
+        public static SettingsBase Settings
+        {
+            get { return (SettingsBase)typeof(Form1).Assembly.GetType("GoodsSystem.Properties.Settings").GetProperty("Default").GetValue(null); }
+        }
+
         public static Form1 Open()
         {
             // 测试进程不读 GoodsSystem.exe.config：服务地址照它填进程序的设置
-            SettingsBase settings = (SettingsBase)typeof(Form1).Assembly.GetType("GoodsSystem.Properties.Settings").GetProperty("Default").GetValue(null);
             foreach (XElement e in XDocument.Load(typeof(Form1).Assembly.Location + ".config").Descendants("setting"))
-                settings[(string)e.Attribute("name")] = e.Element("value").Value;
+                Settings[(string)e.Attribute("name")] = e.Element("value").Value;
             Form1 f = new Form1();
             f.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Form1_Load");
             f.Show();

@@ -115,8 +115,7 @@ namespace Tests
         [Fact]
         public void UnreachableLicenceServiceEndsTheProgramToo()
         {
-            SettingsBase settings = (SettingsBase)typeof(Form1).Assembly.GetType("GoodsSystem.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings["GoodsSystem_localWebService_Service"] = "http://ws.goodssystem.local/Missing.asmx";
+            FormDriver.Settings["GoodsSystem_localWebService_Service"] = "http://ws.goodssystem.local/Missing.asmx";
             Assert.Equal(new[] { "您的账户信息无法获取，请检查您的网络..." }, SignInUntilExit("btnMfBzb"));
         }
 
