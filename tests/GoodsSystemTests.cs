@@ -166,8 +166,7 @@ namespace Tests
             {
                 LinkLabel link = f.Get<LinkLabel>("lbtnGx");
                 FormDriver.Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
-                for (int i = 0; i < 300 && link.Text != "检查更新"; i++) { Application.DoEvents(); Thread.Sleep(10); }
-                Assert.Equal("检查更新", link.Text);
+                FormDriver.Pump(() => link.Text == "检查更新");
                 Assert.Equal("已是最新版本,无需更新", f.Get<Label>("lbBbTs").Text);
             }
             finally { File.Delete(copy); }
