@@ -164,7 +164,7 @@ namespace Tests
             Assert.Equal("页面与软件帐号不能同时登录!", FormDriver.Answer(() => Run("btnCx", "查  询"))[0]);
         }
 
-        // G1：一键式按 + 分开的各词查询，勾了"加类目热词"再加上用户类目的热词（它们没有宝贝数量）
+        // G1：一键式按 + 分开的各词查询，勾了"加类目热词"再加上用户类目的热词（它们没有宝贝数量）；取不到 cookie 时查不到词
         [Fact]
         public void OneClickQueryJoinsEachKeywordAndTheCategoryWords()
         {
@@ -179,6 +179,13 @@ namespace Tests
             Assert.Equal(words.Distinct(), words);
             Assert.Contains(items, s => s == "");
             Assert.Contains(items, s => s != "");
+            // webBrowser1 的页面没有 cookie：工作线程不带着异常结束进程，这些词没有行，按钮复原
+            WebBrowser wb = Get<WebBrowser>("webBrowser1");
+            wb.Navigate("http://nocookie.example/");
+            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            Get<CheckBox>("ckTandF").Checked = false;
+            Run("btnYzsCx", "查 询");
+            Assert.Empty(Column(grid, "Yzs_GJC"));
         }
 
         private void Extract(string keyword, string depth, bool all = true)

@@ -323,7 +323,8 @@ namespace RalleMex
 
         private void TaoCiThread(object times)
         {
-            string juzi = txtGjc.Text.ToString().Trim();
+            // The keyword box belongs to the UI thread, so it is read there.
+            string juzi = (string)Invoke(new Func<string>(() => txtGjc.Text.ToString().Trim()));
             string cjrq = "";
             string url = "";
 
@@ -359,8 +360,8 @@ namespace RalleMex
             try
             {
                 // This takes the cookies of the page currently loaded in webBrowser1, so the request
-                // runs under the browser's logged-in session.
-                string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
+                // runs under the browser's logged-in session. The address is read on the UI thread.
+                string cookies = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
                 strHtml = GetHtml_POST(url, cookies, Encoding.UTF8);
                 // An empty body is read as the account's edition lacking access to this query.
                 if (strHtml == "")

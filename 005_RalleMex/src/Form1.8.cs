@@ -268,13 +268,14 @@ namespace RalleMex
                             Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
                         }
                     }
-                    // The request reuses the session cookies of webBrowser1, so that browser has
-                    // to be signed in to the statistics pages.
-                    string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
 
                     string b1 = "";
                     try
                     {
+                        // The request reuses the session cookies of webBrowser1, so that browser has
+                        // to be signed in to the statistics pages. Its address is read on the UI
+                        // thread, and a page without cookies gives no rows for this keyword.
+                        string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
                         b1 = ClassLibrary.HtmlHelper.GetHtml(Urlq, true, Cookies);
                     }
                     catch
@@ -439,10 +440,10 @@ namespace RalleMex
                         Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjc1 + "?31278-254597-376153";
                     }
                 }
-                string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
                 string b1 = "";
                 try
                 {
+                    string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
                     b1 = GetHtml_POST(Urlq, Cookies, Encoding.UTF8);
                 }
                 catch
