@@ -404,6 +404,11 @@ namespace RalleMex
                     MessageBox.Show(ex.Message);
                     return false;
                 }
+                finally
+                {
+                    // The workbook is read in full by Fill, so it is released here, read or not.
+                    oleConn.Close();
+                }
 
                 if (oleDs != null)
                 {
