@@ -558,10 +558,16 @@ namespace RalleMex
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             Stream stream = response.GetResponseStream();
             StreamReader reader = new StreamReader(stream, Encoding.Default);
-            strHtml = reader.ReadToEnd();
-            reader.Close();
-            stream.Close();
-            response.Close();
+            try
+            {
+                strHtml = reader.ReadToEnd();
+            }
+            finally
+            {
+                reader.Close();
+                stream.Close();
+                response.Close();
+            }
             return strHtml;
         }
 
@@ -589,8 +595,15 @@ namespace RalleMex
                 Stream stream = response.GetResponseStream();
                 Encoding encoding = Encoding.GetEncoding("UTF-8");
                 StreamReader reader = new StreamReader(stream, encoding);
-                strHtml = reader.ReadToEnd();
-                response.Close();
+                try
+                {
+                    strHtml = reader.ReadToEnd();
+                }
+                finally
+                {
+                    // Closing the response also closes its stream, when the read fails too.
+                    response.Close();
+                }
             }
             return strHtml;
         }

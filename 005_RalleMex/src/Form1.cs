@@ -158,7 +158,7 @@ namespace RalleMex
                         // row.
                         for (int i = 0; i < dtZTC.Rows.Count - 1; i++)
                         {
-                            fs.WriteLine(dtZTC.Rows[i].Cells[1].Value.ToString());
+                            fs.WriteLine(ConvertHelper.GetString(dtZTC.Rows[i].Cells[1].Value));
                         }
                         fs.Flush();
                         fs.Close();
@@ -236,7 +236,7 @@ namespace RalleMex
                         {
                             if (ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXZ"].Value) == "True")
                             {
-                                fs.WriteLine(dtZTC.Rows[i].Cells["ZtcXGC"].Value.ToString());
+                                fs.WriteLine(ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXGC"].Value));
                             }
                         }
                         fs.Flush();
