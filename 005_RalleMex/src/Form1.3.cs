@@ -323,7 +323,8 @@ namespace RalleMex
 
         private void TaoCiThread(object times)
         {
-            string juzi = txtGjc.Text.ToString().Trim();
+            // The keyword box belongs to the UI thread, so it is read there.
+            string juzi = (string)Invoke(new Func<string>(() => txtGjc.Text.ToString().Trim()));
             string cjrq = "";
             string url = "";
 
@@ -359,8 +360,8 @@ namespace RalleMex
             try
             {
                 // This takes the cookies of the page currently loaded in webBrowser1, so the request
-                // runs under the browser's logged-in session.
-                string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
+                // runs under the browser's logged-in session. The address is read on the UI thread.
+                string cookies = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
                 strHtml = GetHtml_POST(url, cookies, Encoding.UTF8);
                 // An empty body is read as the account's edition lacking access to this query.
                 if (strHtml == "")
@@ -557,10 +558,16 @@ namespace RalleMex
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             Stream stream = response.GetResponseStream();
             StreamReader reader = new StreamReader(stream, Encoding.Default);
-            strHtml = reader.ReadToEnd();
-            reader.Close();
-            stream.Close();
-            response.Close();
+            try
+            {
+                strHtml = reader.ReadToEnd();
+            }
+            finally
+            {
+                reader.Close();
+                stream.Close();
+                response.Close();
+            }
             return strHtml;
         }
 
@@ -588,8 +595,15 @@ namespace RalleMex
                 Stream stream = response.GetResponseStream();
                 Encoding encoding = Encoding.GetEncoding("UTF-8");
                 StreamReader reader = new StreamReader(stream, encoding);
-                strHtml = reader.ReadToEnd();
-                response.Close();
+                try
+                {
+                    strHtml = reader.ReadToEnd();
+                }
+                finally
+                {
+                    // Closing the response also closes its stream, when the read fails too.
+                    response.Close();
+                }
             }
             return strHtml;
         }
