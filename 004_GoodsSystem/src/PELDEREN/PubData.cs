@@ -117,13 +117,13 @@ namespace PELDEREN
         //字符串转成%十六进制编码方便http传输
         public static string UrlToHex(string url)
         {
-            // Every UTF-8 byte is written as "%" plus its hex digits, ASCII letters included, so
-            // the result is plain ASCII. Example: "A" (0x41) becomes "%41".
+            // Every UTF-8 byte is written as "%" plus its two hex digits, ASCII letters included,
+            // so the result is plain ASCII. Example: "A" (0x41) becomes "%41", "\n" (0x0a) "%0a".
             StringBuilder tmpBu = new StringBuilder();
             byte[] bs = Encoding.UTF8.GetBytes(url);
             for (int i = 0; i < bs.Length; i++)
             {
-                tmpBu.Append("%" + Convert.ToString(bs[i], 16));
+                tmpBu.Append("%" + bs[i].ToString("x2"));
             }
             return (tmpBu.ToString());
             
@@ -162,7 +162,8 @@ namespace PELDEREN
             string Tmp = "";
             for (int i = 0; i < SStr.Length; i++)
             {
-                if (SStr[i] == '\\' && SStr[i + 1] == 'u')
+                // A backslash without "u" and four more characters after it is kept as it is.
+                if (i + 5 < SStr.Length && SStr[i] == '\\' && SStr[i + 1] == 'u')
                 {
                     try
                     {
@@ -173,8 +174,10 @@ namespace PELDEREN
                         byte[] outb = { (byte)W2, (byte)W1 };
                         Tmp = Tmp + Encoding.Unicode.GetString(outb);
                     }
-                    finally
+                    catch
                     {
+                        // Not four hex digits, as in C:\users: the six characters are kept.
+                        Tmp = Tmp + SStr.Substring(i, 6);
                     }
                     // Together with the loop's i++, this moves past all six characters of the
                     // escape.
