@@ -230,7 +230,8 @@ namespace WebAgent
             if (_method == "POST")
             {
                 int L = 0;
-                if (_postdata != null) L = _postdata.Length;
+                // The body is sent encoded with _encod, so its length is counted in those bytes.
+                if (_postdata != null) L = _encod.GetByteCount(_postdata);
                 _header += "\r\nAccept-Encoding: gzip, deflate";
                 _header += "\r\nContent-Type: application/x-www-form-urlencoded";
                 _header += "\r\nContent-Length: " + L;
@@ -249,6 +250,7 @@ namespace WebAgent
             if (rp == -1)
             {
                 _webhost = _url;
+                _spath = "/";
             }
             else
             {
@@ -272,6 +274,7 @@ namespace WebAgent
             else
             {
                 _host = _webhost;
+                _port = 80;
             }
 
             // Host keeps the port, as in "host:8080".
@@ -307,10 +310,10 @@ namespace WebAgent
             CreateHeader();
             byte[] sb = null, result = null;
 
-            // Through a proxy, the request line needs the absolute URI, so the scheme and host are
-            // put in front of the path.
+            // Through a proxy, the request line needs the absolute URI, so the scheme and host (with
+            // its port, if the URL gives one) are put in front of the path.
             if (_useproxy)
-                _spath = "http://" + _host + _spath;
+                _spath = "http://" + _webhost + _spath;
             string ws = _method + " " + _spath + " HTTP/1.1\r\n";
             ws += _header;
 
@@ -549,6 +552,19 @@ namespace WebAgent
                                         }
                                     }
                                 }
+                                // A small chunked reply can arrive whole in this first read.
+                                if (i + 6 < recvcount
+                                    && buffer[i] == '\r'
+                                    && buffer[i + 1] == '\n'
+                                    && buffer[i + 2] == '0'
+                                    && buffer[i + 3] == '\r'
+                                    && buffer[i + 4] == '\n'
+                                    && buffer[i + 5] == '\r'
+                                    && buffer[i + 6] == '\n')
+                                {
+                                    //分块传输的结束标记
+                                    isSuccess = true;
+                                }
                             }
                             catch
                             {
@@ -691,9 +707,9 @@ namespace WebAgent
 
         /// <summary>
         /// Rebuilds Cookie from the response alone: it takes the name=value part of each Set-Cookie
-        /// header, up to the first ';', and joins them with "; ". Example: "Set-Cookie: a=1;
-        /// path=/" and "Set-Cookie: b=2; path=/" give "a=1; b=2". Cookies sent with the request are
-        /// replaced, not merged.
+        /// header, up to the first ';' or the line end, and joins them with "; ". Example:
+        /// "Set-Cookie: a=1; path=/" and "Set-Cookie: b=2" give "a=1; b=2". Cookies sent with the
+        /// request are replaced, not merged.
         /// </summary>
         private void GetCookieID(byte[] buf)
         {
@@ -709,7 +725,9 @@ namespace WebAgent
                     if (po > -1)
                     {
                         eh = eh.Substring(po + tmp.Length, eh.Length - po - tmp.Length);
-                        po = eh.IndexOf(";");
+                        // The header ends with CRLF, so a cookie without attributes ends at its
+                        // line end.
+                        po = eh.IndexOfAny(new char[] { ';', '\r' });
                         string sw = eh.Substring(0, po);
                         eh = eh.Substring(po);
                         if (sw.Length > 0)
