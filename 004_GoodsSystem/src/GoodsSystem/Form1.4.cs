@@ -96,8 +96,9 @@ namespace GoodsSystem
                 try
                 {
                     // The request reuses the cookies of the embedded browser's current page, so it
-                    // carries whatever session that page holds.
-                    string AllCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);//获取网站cookie
+                    // carries whatever session that page holds. The page's URL is read on the UI
+                    // thread, which owns the browser control.
+                    string AllCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);//获取网站cookie
                     //获取网址源码
                     Mf_HTML = HtmlHelper.GetHtml(Mf_URL, true, AllCookie);
                 }
@@ -269,9 +270,11 @@ namespace GoodsSystem
                         this.Invoke(new DelegateTaoCiCompleteThread(CompleteMfThread));
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // The thread is completed on both the success path and the failure path.
+                    // A reply that does not parse is reported, as a failed fetch is above. The
+                    // thread is completed on both the success path and the failure path.
+                    MessageBox.Show(ex.ToString());
                     if (this.InvokeRequired)
                     {
                         //解决跨线程错误
