@@ -196,8 +196,8 @@ namespace RalleMex
             var p = (p)obj;
             string content = (string)p.o1;
             DoWorkEventArgs e = (DoWorkEventArgs)p.o2;
-            // Any exception inside ends this source's crawl without a message. Rows already added
-            // stay in the grid, and the other threads carry on.
+            // Any exception inside ends this source's crawl and is shown in a message box. Rows
+            // already added stay in the grid, and the other threads carry on.
             try
             {
                 // The checkbox is read once at the start, so changing it during a run has no
@@ -578,9 +578,9 @@ namespace RalleMex
                 }
             }
 
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "错误提示");
             }
         }
         #endregion
@@ -606,7 +606,7 @@ namespace RalleMex
                     string searchURL_head = "http://www.baidu.com/s?wd=";
                     string searchURL_tail = "";
                     string inputUrl = "http://suggestion.baidu.com/su?wd=";
-                    string incompleteTail = "&amp;p=3&amp;cb=window.bdsug.sug&amp;sid=1264&amp;t=1343719656765";
+                    string incompleteTail = "&p=3&cb=window.bdsug.sug&sid=1264&t=1343719656765";
 
                     // Depth 1 makes a single request and lists the seed's suggestions only.
                     if (content == "1")
@@ -887,9 +887,9 @@ namespace RalleMex
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "错误提示");
             }
         }
 

@@ -308,24 +308,28 @@ namespace RalleMex
             btnExtract.Text = "提取关键词";
         }
 
+        // One font for every formatted cell; the formatting handlers run for each cell on every
+        // repaint.
+        private static readonly Font cellFont = new Font("宋体", 10);
+
         private void dataGvTaobao_CellFormatting(object sender, CellFormattingEventArgs e)
         {
-            e.CellElement.Font = new Font("宋体", 10);
+            e.CellElement.Font = cellFont;
         }
 
         private void dataGVbaidu_CellFormatting(object sender, CellFormattingEventArgs e)
         {
-            e.CellElement.Font = new Font("宋体", 10);
+            e.CellElement.Font = cellFont;
         }
 
         private void dataGVSouGou_CellFormatting(object sender, CellFormattingEventArgs e)
         {
-            e.CellElement.Font = new Font("宋体", 10);
+            e.CellElement.Font = cellFont;
         }
 
         private void dataGVSOso_CellFormatting(object sender, CellFormattingEventArgs e)
         {
-            e.CellElement.Font = new Font("宋体", 10);
+            e.CellElement.Font = cellFont;
         }
         //处理在txtNoising中按回车键利用Tab键绑定
         protected override bool ProcessDialogKey(Keys keyData)
@@ -594,7 +598,7 @@ namespace RalleMex
 
         private void datagvResult_CellFormatting(object sender, CellFormattingEventArgs e)
         {
-            e.CellElement.Font = new Font("宋体", 10);
+            e.CellElement.Font = cellFont;
         }
 
         private void btnSxDR_Click(object sender, EventArgs e)
@@ -639,6 +643,7 @@ namespace RalleMex
                     txtNoising.Text = txtNoising.Text + s.ToString() + "\r\n";
 
                 }
+                sr.Close();
             }
 
         }

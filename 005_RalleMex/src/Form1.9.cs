@@ -38,7 +38,7 @@ namespace RalleMex
                 string Ds = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
 
                 // An MfDLType other than "p" or "s" leaves balanceUrl empty. The fetch then fails
-                // and is swallowed below.
+                // and its error is shown below.
                 if (MfDLType == "p")
                 {
                     //预览期分类
@@ -73,9 +73,9 @@ namespace RalleMex
             {
                 strl = GetHtml_POST(balanceUrl, Cookiesc, System.Text.Encoding.UTF8);
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "错误提示");
             }
             try
             {
@@ -150,9 +150,9 @@ namespace RalleMex
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "错误提示");
             }
         }
 
@@ -605,7 +605,7 @@ namespace RalleMex
                 e.CellElement.ForeColor = Color.Red;
             }
 
-            e.CellElement.Font = new Font("宋体", 10F);
+            e.CellElement.Font = cellFont;
         }
 
         #endregion
