@@ -784,8 +784,9 @@ namespace RalleMex
 
         /// <summary>
         /// Splits on the three-character sequence 0, newline, 0. For n0a0\n0b0\n0c0 the pieces are
-        /// n0a, b and c0. The first piece keeps the text after its last 0 (a), middle pieces are
-        /// trimmed (b), and the last keeps the text before its last 0 (c).
+        /// n0a, b and c0. The first piece, the query and the first word, keeps the text after its
+        /// first 0 (a), so a word holding a 0, such as a model number, stays whole; middle pieces
+        /// are trimmed (b), and the last keeps the text before its last 0 (c).
         /// </summary>
         private string[] AnalyStrSoSo(string str)
         {
@@ -800,7 +801,7 @@ namespace RalleMex
             else if (str.IndexOf("0\n0") == -1)
             {
                 string[] arr = str.Split('0');
-                string lass = arr[arr.Length - 2].Trim();
+                string lass = string.Join("0", arr, 1, arr.Length - 2).Trim();
                 string[] strJsonn = { lass };
                 return strJsonn;
 
@@ -810,8 +811,8 @@ namespace RalleMex
             {
                 if (i == 0)
                 {
-                    int last0 = strTemp[i].LastIndexOf('0');
-                    strJson[i] = strTemp[i].Substring(last0 + 1).Trim();
+                    int first0 = strTemp[i].IndexOf('0');
+                    strJson[i] = strTemp[i].Substring(first0 + 1).Trim();
                 }
                 else if (i == strTemp.Length - 1)
                 {
