@@ -28,14 +28,15 @@ namespace RalleMex
         /// The seed's suggestions form level one, and every suggestion of a level is queried again
         /// to form the next. The deepest level is only shown, never queried. Requests grow
         /// geometrically: with ten suggestions per reply, depth 5 makes 1 + 10 + 100 + 1000 + 10000
-        /// = 11111 requests. Any exception ends the walk, and rows already bound stay in the grid.
+        /// = 11111 requests. Any exception ends the walk with a message box, and rows already bound
+        /// stay in the grid.
         /// </summary>
         private void result3(object obj)
         {
             try
             {
                 // The argument must cast to p with o1 a string and o2 the worker's
-                // DoWorkEventArgs. Otherwise the cast throws and the empty catch ends the method
+                // DoWorkEventArgs. Otherwise the cast throws and the catch ends the method
                 // without a request.
                 p p = (p)obj;
                 string k = (string)p.o1;
@@ -311,8 +312,9 @@ namespace RalleMex
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "错误提示");
             }
         }
 
@@ -593,8 +595,9 @@ namespace RalleMex
                     }
                 }
             }
-            catch 
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "错误提示");
             }
         }
 
@@ -647,7 +650,7 @@ namespace RalleMex
             #region 异步更新UI
             // Invoke blocks this worker thread until the UI thread has added the rows, so grid
             // order always follows request order. If the form's handle no longer exists, Invoke
-            // throws and the caller's empty catch ends the walk.
+            // throws and the caller's catch ends the walk.
             Mydelete d = new Mydelete(BindDataSome);
             this.Invoke(d, new object[] { dt, dgv });
 
@@ -781,8 +784,9 @@ namespace RalleMex
 
         /// <summary>
         /// Splits on the three-character sequence 0, newline, 0. For n0a0\n0b0\n0c0 the pieces are
-        /// n0a, b and c0. The first piece keeps the text after its last 0 (a), middle pieces are
-        /// trimmed (b), and the last keeps the text before its last 0 (c).
+        /// n0a, b and c0. The first piece, the query and the first word, keeps the text after its
+        /// first 0 (a), so a word holding a 0, such as a model number, stays whole; middle pieces
+        /// are trimmed (b), and the last keeps the text before its last 0 (c).
         /// </summary>
         private string[] AnalyStrSoSo(string str)
         {
@@ -797,7 +801,7 @@ namespace RalleMex
             else if (str.IndexOf("0\n0") == -1)
             {
                 string[] arr = str.Split('0');
-                string lass = arr[arr.Length - 2].Trim();
+                string lass = string.Join("0", arr, 1, arr.Length - 2).Trim();
                 string[] strJsonn = { lass };
                 return strJsonn;
 
@@ -807,8 +811,8 @@ namespace RalleMex
             {
                 if (i == 0)
                 {
-                    int last0 = strTemp[i].LastIndexOf('0');
-                    strJson[i] = strTemp[i].Substring(last0 + 1).Trim();
+                    int first0 = strTemp[i].IndexOf('0');
+                    strJson[i] = strTemp[i].Substring(first0 + 1).Trim();
                 }
                 else if (i == strTemp.Length - 1)
                 {

@@ -38,7 +38,7 @@ namespace RalleMex
                 string Ds = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
 
                 // An MfDLType other than "p" or "s" leaves balanceUrl empty. The fetch then fails
-                // and is swallowed below.
+                // and its error is shown below.
                 if (MfDLType == "p")
                 {
                     //预览期分类
@@ -66,16 +66,17 @@ namespace RalleMex
             }
 
             // The request carries the cookies of the page currently loaded in webBrowser1. The
-            // query is only answered for that browser session.
-            string Cookiesc = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
+            // query is only answered for that browser session. This runs on the query's worker
+            // thread, so the browser's address is read on the UI thread.
+            string Cookiesc = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
             string strl = "";
             try
             {
                 strl = GetHtml_POST(balanceUrl, Cookiesc, System.Text.Encoding.UTF8);
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "错误提示");
             }
             try
             {
@@ -150,9 +151,9 @@ namespace RalleMex
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "错误提示");
             }
         }
 
@@ -605,7 +606,7 @@ namespace RalleMex
                 e.CellElement.ForeColor = Color.Red;
             }
 
-            e.CellElement.Font = new Font("宋体", 10F);
+            e.CellElement.Font = cellFont;
         }
 
         #endregion
