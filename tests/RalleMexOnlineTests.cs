@@ -179,12 +179,11 @@ namespace Tests
             Assert.Equal(words.Distinct(), words);
             Assert.Contains(items, s => s == "");
             Assert.Contains(items, s => s != "");
-            // webBrowser1 的页面没有 cookie：工作线程不带着异常结束进程，这些词没有行，按钮复原
+            // webBrowser1 的页面没有 cookie：工作线程不带着异常结束进程，类目热词报错，这些词没有行，按钮复原
             WebBrowser wb = Get<WebBrowser>("webBrowser1");
             wb.Navigate("http://nocookie.example/");
             FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
-            Get<CheckBox>("ckTandF").Checked = false;
-            Run("btnYzsCx", "查 询");
+            Assert.Single(FormDriver.Answer(() => Run("btnYzsCx", "查 询")));
             Assert.Empty(Column(grid, "Yzs_GJC"));
         }
 
