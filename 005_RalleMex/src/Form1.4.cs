@@ -685,8 +685,8 @@ namespace RalleMex
             {
                 e.CellElement.ForeColor = Color.Red;
             }
-            // A new Font object is created for every formatted cell.
-            e.CellElement.Font = new Font("宋体", 10);
+            // Every formatted cell shares the one cell font.
+            e.CellElement.Font = cellFont;
         }
 
         /// <summary>
