@@ -603,7 +603,7 @@ namespace RalleMex
 
         /// <summary>
         /// Percent-encodes every UTF-8 byte of the input, ASCII letters included, as % followed by
-        /// lowercase hex. For example, "ab" becomes %61%62 and byte 0xE4 becomes %e4.
+        /// two lowercase hex digits. For example, "ab" becomes %61%62, byte 0xE4 %e4 and a tab %09.
         /// </summary>
         public static string UrlToHex(string url)
         {
@@ -611,7 +611,7 @@ namespace RalleMex
             StringBuilder sb = new StringBuilder();
             byte[] by = System.Text.Encoding.UTF8.GetBytes(url); for (int i = 0; i < by.Length; i++)
             {
-                sb.Append("%" + Convert.ToString(by[i], 16));
+                sb.Append("%" + by[i].ToString("x2"));
             }
             return sb.ToString();
         }
