@@ -159,12 +159,22 @@ namespace Tests
             // 魔方页每载入一次重绑一级类目，不重复；没取到用户类目时只列魔方页给的主类目
             f.Call("fLmBind");
             Assert.Equal(Cats("FLm.xml").Where(c => c.EndsWith("-" + Pub("MFCID"))), fLm.Items.Cast<string>());
-            WebBrowser mf = f.Get<WebBrowser>("loginMfWeb");
-            bool loaded = false;
-            mf.DocumentCompleted += (o, e) => loaded = true;
-            mf.Navigate(mf.Url);
-            FormDriver.Pump(() => loaded);
+            WebBrowser mf = f.Get<WebBrowser>("loginMfWeb"), wb1 = f.Get<WebBrowser>("webBrowser1"), wb2 = f.Get<WebBrowser>("webBrowser2");
+            string home = mf.Url.ToString();
+            object loaded = null;
+            foreach (WebBrowser b in new[] { mf, wb1, wb2 }) b.DocumentCompleted += (o, e) => loaded = o;
+            Action<WebBrowser, string> load = (b, url) => { loaded = null; b.Navigate(url); FormDriver.Pump(() => loaded == b); };
+            // 魔方站点下没有类目号的页（类目接口的回答）不打断载入完成的处理
+            load(mf, "http://mofang.taobao.com/s/metauser/get");
+            load(wb1, "http://mofang.taobao.com/s/metauser/get");
+            // webBrowser1 在别的站点上时，魔方页与 webBrowser2 的魔方页各用自己的 cookie 取类目
+            load(wb1, "http://nocookie.example/");
+            load(mf, home);
             Assert.Equal(Cats("FLm.xml"), fLm.Items.Cast<string>());
+            f.Call("fLmBind");
+            load(wb2, home);
+            Assert.Equal(Cats("FLm.xml"), fLm.Items.Cast<string>());
+            load(wb1, "http://mofang.taobao.com/");
             fLm.SelectedItem = "女鞋-50006843";
             Assert.Equal(new[] { "", "低帮鞋-50012027", "高帮鞋-50012028" }, sLm.Items.Cast<string>());
             sLm.SelectedItem = "低帮鞋-50012027";

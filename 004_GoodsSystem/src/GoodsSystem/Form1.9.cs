@@ -320,6 +320,7 @@ namespace GoodsSystem
                     // first.
                     txtNoising.Text += strLine.ToString() + "\r\n";
                 }
+                m_streamReader.Close();
             }
         }
 
@@ -616,13 +617,15 @@ namespace GoodsSystem
             // The cid is read from the first "cid" and the first "cname" in the body HTML. Take a
             // body holding cid: '50010', cname. The text between the two is trimmed to ":
             // '50010',", Substring(3) drops ": '", and the text is cut at the next quote, leaving
-            // 50010. Substring throws if either word is missing, if cname comes before cid, or if
-            // no quote follows.
+            // 50010. A page without that text (either word missing, cname before cid, or no quote
+            // after it), such as a login or error page, ends the handler here.
             int ob1 = strHTML.IndexOf(string1);
             int ob2 = strHTML.IndexOf(string2);
 
             int cha = ob2 - (ob1 + 3);
+            if (ob1 < 0 || cha < 0) return;
             string Cid = strHTML.Substring(ob1 + 3, cha).Trim();
+            if (Cid.Length < 3 || Cid.IndexOf('\'', 3) < 0) return;
             Cid = Cid.Substring(3);
             //获取第一个 符号
             int one_index = Cid.IndexOf('\'');
@@ -635,7 +638,7 @@ namespace GoodsSystem
             paMfWeb.Visible = false;
 
             /**************抓取一级类目标题*****************/
-            string strCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
+            string strCookie = FullWebBrowserCookie.GetCookieInternal(loginMfWeb.Url, true);
             string strResult = "";
 
             if (MfDLType == "p")
@@ -724,7 +727,9 @@ namespace GoodsSystem
             int ob2 = strHTML.IndexOf(string2);
 
             int cha = ob2 - (ob1 + 3);
+            if (ob1 < 0 || cha < 0) return;
             string Cid = strHTML.Substring(ob1 + 3, cha).Trim();
+            if (Cid.Length < 3 || Cid.IndexOf('\'', 3) < 0) return;
             Cid = Cid.Substring(3);
             //获取第一个 符号
             int one_index = Cid.IndexOf('\'');
@@ -819,7 +824,9 @@ namespace GoodsSystem
             int ob2 = strHTML.IndexOf(string2);
 
             int cha = ob2 - (ob1 + 3);
+            if (ob1 < 0 || cha < 0) return;
             string Cid = strHTML.Substring(ob1 + 3, cha).Trim();
+            if (Cid.Length < 3 || Cid.IndexOf('\'', 3) < 0) return;
             Cid = Cid.Substring(3);
             //获取第一个 符号
             int one_index = Cid.IndexOf('\'');
@@ -832,7 +839,7 @@ namespace GoodsSystem
             paMfWeb.Visible = false;
 
             /**************抓取一级类目标题*****************/
-            string strCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
+            string strCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser2.Url, true);
             string strResult = "";
 
             if (MfDLType == "p")
