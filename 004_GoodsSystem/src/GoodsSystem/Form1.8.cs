@@ -405,12 +405,14 @@ namespace GoodsSystem
         /// <summary>
         /// Adds one grid row from a piece like "shoes","0.85". Quotes are removed, and the first
         /// two comma-separated values fill cells 1 and 2. Cell 0 takes the new zero-based row
-        /// index. The piece needs at least two comma-separated values.
+        /// index. A piece with fewer than two comma-separated values, such as an empty reply's
+        /// "[]", adds no row.
         /// </summary>
         public void GetZtc(string tmp)
         {
             tmp = tmp.Replace("\"", "");
             string[] tmparr = tmp.Split(new string[] { "," }, StringSplitOptions.None);
+            if (tmparr.Length < 2) return;
             int rIndex = yzs_Data.Rows.Add();
             yzs_Data.Rows[rIndex].Cells[0].Value = rIndex.ToString();
             yzs_Data.Rows[rIndex].Cells[1].Value = tmparr[0];
@@ -491,9 +493,9 @@ namespace GoodsSystem
                         int mp4favItems = ConvertHelper.GetInteger(str[5].Substring(5));
                         int mp4favShops = ConvertHelper.GetInteger(str[6].Substring(5));
                         string costs = ConvertHelper.GetString(str[7].Substring(5));
-                        // IDs continue from YzsMfXh, the index YzsTaoci reached, so these rows
-                        // follow its rows.
-                        dr["Yzs_ID"] = (YzsMfXh + q).ToString();
+                        // YzsTaoci's last row has ID YzsMfXh + 1, the index it reached plus one,
+                        // so these rows follow its rows.
+                        dr["Yzs_ID"] = (YzsMfXh + 1 + q).ToString();
                         
                         mySearchWord = mySearchWord.Substring(1);
                         mySearchWord = mySearchWord.Substring(0, mySearchWord.Length - 1);
@@ -504,7 +506,7 @@ namespace GoodsSystem
                         dr["Yzs_BBCounts"] = "";
                         // The rate here is favourites (items plus shops) per pv, as a percentage:
                         // (3 + 2) / 400 * 100 = 1.25.
-                        dr["Yzs_ZHL"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(mp4favItems + mp4favShops) / ConvertHelper.GetDouble(mp4pv) * 100), 2);
+                        dr["Yzs_ZHL"] = mp4pv == 0 ? 0 : Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(mp4favItems + mp4favShops) / ConvertHelper.GetDouble(mp4pv) * 100), 2);
                         costs = costs.Substring(0, costs.Length - 3);
                         // Unlike YzsTaoci, the cost is stored without rounding.
                         dr["Yzs_ZTC"] = ConvertHelper.GetDecimal(costs);
@@ -519,14 +521,14 @@ namespace GoodsSystem
                         int mp4favItems = ConvertHelper.GetInteger(str[5].Substring(5));
                         int mp4favShops = ConvertHelper.GetInteger(str[6].Substring(5));
                         string costs = ConvertHelper.GetString(str[7].Substring(5));
-                        dr["Yzs_ID"] = (YzsMfXh + q).ToString();
+                        dr["Yzs_ID"] = (YzsMfXh + 1 + q).ToString();
                         
                         mySearchWord = mySearchWord.Substring(1);
                         mySearchWord = mySearchWord.Substring(0, mySearchWord.Length - 1);
                         dr["Yzs_GJC"] = ConvertHelper.GetString(mySearchWord);
                         dr["Yzs_SsTimes"] = ConvertHelper.GetInteger(mp4pv);
                         dr["Yzs_BBCounts"] = "";
-                        dr["Yzs_ZHL"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(mp4favItems + mp4favShops) / ConvertHelper.GetDouble(mp4pv) * 100), 2);
+                        dr["Yzs_ZHL"] = mp4pv == 0 ? 0 : Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(mp4favItems + mp4favShops) / ConvertHelper.GetDouble(mp4pv) * 100), 2);
                         costs = costs.Substring(0, costs.Length - 2);
                         dr["Yzs_ZTC"] = ConvertHelper.GetDecimal(costs);
                     }
