@@ -423,7 +423,7 @@ namespace GoodsSystem
         //淘宝
         private void getHtmlContent(string url, string url1, string url2)
         {
-            string urlTaobao = "http://s.taobao.com/search?q=" + url;
+            string urlTaobao = "http://s.taobao.com/search?q=" + UrlToHex(url);
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(urlTaobao);
             request.KeepAlive = false;
             // Int32.MaxValue milliseconds is about 24.8 days. A stalled response holds this thread
@@ -441,9 +441,10 @@ namespace GoodsSystem
             HtmlAgilityPack.HtmlDocument hap = new HtmlAgilityPack.HtmlDocument();
             hap.LoadHtml(sHTMLString);
             HtmlAgilityPack.HtmlNode root = hap.DocumentNode;
-            // Each dd under the related-search list holds one suggestion in its first a element.
-            // If nothing matches, the method returns without adding rows.
-            HtmlAgilityPack.HtmlNodeCollection hnc = root.SelectNodes("//dl[@class='related-search']/dd");
+            // Each dd under the related-search list holds one suggestion in its first a element; a
+            // dd without one is passed over. If nothing matches, the method returns without adding
+            // rows.
+            HtmlAgilityPack.HtmlNodeCollection hnc = root.SelectNodes("//dl[@class='related-search']/dd[a]");
             if (hnc != null)
             {
                 int count = hnc.Count;
@@ -453,8 +454,6 @@ namespace GoodsSystem
                     for (int i = 0; i < count; i++)
                     {
                         HtmlAgilityPack.HtmlNode hn = hnc[i].SelectSingleNode("./a");
-                        // hn is null when a dd has no a child. The resulting exception reaches
-                        // result1's catch and ends that thread's extraction.
                         strRecommendkey[i] = hn.InnerText;
                     }
                     getDataTable(dataGvTaobao, url1, url2, strRecommendkey);
@@ -495,9 +494,8 @@ namespace GoodsSystem
                 // de-duplicated across levels, so the same term can be fetched more than once.
                 if (wys == "1")
                 {
-                    // The typed text is appended as is, while deeper terms go through UrlToHex
-                    // first.
-                    string str = getHtmlInfo(takeOutUrl + txtSearch.Text.Trim());
+                    // The typed text, like every deeper term, goes through UrlToHex first.
+                    string str = getHtmlInfo(takeOutUrl + UrlToHex(txtSearch.Text.Trim()));
                     string[] strTaobao = AnalyStrTaobao(str);
                     getDataTable(dataGvTaobao, url1, url2, strTaobao);
                     for (int i = 0; i < strTaobao.Length; i++)
@@ -515,7 +513,7 @@ namespace GoodsSystem
                 //扩展二
                 if (wys == "2")
                 {
-                    string str1 = getHtmlInfo(takeOutUrl + txtSearch.Text.Trim());
+                    string str1 = getHtmlInfo(takeOutUrl + UrlToHex(txtSearch.Text.Trim()));
                     string[] strTaobao = AnalyStrTaobao(str1);
                     getDataTable(dataGvTaobao, url1, url2, strTaobao);
                     for (int i = 0; i < strTaobao.Length; i++)
@@ -558,7 +556,7 @@ namespace GoodsSystem
                     ArrayList two = new ArrayList();
 
                     ArrayList thr = new ArrayList();
-                    string str = getHtmlInfo(takeOutUrl + txtSearch.Text.Trim());
+                    string str = getHtmlInfo(takeOutUrl + UrlToHex(txtSearch.Text.Trim()));
                     string[] strTaobao = AnalyStrTaobao(str);
 
                     for (int i = 0; i < strTaobao.Length; i++)
@@ -617,7 +615,7 @@ namespace GoodsSystem
                     ArrayList thr = new ArrayList();
 
                     ArrayList fou = new ArrayList();
-                    string str = getHtmlInfo(takeOutUrl + txtSearch.Text.Trim());
+                    string str = getHtmlInfo(takeOutUrl + UrlToHex(txtSearch.Text.Trim()));
                     string[] strTaobao = AnalyStrTaobao(str);
 
                     for (int i = 0; i < strTaobao.Length; i++)
@@ -696,7 +694,7 @@ namespace GoodsSystem
 
                     ArrayList fiv = new ArrayList();
 
-                    string str = getHtmlInfo(takeOutUrl + txtSearch.Text.Trim());
+                    string str = getHtmlInfo(takeOutUrl + UrlToHex(txtSearch.Text.Trim()));
                     string[] strTaobao = AnalyStrTaobao(str);
 
                     for (int i = 0; i < strTaobao.Length; i++)
