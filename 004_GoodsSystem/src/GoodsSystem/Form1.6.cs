@@ -42,7 +42,7 @@ namespace GoodsSystem
                     string sugurlbase = "http://suggestion.baidu.com/su?wd=";
                     // This tail is appended unchanged after the looked-up term in every suggestion
                     // request at every level.
-                    string sugurlparameter = "&amp;p=3&amp;cb=window.bdsug.sug&amp;sid=1264&amp;t=1343719656765";
+                    string sugurlparameter = "&p=3&cb=window.bdsug.sug&sid=1264&t=1343719656765";
                     if (num == "1")//一层
                     {
                         // Level one is a single lookup of the trimmed keyword with no cancel check

@@ -395,13 +395,13 @@ namespace GoodsSystem
         /// <returns></returns>
         public static string UrlToHex(string url)
         {
-            // Percent-encodes every UTF-8 byte, ASCII letters included, in lowercase hex. For
-            // example, "中" (E4 B8 AD) becomes "%e4%b8%ad".
+            // Percent-encodes every UTF-8 byte, ASCII letters included, as two lowercase hex digits.
+            // For example, "中" (E4 B8 AD) becomes "%e4%b8%ad" and a tab "%09".
             StringBuilder sb = new StringBuilder();
             byte[] bytes = Encoding.UTF8.GetBytes(url);
             for (int i = 0; i < bytes.Length; i++)
             {
-                sb.Append("%" + Convert.ToString(bytes[i], 16));
+                sb.Append("%" + bytes[i].ToString("x2"));
             }
             return sb.ToString();
         }
