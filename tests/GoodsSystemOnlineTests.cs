@@ -253,6 +253,12 @@ namespace Tests
         [Fact]
         public void ZtcRelatedWordsUseTheSubwayPageToken()
         {
+            // 直通车页面还没有载入（loginweb 没有文档）时点查询：不起线程，按钮复原
+            using (Form1 early = new Form1())
+            {
+                early.Call("btnZTC_TQ_Click", null, EventArgs.Empty);
+                Assert.Equal("查  询", early.Get<Button>("btnZTC_TQ").Text);
+            }
             SignIn();
             Assert.Equal(new[] { "筛选结果为空！" }, FormDriver.Answer(() => f.Press("btnZtc_DC")));
             f.Get<RichTextBox>("rtbZTC").Text = "连衣裙\n\n帆布鞋";
@@ -268,6 +274,63 @@ namespace Tests
             object[] ranks = Col(g, "ZtcXh"), searches = Col(g, "ZtcSSL");   // 序列是搜索量的名次
             Assert.Equal(searches.OrderByDescending(n => (int)n), Enumerable.Range(0, 20).OrderBy(i => int.Parse((string)ranks[i])).Select(i => searches[i]));
             AssertRanked(g, "ZtcXh", "ZTCSc", "ZtcJq");
+        }
+
+        // FlyCarThread 按 keys 逐词向 http_proxy 所指的服务取相关词，加进 skin 表格；这里的服务依次答 replies（null 为不答就关闭），答完即停（再连就连不上）。
+        // 返回表格各行的序号与词
+        private string[] FlyCar(params string[] replies)
+        {
+            System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            server.Start();
+            Thread serve = new Thread(() =>
+            {
+                try
+                {
+                    foreach (string reply in replies)
+                        using (System.Net.Sockets.TcpClient c = server.AcceptTcpClient())
+                        {
+                            byte[] buf = new byte[8192];
+                            string request = "";
+                            while (!request.EndsWith("query.adGroupTitle="))
+                                request += System.Text.Encoding.UTF8.GetString(buf, 0, c.GetStream().Read(buf, 0, buf.Length));
+                            byte[] data = System.Text.Encoding.UTF8.GetBytes(reply == null ? "" : "HTTP/1.1 200 OK\r\nContent-Length: " + System.Text.Encoding.UTF8.GetByteCount(reply) + "\r\n\r\n" + reply);
+                            c.GetStream().Write(data, 0, data.Length);
+                        }
+                }
+                catch (System.Net.Sockets.SocketException) { }   // 线程先结束了，下面停掉服务
+                server.Stop();
+            });
+            serve.Start();
+            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((System.Net.IPEndPoint)server.LocalEndpoint).Port);
+            Type type = typeof(Form1).Assembly.GetType("GoodsSystem.FlyCarThread");
+            object worker = Activator.CreateInstance(type, true);
+            skinLibrary.skinDataGridView grid = new skinLibrary.skinDataGridView();
+            grid.DataGrid.ColumnCount = 4;
+            f.Controls.Add(grid);
+            type.GetField("keys").SetValue(worker, new List<string> { "连衣裙", "帆布鞋" });
+            type.GetField("sourceDataGrid").SetValue(worker, grid);
+            type.GetField("SourceForm").SetValue(worker, f);
+            Exception error = null;
+            Thread run = new Thread(() => { try { type.GetMethod("RunThread").Invoke(worker, null); } catch (TargetInvocationException e) { error = e.InnerException; } });
+            run.Start();
+            FormDriver.Pump(() => !run.IsAlive);
+            Environment.SetEnvironmentVariable("http_proxy", proxy);
+            server.Stop();
+            serve.Join();
+            Assert.Null(error);
+            return grid.DataGrid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value + " " + r.Cells[1].Value).ToArray();
+        }
+
+        // 直通车相关词的 FlyCarThread：每个词的回复各加一次、序号接着排；下一个词的请求不答就关闭或连不上时，
+        // 上一个词的回复不再加一遍，线程也不带着异常结束
+        [Fact]
+        public void FlyCarWorkerAddsEachReplyOnce()
+        {
+            string first = "[[\"连衣裙\",\"5000\",\"1.20\"],[\"连衣裙 夏\",\"800\",\"0.80\"]]", second = "[[\"帆布鞋\",\"900\",\"0.50\"]]";
+            Assert.Equal(new[] { "1 连衣裙", "2 连衣裙 夏", "3 帆布鞋" }, FlyCar(first, second));
+            Assert.Equal(new[] { "1 连衣裙", "2 连衣裙 夏" }, FlyCar(first, null));
+            Assert.Equal(new[] { "1 连衣裙", "2 连衣裙 夏" }, FlyCar(first));
         }
 
         // 类目工具"导入一级类目"：经开放平台接口取顶级类目追加进当前目录的 FirstLm.xml，有子类目的再取其子类目追加进 SecondLm.xml

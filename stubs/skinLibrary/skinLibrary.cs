@@ -26,10 +26,10 @@ namespace skinLibrary
         }
     }
 
-    /// <summary>包着一个 DataGridView 的表格控件，行数由 RowCount 设定</summary>
+    /// <summary>包着一个 DataGridView 的表格控件，行数由 RowCount 设定；与 DataGridView 一样末尾有新行占位，RowCount 连它计</summary>
     public class skinDataGridView : UserControl
     {
-        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill };
         public skinDataGridView() { Controls.Add(grid); }
         public DataGridView DataGrid { get { return grid; } }
         public int RowCount { get { return grid.RowCount; } set { grid.RowCount = value; } }

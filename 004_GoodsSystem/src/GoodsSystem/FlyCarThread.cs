@@ -62,6 +62,7 @@ namespace GoodsSystem
             for (int i = 0; i < keys.Count; i++)
             {
                 word = keys[i];
+                retContent = "";
                 //声明连接对象
                 string url = "http://subway.simba.taobao.com/bidword/recommendRelative.htm?token=" + PELDEREN.PubData.TaobaoToken+ "&campaignId=4233251";
                 // Percent-encoding every byte keeps the form body ASCII.
@@ -90,9 +91,17 @@ namespace GoodsSystem
                 try
                 {
                     buf = netAgent.UploadData();
+                    // UploadData gives a single zero byte when the request fails.
+                    if (buf != null && buf.Length == 1 && buf[0] == 0) throw new WebException("直通车请求失败");
                 }
-                catch
+                catch (Exception ex)
                 {
+                    // A failed request skips its keyword; it is not taken for an expired login.
+                    if (SourceForm != null && SourceForm.InvokeRequired)
+                    {
+                        SourceForm.Invoke(new DelegateError(OnError), ex.Message);
+                    }
+                    continue;
                 }
 
                 if (buf != null)

@@ -132,16 +132,19 @@ namespace GoodsSystem
                     string fileName = sfd.FileName;
                     if (fileName.Length > 0)
                     {
-                        StreamWriter sw = new StreamWriter(@fileName, false, Encoding.UTF8);
-                        sw.BaseStream.Seek(0, SeekOrigin.End);
-                        // The loop stops one short of Count, leaving out the grid's last row. A
-                        // null gjc value throws, and the catch below reports it.
-                        for (int i = 0; i < dtTaoCi.Rows.Count - 1; i++)
+                        using (StreamWriter sw = new StreamWriter(@fileName, false, Encoding.UTF8))
                         {
-                            sw.WriteLine(dtTaoCi.Rows[i].Cells["gjc"].Value.ToString());
+                            sw.BaseStream.Seek(0, SeekOrigin.End);
+                            // The loop stops one short of Count, leaving out the grid's last row. A
+                            // null gjc value throws, and the catch below reports it once the file
+                            // is closed.
+                            for (int i = 0; i < dtTaoCi.Rows.Count - 1; i++)
+                            {
+                                sw.WriteLine(dtTaoCi.Rows[i].Cells["gjc"].Value.ToString());
+                            }
+                            sw.Flush();
+                            sw.Close();
                         }
-                        sw.Flush();
-                        sw.Close();
                         MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
@@ -185,20 +188,22 @@ namespace GoodsSystem
                     string fileName = sfd.FileName;
                     if (fileName.Length > 0)
                     {
-                        StreamWriter sw = new StreamWriter(@fileName, false, Encoding.UTF8);
-                        sw.BaseStream.Seek(0, SeekOrigin.End);
-                        for (int j = 0; j < dtTaoCi.Rows.Count - 1; j++)
+                        using (StreamWriter sw = new StreamWriter(@fileName, false, Encoding.UTF8))
                         {
-                            if (ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["Change"].Value) == "True")//如果是选中的
+                            sw.BaseStream.Seek(0, SeekOrigin.End);
+                            for (int j = 0; j < dtTaoCi.Rows.Count - 1; j++)
                             {
-                                // The keyword is read by column position 2, so the grid's column
-                                // order decides what is written.
-                                sw.WriteLine(dtTaoCi.Rows[j].Cells[2].Value.ToString());
-                            }
+                                if (ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["Change"].Value) == "True")//如果是选中的
+                                {
+                                    // The keyword is read by column position 2, so the grid's column
+                                    // order decides what is written.
+                                    sw.WriteLine(dtTaoCi.Rows[j].Cells[2].Value.ToString());
+                                }
 
+                            }
+                            sw.Flush();
+                            sw.Close();
                         }
-                        sw.Flush();
-                        sw.Close();
                         MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
@@ -259,6 +264,10 @@ namespace GoodsSystem
                 {
                     MessageBox.Show(ex.Message);
                     return false;
+                }
+                finally
+                {
+                    conn.Close();
                 }
                 // An empty sheet yields zero rows. The grid is then bound to an empty table and
                 // the import still reports success.
@@ -550,7 +559,8 @@ namespace GoodsSystem
                 }
                 catch
                 {
-
+                    // No worker started, so nothing else gives the button back.
+                    F1_Run_Complete();
                 }
             }
             else
@@ -659,8 +669,8 @@ namespace GoodsSystem
                     WebAgent.HttpWebAgent httpWebAgent = new WebAgent.HttpWebAgent();
                     httpWebAgent.Method = "POST";   //使用POST方法
                     // Every request reuses the cookies of the browser control's session at
-                    // loginweb.Url.
-                    httpWebAgent.Cookie = FullWebBrowserCookie.GetCookieInternal(loginweb.Url, true);
+                    // loginweb.Url, which is read on the UI thread.
+                    httpWebAgent.Cookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => loginweb.Url)), true);
                     httpWebAgent.Url = MyUrl;  //数据外发地址
                     string postString = "";
                     postString += "query.queryType=1";
@@ -718,11 +728,11 @@ namespace GoodsSystem
                             {
                                 try
                                 {
-                                    // Invoke waits for SetData to return, so this thread adds no
-                                    // rows to dtJQ while the UI thread ranks and binds it. If
+                                    // SetData ranks and binds a copy, so the rows this thread adds
+                                    // for the next keyword do not reach the bound grid. If
                                     // InvokeRequired were false, SetData would not run for this
                                     // keyword.
-                                    Invoke(new MySetData(SetData), dtJQ);
+                                    Invoke(new MySetData(SetData), dtJQ.Copy());
                                 }
                                 catch { }
                             }

@@ -110,15 +110,15 @@ namespace GoodsSystem
         public static string MyUrlDeCode(string str, Encoding encoding)
         {
             // With no encoding given, it detects one by round trip. If decoding as UTF-8 and
-            // encoding again reproduces the input, the input is taken as UTF-8; otherwise GB2312
-            // is assumed. For example, "%E4%B8%AD" survives the round trip, while a pair such as
-            // "%D6%D0" is invalid UTF-8 and does not.
+            // encoding again reproduces the input, letter case aside, the input is taken as UTF-8;
+            // otherwise GB2312 is assumed. For example, "%E4%B8%AD" survives the round trip, while
+            // a pair such as "%D6%D0" is invalid UTF-8 and does not.
             if (encoding == null)
             {
                 Encoding utf8 = Encoding.UTF8;
                 string temp1 = HttpUtility.UrlDecode(str.ToUpper(), utf8);
                 string temp2 = HttpUtility.UrlEncode(temp1, utf8).ToUpper();
-                if (str == temp2)
+                if (string.Equals(str, temp2, StringComparison.OrdinalIgnoreCase))
                     encoding = Encoding.UTF8;
                 else
                     encoding = Encoding.GetEncoding("gb2312");
@@ -224,9 +224,9 @@ namespace GoodsSystem
 
         private void TaoCiThread(object times)
         {
-            // Reads the keyword again on the worker thread rather than receiving it from
+            // Reads the keyword again, on the UI thread, rather than receiving it from
             // btnCx_Click.
-            string txtgjc = txtGjc.Text.ToString().Trim();
+            string txtgjc = (string)Invoke(new Func<string>(() => txtGjc.Text.ToString().Trim()));
             string su = "";
             string path = "";
             // An empty value or "昨天" queries yesterday only. "最近7天" spans the seven days ending
@@ -262,7 +262,7 @@ namespace GoodsSystem
             {
                 // Requests reuse webBrowser1's session cookies, so the user must be logged in there
                 // first.
-                string strcookies = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url,true);
+                string strcookies = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)),true);
                 temhtml = ClassLibrary.HtmlHelper.GetHtml(path, true, strcookies);
                 // An empty body is taken to mean the account lacks the required subscription.
                 // Parsing still runs below and produces an empty table.
