@@ -4,7 +4,10 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -280,29 +283,29 @@ namespace Tests
         // 返回表格各行的序号与词
         private string[] FlyCar(params string[] replies)
         {
-            System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
             server.Start();
             Thread serve = new Thread(() =>
             {
                 try
                 {
                     foreach (string reply in replies)
-                        using (System.Net.Sockets.TcpClient c = server.AcceptTcpClient())
+                        using (TcpClient c = server.AcceptTcpClient())
                         {
                             byte[] buf = new byte[8192];
                             string request = "";
                             while (!request.EndsWith("query.adGroupTitle="))
-                                request += System.Text.Encoding.UTF8.GetString(buf, 0, c.GetStream().Read(buf, 0, buf.Length));
-                            byte[] data = System.Text.Encoding.UTF8.GetBytes(reply == null ? "" : "HTTP/1.1 200 OK\r\nContent-Length: " + System.Text.Encoding.UTF8.GetByteCount(reply) + "\r\n\r\n" + reply);
+                                request += Encoding.UTF8.GetString(buf, 0, c.GetStream().Read(buf, 0, buf.Length));
+                            byte[] data = Encoding.UTF8.GetBytes(reply == null ? "" : "HTTP/1.1 200 OK\r\nContent-Length: " + Encoding.UTF8.GetByteCount(reply) + "\r\n\r\n" + reply);
                             c.GetStream().Write(data, 0, data.Length);
                         }
                 }
-                catch (System.Net.Sockets.SocketException) { }   // 线程先结束了，下面停掉服务
+                catch (SocketException) { }   // 线程先结束了，下面停掉服务
                 server.Stop();
             });
             serve.Start();
             string proxy = Environment.GetEnvironmentVariable("http_proxy");
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((System.Net.IPEndPoint)server.LocalEndpoint).Port);
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
             Type type = typeof(Form1).Assembly.GetType("GoodsSystem.FlyCarThread");
             object worker = Activator.CreateInstance(type, true);
             skinLibrary.skinDataGridView grid = new skinLibrary.skinDataGridView();
@@ -314,10 +317,13 @@ namespace Tests
             Exception error = null;
             Thread run = new Thread(() => { try { type.GetMethod("RunThread").Invoke(worker, null); } catch (TargetInvocationException e) { error = e.InnerException; } });
             run.Start();
-            FormDriver.Pump(() => !run.IsAlive);
-            Environment.SetEnvironmentVariable("http_proxy", proxy);
-            server.Stop();
-            serve.Join();
+            try { FormDriver.Pump(() => !run.IsAlive); }
+            finally
+            {
+                Environment.SetEnvironmentVariable("http_proxy", proxy);
+                server.Stop();
+                serve.Join();
+            }
             Assert.Null(error);
             return grid.DataGrid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value + " " + r.Cells[1].Value).ToArray();
         }
