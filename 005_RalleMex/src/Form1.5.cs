@@ -196,8 +196,8 @@ namespace RalleMex
             var p = (p)obj;
             string content = (string)p.o1;
             DoWorkEventArgs e = (DoWorkEventArgs)p.o2;
-            // Any exception inside ends this source's crawl and is shown in a message box. Rows
-            // already added stay in the grid, and the other threads carry on.
+            // Any exception inside ends this source's crawl without a message. Rows already added
+            // stay in the grid, and the other threads carry on.
             try
             {
                 // The checkbox is read once at the start, so changing it during a run has no
@@ -578,9 +578,9 @@ namespace RalleMex
                 }
             }
 
-            catch (Exception ex)
+            catch
             {
-                MessageBox.Show(ex.Message, "错误提示");
+
             }
         }
         #endregion
@@ -887,9 +887,9 @@ namespace RalleMex
                     }
                 }
             }
-            catch (Exception ex)
+            catch
             {
-                MessageBox.Show(ex.Message, "错误提示");
+
             }
         }
 

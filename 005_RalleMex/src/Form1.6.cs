@@ -28,15 +28,14 @@ namespace RalleMex
         /// The seed's suggestions form level one, and every suggestion of a level is queried again
         /// to form the next. The deepest level is only shown, never queried. Requests grow
         /// geometrically: with ten suggestions per reply, depth 5 makes 1 + 10 + 100 + 1000 + 10000
-        /// = 11111 requests. Any exception ends the walk with a message box, and rows already bound
-        /// stay in the grid.
+        /// = 11111 requests. Any exception ends the walk, and rows already bound stay in the grid.
         /// </summary>
         private void result3(object obj)
         {
             try
             {
                 // The argument must cast to p with o1 a string and o2 the worker's
-                // DoWorkEventArgs. Otherwise the cast throws and the catch ends the method
+                // DoWorkEventArgs. Otherwise the cast throws and the empty catch ends the method
                 // without a request.
                 p p = (p)obj;
                 string k = (string)p.o1;
@@ -312,9 +311,8 @@ namespace RalleMex
                     }
                 }
             }
-            catch (Exception ex)
+            catch
             {
-                MessageBox.Show(ex.Message, "错误提示");
             }
         }
 
@@ -595,9 +593,8 @@ namespace RalleMex
                     }
                 }
             }
-            catch (Exception ex)
+            catch 
             {
-                MessageBox.Show(ex.Message, "错误提示");
             }
         }
 
@@ -650,7 +647,7 @@ namespace RalleMex
             #region 异步更新UI
             // Invoke blocks this worker thread until the UI thread has added the rows, so grid
             // order always follows request order. If the form's handle no longer exists, Invoke
-            // throws and the caller's catch ends the walk.
+            // throws and the caller's empty catch ends the walk.
             Mydelete d = new Mydelete(BindDataSome);
             this.Invoke(d, new object[] { dt, dgv });
 
