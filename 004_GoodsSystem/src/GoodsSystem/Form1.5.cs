@@ -434,10 +434,17 @@ namespace GoodsSystem
             Stream streamReceive = response.GetResponseStream();
             // Encoding.Default is the system ANSI code page, not UTF-8.
             StreamReader streamReader = new StreamReader(streamReceive, Encoding.Default);
-            string sHTMLString = streamReader.ReadToEnd();
-            streamReader.Close();
-            streamReceive.Close();
-            response.Close();
+            string sHTMLString;
+            try
+            {
+                sHTMLString = streamReader.ReadToEnd();
+            }
+            finally
+            {
+                streamReader.Close();
+                streamReceive.Close();
+                response.Close();
+            }
             HtmlAgilityPack.HtmlDocument hap = new HtmlAgilityPack.HtmlDocument();
             hap.LoadHtml(sHTMLString);
             HtmlAgilityPack.HtmlNode root = hap.DocumentNode;
