@@ -123,8 +123,8 @@ namespace RalleMex
         /// </summary>
         private void getHtmlContent(string url, string url1, string url2)
         {
-            // The term is appended as given, with no encoding applied here.
-            string t2Url = @"http://s.taobao.com/search?q=" + url;
+            // The term goes through UrlToHex, as every suggestion request's term does.
+            string t2Url = @"http://s.taobao.com/search?q=" + UrlToHex(url);
             HttpWebRequest t2Request = (HttpWebRequest)WebRequest.Create(t2Url);
             // With keep-alive off, each request closes its connection, so no connection is reused
             // across the many fetches of a deep crawl.
@@ -211,9 +211,9 @@ namespace RalleMex
                     // Depth 1 lists only the seed's suggestions and fetches their result pages.
                     if (content == "1")
                     {
-                        // The seed is sent as typed. Only terms taken from responses pass through
+                        // The seed, like every term taken from the responses, passes through
                         // UrlToHex before being sent.
-                        string t1Html = getHtmlInfo(inputUrl + txtSearch.Text.Trim());
+                        string t1Html = getHtmlInfo(inputUrl + UrlToHex(txtSearch.Text.Trim()));
                         string[] t1Str = AnalyStrTaobao(t1Html);
 
                         //写入datagridview
@@ -236,7 +236,7 @@ namespace RalleMex
                         // d holds the first level, which serves as the parents of the second.
                         ArrayList d = new ArrayList();
 
-                        string t1Html = getHtmlInfo(inputUrl + txtSearch.Text.Trim());
+                        string t1Html = getHtmlInfo(inputUrl + UrlToHex(txtSearch.Text.Trim()));
                         string[] t1Str = AnalyStrTaobao(t1Html);
                         for (int i = 0; i < t1Str.Length; i++)
                         {
@@ -288,7 +288,7 @@ namespace RalleMex
                         ArrayList d = new ArrayList();
                         ArrayList d1 = new ArrayList();
 
-                        string t1Html = getHtmlInfo(inputUrl + txtSearch.Text.Trim());
+                        string t1Html = getHtmlInfo(inputUrl + UrlToHex(txtSearch.Text.Trim()));
                         string[] t1Str = AnalyStrTaobao(t1Html);
                         for (int i = 0; i < t1Str.Length; i++)
                         {
@@ -358,7 +358,7 @@ namespace RalleMex
                         ArrayList d2 = new ArrayList();
 
 
-                        string t1Html = getHtmlInfo(inputUrl + txtSearch.Text.Trim());
+                        string t1Html = getHtmlInfo(inputUrl + UrlToHex(txtSearch.Text.Trim()));
                         string[] t1Str = AnalyStrTaobao(t1Html);
                         for (int i = 0; i < t1Str.Length; i++)
                         {
@@ -446,7 +446,7 @@ namespace RalleMex
                         ArrayList d2 = new ArrayList();
                         ArrayList d3 = new ArrayList();
 
-                        string t1Html = getHtmlInfo(inputUrl + txtSearch.Text.Trim());
+                        string t1Html = getHtmlInfo(inputUrl + UrlToHex(txtSearch.Text.Trim()));
                         string[] t1Str = AnalyStrTaobao(t1Html);
                         for (int i = 0; i < t1Str.Length; i++)
                         {
