@@ -203,7 +203,8 @@ namespace Tests
         }
 
         // 一键式：未登录时提示登录；每个词一份 1022 报表，合并后同词只留一条、按搜索量排号；勾选"加入类目词"再并入所登录类目的 880 报表，
-        // 直通车价（含末条）与魔方类目词一样；魔方页离开后不起查询，按钮复原
+        // 直通车价（含末条）与魔方类目词一样；
+        // webBrowser1 的页面没有 cookie 时查不到词、按钮复原；魔方页离开后不起查询，按钮复原
         [Fact]
         public void OneClickQueryMergesKeywordsAndCategoryWords()
         {
@@ -237,6 +238,12 @@ namespace Tests
             DataGridView mofang = f.Get<DataGridView>("dvMofang");
             Dictionary<object, object> price = g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).ToDictionary(r => r.Cells["yzsGjc"].Value, r => r.Cells["zysZtc"].Value);
             Assert.Equal(Col(mofang, "mfZtc"), Col(mofang, "mfGjc").Select(w => price[w]));
+            WebBrowser wb = f.Get<WebBrowser>("webBrowser1");
+            wb.Navigate("http://nocookie.example/");
+            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            f.Press("btnYzsCx");
+            FormDriver.Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
+            Assert.Empty(Col(g, "yzsGjc"));
             loginMfWeb.Navigate("http://mofang.taobao.com/");
             FormDriver.Pump(() => loginMfWeb.Url.ToString() == "http://mofang.taobao.com/" && loginMfWeb.ReadyState == WebBrowserReadyState.Complete);
             Assert.Empty(FormDriver.Answer(() => f.Press("btnYzsCx")));

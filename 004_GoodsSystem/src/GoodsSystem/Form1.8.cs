@@ -52,14 +52,15 @@ namespace GoodsSystem
                     {
                         ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + sqlArray[qwlp].ToString() + "?27648-254597-375314";
                     }
-                    // The request reuses the cookies of webBrowser1's current page, so the data
-                    // comes from whatever session is signed in there.
-                    string wzCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
                     string mfhtml = "";
                     // A failed fetch leaves mfhtml empty. Splitting it gives a single piece, the
                     // loop never runs, and this keyword adds no rows.
                     try
                     {
+                        // The request reuses the cookies of webBrowser1's current page, so the data
+                        // comes from whatever session is signed in there. The page's address is
+                        // read on the UI thread, and a page without cookies fails like a fetch.
+                        string wzCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
                         mfhtml = ClassLibrary.HtmlHelper.GetHtml(ckurl, true, wzCookie);
                     }
                     catch
@@ -204,10 +205,10 @@ namespace GoodsSystem
                 {
                     ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + sqlstr + "?27648-254597-375314";
                 }
-                string wzCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
                 string mfhtml = "";
                 try
                 {
+                    string wzCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
                     mfhtml = ClassLibrary.HtmlHelper.GetHtml(ckurl, true, wzCookie);
                 }
                 catch
@@ -461,10 +462,10 @@ namespace GoodsSystem
                     ckurl = "http://mofang.taobao.com/s/proxy/query/880/cid:" + PELDEREN.PubData.MFCID + "/r1:" + dqrq + "/r2:" + dqrq2 + "/f0:" + dqrq2 + "/tfix:0/tid:7/dfix:7/limit:?9533-254597-373446";
                 }
             }
-            string wzCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
             string mfhtml = "";
             try
             {
+                string wzCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
                 mfhtml = ClassLibrary.HtmlHelper.GetHtml(ckurl, true, wzCookie);
             }
             catch
