@@ -65,16 +65,19 @@ namespace RalleMex
                 return;
             }
 
-            // 页面里 cid: '50010', cname 取出 50010
+            // 页面里 cid: '50010', cname 取出 50010；没有这段字的页（如登录页、类目接口的回答）到此为止
             string strHTML = web.Document.Body.InnerHtml;
             int ob1 = strHTML.IndexOf("cid");
             int ob2 = strHTML.IndexOf("cname");
-            string Cid = strHTML.Substring(ob1 + 3, ob2 - ob1 - 3).Trim().Substring(3);
+            if (ob1 < 0 || ob2 - ob1 - 3 < 0) return;
+            string Cid = strHTML.Substring(ob1 + 3, ob2 - ob1 - 3).Trim();
+            if (Cid.Length < 3 || Cid.IndexOf('\'', 3) < 0) return;
+            Cid = Cid.Substring(3);
             PubData.MFCID = Cid.Substring(0, Cid.IndexOf('\''));
             loginweb.Navigate("http://subway.simba.taobao.com/home.htm?sign_account=YOUR_SIGN_ACCOUNT&sign_subuser=1&sign_master=1");
 
             /**************抓取一级类目标题*****************/
-            string strCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1.Url, true);
+            string strCookie = FullWebBrowserCookie.GetCookieInternal(web.Url, true);
             string strResult = GetHtml(MfDLType == "p" ? "http://mofang.taobao.com/p/metauser/get?0.14266199129633605" : "http://mofang.taobao.com/s/metauser/get?0.31781207444146276", true, strCookie);
             // [{"level2":"..","level1":"16"},...]：每个 "level1":" 之后到 "},{" 是一个类目 id（最后一段不读）
             string[] strArray = strResult.Split(new string[] { "\"level1\":\"" }, StringSplitOptions.None);

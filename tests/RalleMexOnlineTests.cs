@@ -120,11 +120,21 @@ namespace Tests
             Assert.Equal(price.OrderByDescending(p => p), Enumerable.Range(1, 20).Select(r => price[Array.IndexOf(rank, r)]));
         }
 
-        // B12 与 B1：一级类目换了，二级类目随之换成它的子类目；按选中的二级类目查热词
+        // B12 与 B1：一级类目换了，二级类目随之换成它的子类目；按选中的二级类目查热词。
+        // 魔方站点下没有类目号的页不打断载入完成的处理；webBrowser1 在别的站点上时，魔方页用自己的 cookie 取类目
         [Fact]
         public void MofangHotWordsFollowTheCategoryPickers()
         {
             SignIn();
+            WebBrowser mf = Get<WebBrowser>("loginMfWeb"), wb1 = Get<WebBrowser>("webBrowser1");
+            string home = mf.Url.ToString();
+            object loaded = null;
+            foreach (WebBrowser b in new[] { mf, wb1 }) b.DocumentCompleted += (o, e) => loaded = o;
+            Action<WebBrowser, string> load = (b, url) => { loaded = null; b.Navigate(url); FormDriver.Pump(() => loaded == b); };
+            load(mf, "http://mofang.taobao.com/p/metauser/get");
+            load(wb1, "http://nocookie.example/");
+            load(mf, home);
+            load(wb1, home);
             ComboBox fLm = Get<ComboBox>("fLm"), sLm = Get<ComboBox>("sLm");
             XElement[] cats = XDocument.Load("SLm.xml").Descendants("item_cat").ToArray();
             fLm.SelectedIndex = fLm.Items.Count - 1;

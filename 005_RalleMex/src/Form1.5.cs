@@ -151,9 +151,9 @@ namespace RalleMex
             doc.LoadHtml(t2Html);
             HtmlNode htmlRootNode = doc.DocumentNode;
 
-            // This selects each dd under a dl whose class attribute is exactly related-search. A
-            // class attribute listing more names does not match.
-            HtmlNodeCollection nodes = htmlRootNode.SelectNodes("//dl[@class='related-search']/dd");
+            // This selects each dd holding a link under a dl whose class attribute is exactly
+            // related-search. A class attribute listing more names does not match.
+            HtmlNodeCollection nodes = htmlRootNode.SelectNodes("//dl[@class='related-search']/dd[a]");
             // SelectNodes returns null rather than an empty collection when nothing matches. This
             // check is what handles a page without related searches.
             if (nodes == null)

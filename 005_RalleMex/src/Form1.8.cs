@@ -651,11 +651,12 @@ namespace RalleMex
         /// </summary>
         public void GetZtc(string tmp)
         {
-            // All double quotes are dropped and the record is cut at commas. It needs at least two
-            // fields, and a comma inside a field shifts the values. For example, "shoe","1.25"
-            // gives cells "shoe" and "1.25".
+            // All double quotes are dropped and the record is cut at commas. A record with fewer
+            // than two fields, such as an empty reply's "[]", adds no row, and a comma inside a
+            // field shifts the values. For example, "shoe","1.25" gives cells "shoe" and "1.25".
             tmp = tmp.Replace("\"", "");
             string[] hl1 = tmp.Split(new string[] { "," }, StringSplitOptions.None);
+            if (hl1.Length < 2) return;
 
             // This writes to yzs_Data, which btnYzsCx_Click points at dvYzs, and must run on the
             // UI thread. Cell 0 gets the index Add returned.
