@@ -49,6 +49,20 @@ namespace Tests
             Xunit.Assert.True(until());
         }
 
+        /// <summary>Opens url in the browser and lets the form work until that page has loaded and the form's own handlers for it have run.</summary>
+        public static void Load(WebBrowser browser, string url)
+        {
+            bool loaded = false;
+            WebBrowserDocumentCompletedEventHandler done = (o, e) => loaded = true;
+            browser.DocumentCompleted += done;
+            try
+            {
+                browser.Navigate(url);
+                Pump(() => loaded);
+            }
+            finally { browser.DocumentCompleted -= done; }
+        }
+
         public static T Get<T>(this Form1 f, string name)
         {
             return (T)typeof(Form1).GetField(name, Any).GetValue(f);

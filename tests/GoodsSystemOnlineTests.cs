@@ -145,8 +145,7 @@ namespace Tests
         public void TaoCiBeforeSignInTellsTheUser()
         {
             WebBrowser wb = f.Get<WebBrowser>("webBrowser1");
-            wb.Navigate("http://nocookie.example/");
-            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Load(wb, "http://nocookie.example/");
             f.Get<TextBox>("txtGjc").Text = "连衣裙";
             List<string> said = FormDriver.Answer(() => { f.Press("btnCx"); FormDriver.Pump(() => f.Get<Button>("btnCx").Text == "查  询"); });
             Assert.Equal("页面与软件帐号不能同时登录!", said[0]);
@@ -164,20 +163,17 @@ namespace Tests
             Assert.Equal(Cats("FLm.xml").Where(c => c.EndsWith("-" + Pub("MFCID"))), fLm.Items.Cast<string>());
             WebBrowser mf = f.Get<WebBrowser>("loginMfWeb"), wb1 = f.Get<WebBrowser>("webBrowser1"), wb2 = f.Get<WebBrowser>("webBrowser2");
             string home = mf.Url.ToString();
-            object loaded = null;
-            foreach (WebBrowser b in new[] { mf, wb1, wb2 }) b.DocumentCompleted += (o, e) => loaded = o;
-            Action<WebBrowser, string> load = (b, url) => { loaded = null; b.Navigate(url); FormDriver.Pump(() => loaded == b); };
             // 魔方站点下没有类目号的页（类目接口的回答）不打断载入完成的处理
-            load(mf, "http://mofang.taobao.com/s/metauser/get");
-            load(wb1, "http://mofang.taobao.com/s/metauser/get");
+            FormDriver.Load(mf, "http://mofang.taobao.com/s/metauser/get");
+            FormDriver.Load(wb1, "http://mofang.taobao.com/s/metauser/get");
             // webBrowser1 在别的站点上时，魔方页与 webBrowser2 的魔方页各用自己的 cookie 取类目
-            load(wb1, "http://nocookie.example/");
-            load(mf, home);
+            FormDriver.Load(wb1, "http://nocookie.example/");
+            FormDriver.Load(mf, home);
             Assert.Equal(Cats("FLm.xml"), fLm.Items.Cast<string>());
             f.Call("fLmBind");
-            load(wb2, home);
+            FormDriver.Load(wb2, home);
             Assert.Equal(Cats("FLm.xml"), fLm.Items.Cast<string>());
-            load(wb1, "http://mofang.taobao.com/");
+            FormDriver.Load(wb1, "http://mofang.taobao.com/");
             fLm.SelectedItem = "女鞋-50006843";
             Assert.Equal(new[] { "", "低帮鞋-50012027", "高帮鞋-50012028" }, sLm.Items.Cast<string>());
             sLm.SelectedItem = "低帮鞋-50012027";
@@ -239,13 +235,11 @@ namespace Tests
             Dictionary<object, object> price = g.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).ToDictionary(r => r.Cells["yzsGjc"].Value, r => r.Cells["zysZtc"].Value);
             Assert.Equal(Col(mofang, "mfZtc"), Col(mofang, "mfGjc").Select(w => price[w]));
             WebBrowser wb = f.Get<WebBrowser>("webBrowser1");
-            wb.Navigate("http://nocookie.example/");
-            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Load(wb, "http://nocookie.example/");
             f.Press("btnYzsCx");
             FormDriver.Pump(() => f.Get<Button>("btnYzsCx").Text == "查  询");
             Assert.Empty(Col(g, "yzsGjc"));
-            loginMfWeb.Navigate("http://mofang.taobao.com/");
-            FormDriver.Pump(() => loginMfWeb.Url.ToString() == "http://mofang.taobao.com/" && loginMfWeb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Load(loginMfWeb, "http://mofang.taobao.com/");
             Assert.Empty(FormDriver.Answer(() => f.Press("btnYzsCx")));
             Assert.Equal("查  询", f.Get<Button>("btnYzsCx").Text);
         }

@@ -128,13 +128,10 @@ namespace Tests
             SignIn();
             WebBrowser mf = Get<WebBrowser>("loginMfWeb"), wb1 = Get<WebBrowser>("webBrowser1");
             string home = mf.Url.ToString();
-            object loaded = null;
-            foreach (WebBrowser b in new[] { mf, wb1 }) b.DocumentCompleted += (o, e) => loaded = o;
-            Action<WebBrowser, string> load = (b, url) => { loaded = null; b.Navigate(url); FormDriver.Pump(() => loaded == b); };
-            load(mf, "http://mofang.taobao.com/p/metauser/get");
-            load(wb1, "http://nocookie.example/");
-            load(mf, home);
-            load(wb1, home);
+            FormDriver.Load(mf, "http://mofang.taobao.com/p/metauser/get");
+            FormDriver.Load(wb1, "http://nocookie.example/");
+            FormDriver.Load(mf, home);
+            FormDriver.Load(wb1, home);
             ComboBox fLm = Get<ComboBox>("fLm"), sLm = Get<ComboBox>("sLm");
             XElement[] cats = XDocument.Load("SLm.xml").Descendants("item_cat").ToArray();
             fLm.SelectedIndex = fLm.Items.Count - 1;
@@ -168,8 +165,7 @@ namespace Tests
         public void TaoCiBeforeSignInTellsTheUser()
         {
             WebBrowser wb = Get<WebBrowser>("webBrowser1");
-            wb.Navigate("http://nocookie.example/");
-            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Load(wb, "http://nocookie.example/");
             Get<TextBox>("txtGjc").Text = "连衣裙";
             Assert.Equal("页面与软件帐号不能同时登录!", FormDriver.Answer(() => Run("btnCx", "查  询"))[0]);
         }
@@ -191,8 +187,7 @@ namespace Tests
             Assert.Contains(items, s => s != "");
             // webBrowser1 的页面没有 cookie：工作线程不带着异常结束进程，类目热词报错，这些词没有行，按钮复原
             WebBrowser wb = Get<WebBrowser>("webBrowser1");
-            wb.Navigate("http://nocookie.example/");
-            FormDriver.Pump(() => Convert.ToString(wb.Url).Contains("nocookie") && wb.ReadyState == WebBrowserReadyState.Complete);
+            FormDriver.Load(wb, "http://nocookie.example/");
             Assert.Single(FormDriver.Answer(() => Run("btnYzsCx", "查 询")));
             Assert.Empty(Column(grid, "Yzs_GJC"));
         }
