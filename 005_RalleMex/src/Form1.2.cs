@@ -102,7 +102,7 @@ namespace RalleMex
                     // Cookies come from the embedded browser's current page, so the request runs in
                     // the user's logged-in session, and that page must already be loaded. The
                     // browser's address is read on the UI thread, which owns the control.
-                    string CookieCookieString = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                    string CookieCookieString = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                     html = this.GetHtml_POST(MF_Url, CookieCookieString, System.Text.Encoding.UTF8);
                 }
                 catch//页面与软件帐号不能同时登录!

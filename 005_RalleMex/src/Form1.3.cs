@@ -361,7 +361,7 @@ namespace RalleMex
             {
                 // This takes the cookies of the page currently loaded in webBrowser1, so the request
                 // runs under the browser's logged-in session. The address is read on the UI thread.
-                string cookies = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                 strHtml = GetHtml_POST(url, cookies, Encoding.UTF8);
                 // An empty body is read as the account's edition lacking access to this query.
                 if (strHtml == "")

@@ -275,7 +275,7 @@ namespace RalleMex
                         // The request reuses the session cookies of webBrowser1, so that browser has
                         // to be signed in to the statistics pages. Its address is read on the UI
                         // thread, and a page without cookies gives no rows for this keyword.
-                        string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                        string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                         b1 = ClassLibrary.HtmlHelper.GetHtml(Urlq, true, Cookies);
                     }
                     catch
@@ -443,7 +443,7 @@ namespace RalleMex
                 string b1 = "";
                 try
                 {
-                    string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                    string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                     b1 = GetHtml_POST(Urlq, Cookies, Encoding.UTF8);
                 }
                 catch

@@ -71,7 +71,7 @@ namespace RalleMex
                 // The request carries the cookies of the page currently loaded in webBrowser1. The
                 // query is only answered for that browser session. This runs on the query's worker
                 // thread, so the browser's address is read on the UI thread.
-                string Cookiesc = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                string Cookiesc = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                 strl = GetHtml_POST(balanceUrl, Cookiesc, System.Text.Encoding.UTF8);
             }
             catch (Exception ex)

@@ -48,6 +48,14 @@ namespace GoodsSystem
         }
 
         public partial class FullWebBrowserCookie {
+            /// <summary>
+            /// The cookies of the page shown in browser. Its address is read on the thread that
+            /// owns the browser, so the query workers may call this.
+            /// </summary>
+            public static string GetCookieInternal(WebBrowser browser, bool throwIfNoCookie){
+                return GetCookieInternal((Uri)browser.Invoke(new Func<Uri>(() => browser.Url)), throwIfNoCookie);
+            }
+
             [SecurityCritical]
             public static string GetCookieInternal(Uri uri, bool throwIfNoCookie){
                 uint datasize = 0;

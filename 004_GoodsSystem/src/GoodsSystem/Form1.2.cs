@@ -670,7 +670,7 @@ namespace GoodsSystem
                     httpWebAgent.Method = "POST";   //使用POST方法
                     // Every request reuses the cookies of the browser control's session at
                     // loginweb.Url, which is read on the UI thread.
-                    httpWebAgent.Cookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => loginweb.Url)), true);
+                    httpWebAgent.Cookie = FullWebBrowserCookie.GetCookieInternal(loginweb, true);
                     httpWebAgent.Url = MyUrl;  //数据外发地址
                     string postString = "";
                     postString += "query.queryType=1";

@@ -98,7 +98,7 @@ namespace GoodsSystem
                     // The request reuses the cookies of the embedded browser's current page, so it
                     // carries whatever session that page holds. The page's URL is read on the UI
                     // thread, which owns the browser control.
-                    string AllCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);//获取网站cookie
+                    string AllCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);//获取网站cookie
                     //获取网址源码
                     Mf_HTML = HtmlHelper.GetHtml(Mf_URL, true, AllCookie);
                 }

@@ -60,7 +60,7 @@ namespace GoodsSystem
                         // The request reuses the cookies of webBrowser1's current page, so the data
                         // comes from whatever session is signed in there. The page's address is
                         // read on the UI thread, and a page without cookies fails like a fetch.
-                        string wzCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                        string wzCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                         mfhtml = ClassLibrary.HtmlHelper.GetHtml(ckurl, true, wzCookie);
                     }
                     catch
@@ -208,7 +208,7 @@ namespace GoodsSystem
                 string mfhtml = "";
                 try
                 {
-                    string wzCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                    string wzCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                     mfhtml = ClassLibrary.HtmlHelper.GetHtml(ckurl, true, wzCookie);
                 }
                 catch
@@ -465,7 +465,7 @@ namespace GoodsSystem
             string mfhtml = "";
             try
             {
-                string wzCookie = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)), true);
+                string wzCookie = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
                 mfhtml = ClassLibrary.HtmlHelper.GetHtml(ckurl, true, wzCookie);
             }
             catch

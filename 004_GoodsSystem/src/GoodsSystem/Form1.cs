@@ -262,7 +262,7 @@ namespace GoodsSystem
             {
                 // Requests reuse webBrowser1's session cookies, so the user must be logged in there
                 // first.
-                string strcookies = FullWebBrowserCookie.GetCookieInternal((Uri)Invoke(new Func<Uri>(() => webBrowser1.Url)),true);
+                string strcookies = FullWebBrowserCookie.GetCookieInternal(webBrowser1,true);
                 temhtml = ClassLibrary.HtmlHelper.GetHtml(path, true, strcookies);
                 // An empty body is taken to mean the account lacks the required subscription.
                 // Parsing still runs below and produces an empty table.
