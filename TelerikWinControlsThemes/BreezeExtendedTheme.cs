@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Telerik.WinControls;
 
 namespace Telerik.WinControls.Themes
 {
@@ -13,9 +12,8 @@ namespace Telerik.WinControls.Themes
 	public class BreezeExtendedTheme : RadThemeComponentBase
 	{
 		public BreezeExtendedTheme()
-			: base()
 		{
-			Telerik.WinControls.UI.TabIEShape shape = new global::Telerik.WinControls.UI.TabIEShape();
+			new Telerik.WinControls.UI.TabIEShape();
 			// The resource name must match the embedded package's full manifest name, or the
 			// styles will not load.
 			ThemeResolutionService.LoadPackageResource("Telerik.WinControls.Themes.BreezeExtended.tssp");
