@@ -1,5 +1,3 @@
-using Telerik.WinControls;
-
 namespace Telerik.WinControls.Themes
 {
     /// <summary>
