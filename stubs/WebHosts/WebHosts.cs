@@ -104,8 +104,8 @@ namespace WebHosts
             Words = File.ReadAllLines(System.IO.Path.Combine(dir, "words.txt"), Encoding.UTF8).Select(w => w.Trim()).Where(w => w != "").Distinct().ToArray();
             string data = args.Length > 1 ? args[1] : null;
             for (var d = new DirectoryInfo(dir); data == null && d != null; d = d.Parent)
-                if (File.Exists(System.IO.Path.Combine(d.FullName, "004_GoodsSystem", "data", "FLm.xml")))
-                    data = System.IO.Path.Combine(d.FullName, "004_GoodsSystem", "data");
+                if (File.Exists(System.IO.Path.Combine(d.FullName, "GoodsSystem", "data", "FLm.xml")))
+                    data = System.IO.Path.Combine(d.FullName, "GoodsSystem", "data");
             foreach (string f in new[] { "FLm.xml", "SLm.xml", "TLm.xml" })
                 if (data != null && File.Exists(System.IO.Path.Combine(data, f)))
                     Cats.AddRange(XDocument.Load(System.IO.Path.Combine(data, f)).Descendants("item_cat"));
