@@ -49,7 +49,7 @@ namespace GoodsSystem
 
             // 侧边菜单：sib1..sib10 对应 tbGjcSX 的第 0..9 页
             string[] menu = { "登录", "一键式", "淘词", "魔方类目词", "直通车", "页面取词", "词根自组", "关键词过滤", "类目工具", "关于" };
-            MouseEventHandler[] menuClick = { this.skinImageButton1_MouseClick, this.skinImageButton2_MouseClick, this.sib3_MouseClick, this.sib4_MouseClick, this.sib5_MouseClick,
+            MouseEventHandler[] menuClick = { this.sib1_MouseClick, this.sib2_MouseClick, this.sib3_MouseClick, this.sib4_MouseClick, this.sib5_MouseClick,
                 this.sib6_MouseClick, this.sib7_MouseClick, this.sib8_MouseClick, this.sib9_MouseClick, this.sib10_MouseClick };
             skinImageButton[] sibs = new skinImageButton[10];
             this.paMenu = new Panel { Name = "paMenu", Dock = DockStyle.Left, Width = 110 };
@@ -80,9 +80,9 @@ namespace GoodsSystem
             this.paWeb = new Panel { Name = "paWeb", Dock = DockStyle.Fill };
             this.paWeb.Controls.AddRange(new Control[] { this.loginMfWeb, this.loginweb });
             this.btnMfBzb = new Button { Name = "btnMfBzb", Text = "数据魔方标准版", AutoSize = true };
-            this.btnMfBzb.Click += new EventHandler(this.comboBox2_SelectedIndexChanged);
+            this.btnMfBzb.Click += new EventHandler(this.btnMfBb_Click);
             this.btnMfZyb = new Button { Name = "btnMfZyb", Text = "数据魔方专业版", AutoSize = true };
-            this.btnMfZyb.Click += new EventHandler(this.comboBox2_SelectedIndexChanged);
+            this.btnMfZyb.Click += new EventHandler(this.btnMfBb_Click);
             this.paMfWeb = Bar(this.btnMfBzb, this.btnMfZyb);
             this.paMfWeb.Name = "paMfWeb";
             this.paZTC = new Panel { Name = "paZTC", Dock = DockStyle.Fill };
@@ -240,7 +240,7 @@ namespace GoodsSystem
             this.linkLabel1 = new LinkLabel { Name = "linkLabel1", Text = "www.taobao.com", AutoSize = true, Margin = new Padding(3, 8, 3, 0) };
             this.linkLabel1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
             this.skinImageButton2 = new skinImageButton { Name = "skinImageButton2", Text = "淘宝网", Size = new Size(100, 30), Tag = "http://www.taobao.com/" };
-            this.skinImageButton2.MouseClick += new MouseEventHandler(this.skinImageButton2_MouseClick_1);
+            this.skinImageButton2.MouseClick += new MouseEventHandler(this.skinImageButton2_MouseClick);
             pages[9].Controls.Add(Bar(Lb("当前版本"), this.lbBbTxt, this.lbtnGx, this.lbBbTs, this.linkLabel1, this.skinImageButton2));
 
             // Form1

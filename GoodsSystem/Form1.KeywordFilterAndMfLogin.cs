@@ -474,7 +474,7 @@ namespace GoodsSystem
             }
         }
 
-        private void skinImageButton1_MouseClick(object sender, MouseEventArgs e)
+        private void sib1_MouseClick(object sender, MouseEventArgs e)
         {
             tbGjcSX.SelectedIndex = 0;
             setChecked(1);
@@ -511,7 +511,7 @@ namespace GoodsSystem
             }
         }
 
-        private void skinImageButton2_MouseClick(object sender, MouseEventArgs e)
+        private void sib2_MouseClick(object sender, MouseEventArgs e)
         {
             tbGjcSX.SelectedIndex = 1;
             setChecked(2);
@@ -553,7 +553,7 @@ namespace GoodsSystem
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void comboBox2_SelectedIndexChanged(object sender, EventArgs e)
+        private void btnMfBb_Click(object sender, EventArgs e)
         {
             // The cast requires the sender to be a Button. The branch is chosen only from its
             // trimmed text, and any other text shows loginweb instead.

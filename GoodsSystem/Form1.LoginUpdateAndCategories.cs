@@ -418,7 +418,7 @@ namespace GoodsSystem
             System.Diagnostics.Process.Start("http://" + ll.Text);
         }
 
-        private void skinImageButton2_MouseClick_1(object sender, MouseEventArgs e)
+        private void skinImageButton2_MouseClick(object sender, MouseEventArgs e)
         {
             skinImageButton ir = (skinImageButton)sender;
             System.Diagnostics.Process.Start(ir.Tag.ToString());
