@@ -62,8 +62,8 @@ namespace GoodsSystem
                     System.IO.FileStream fs = System.IO.File.Open(path, System.IO.FileMode.Create);
                     // Encoding.Default is the system ANSI code page, not UTF-8, so the Chinese
                     // headings depend on the machine's locale.
-                    System.IO.StreamWriter sr = new System.IO.StreamWriter(fs, System.Text.Encoding.Default);
-                    string headerText = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
+                    System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, System.Text.Encoding.Default);
+                    string csv = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
                     int index = 0;
                     for (int i = 0; i < dvYzs.Rows.Count; i++)
                     {
@@ -78,22 +78,22 @@ namespace GoodsSystem
                                 // that follow are cells 2 to 7, in the order of the header. Cell 1
                                 // is not written. Fields are joined with bare commas and are not
                                 // quoted.
-                                headerText = headerText + PELDEREN.PubData.getString(index) + ",";
-                                headerText = headerText + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[2].Value) + ",";
-                                headerText = headerText + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[3].Value) + ",";
-                                headerText = headerText + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[4].Value) + ",";
-                                headerText = headerText + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[5].Value) + ",";
-                                headerText = headerText + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[6].Value) + ",";
-                                headerText = headerText + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[7].Value);
-                                headerText = headerText + "\r\n";
+                                csv = csv + PELDEREN.PubData.getString(index) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[2].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[3].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[4].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[5].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[6].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvYzs.Rows[i].Cells[7].Value);
+                                csv = csv + "\r\n";
                             }
                         }
                     }
-                    sr.Write(headerText);
+                    sw.Write(csv);
                     // Closing the StreamWriter also closes fs, so the later fs.Close and Dispose
                     // calls act on a stream that is already closed.
-                    sr.Close();
-                    sr.Dispose();
+                    sw.Close();
+                    sw.Dispose();
                     fs.Close();
                     fs.Dispose();
                     System.Windows.Forms.MessageBox.Show("数据已经成功导出!", "提示",
@@ -481,10 +481,10 @@ namespace GoodsSystem
         }
 
         /// <summary>
-        /// All ten are cleared first, so exactly one stays selected. A p outside 1 to 10 leaves
+        /// All ten are cleared first, so exactly one stays selected. A number outside 1 to 10 leaves
         /// none selected. Callers pass the tab index plus one.
         /// </summary>
-        private void setChecked(int p)
+        private void setChecked(int number)
         {
             sib1.Selected = false;
             sib2.Selected = false;
@@ -496,7 +496,7 @@ namespace GoodsSystem
             sib8.Selected = false;
             sib9.Selected = false;
             sib10.Selected = false;
-            switch (p)
+            switch (number)
             {
                 case 1: sib1.Selected = true; break;
                 case 2: sib2.Selected = true; break;

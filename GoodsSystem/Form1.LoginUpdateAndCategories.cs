@@ -340,19 +340,19 @@ namespace GoodsSystem
                     yzsIndex = 6;
                     break;
             }
-            double txt1Num = 0;
-            double txt2Num = 0;
-            double txtNum = -1;
+            double lower = 0;
+            double upper = 0;
+            double lowerOnly = -1;
             if(txt7.Text.Trim()!=""){
-                txt1Num =  YingLuo.Common.ConvertHelper.GetDouble(txt7.Text.Trim());
+                lower =  YingLuo.Common.ConvertHelper.GetDouble(txt7.Text.Trim());
             }
             if (txt8.Text.Trim() != "")
             {
-                txt2Num = YingLuo.Common.ConvertHelper.GetDouble(txt8.Text.Trim());
+                upper = YingLuo.Common.ConvertHelper.GetDouble(txt8.Text.Trim());
             }
-            if (txt1Num > txt2Num)
+            if (lower > upper)
             {
-                txtNum = txt1Num;
+                lowerOnly = lower;
             }
 
             DataTable dt = new DataTable();
@@ -364,13 +364,13 @@ namespace GoodsSystem
             dt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
             dt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
 
-            if (txtNum >= 0)
+            if (lowerOnly >= 0)
             {
                 int k = 0;
                 for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
                 {
                     double yzsDou =YingLuo.Common.ConvertHelper.GetDouble(dvYzs.Rows[i].Cells[yzsIndex].Value);
-                    if (yzsDou >= txtNum)
+                    if (yzsDou >= lowerOnly)
                     {
                         k++;
                         DataRow newRow;
@@ -392,7 +392,7 @@ namespace GoodsSystem
                 for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
                 {
                     double yzsDou =YingLuo.Common.ConvertHelper.GetDouble(dvYzs.Rows[i].Cells[yzsIndex].Value);
-                    if (yzsDou >= txt1Num && yzsDou <= txt2Num)
+                    if (yzsDou >= lower && yzsDou <= upper)
                     {
                         k++;
                         DataRow newRow;

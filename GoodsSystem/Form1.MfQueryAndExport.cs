@@ -140,8 +140,8 @@ namespace GoodsSystem
                         // Apart from the PPC trim, both branches do the same work.
                         if (i == arrGK.Length - 1)
                         {
-                            //求该词推广标识
-                            string Mf_Status = YingLuo.Common.ConvertHelper.GetString(arrpara[0].Substring(6));
+                            //关键词
+                            string Mf_GJC = YingLuo.Common.ConvertHelper.GetString(arrpara[0].Substring(6));
                             //搜索次数
                             int Mf_SsCs = YingLuo.Common.ConvertHelper.GetInteger(arrpara[1].Substring(5));
                             //搜索后商城点击
@@ -161,11 +161,11 @@ namespace GoodsSystem
 
                             // These two lines strip the first and last characters, which are the
                             // quotes around the keyword.
-                            Mf_Status = Mf_Status.Substring(1);
-                            Mf_Status = Mf_Status.Substring(0, Mf_Status.Length - 1);
+                            Mf_GJC = Mf_GJC.Substring(1);
+                            Mf_GJC = Mf_GJC.Substring(0, Mf_GJC.Length - 1);
 
 
-                            row["Mf_GJC"] = Mf_Status;
+                            row["Mf_GJC"] = Mf_GJC;
                             row["Mf_SsRs"] = Mf_SsRs;
                             row["Mf_SsCs"] = Mf_SsCs;
                             // Total clicks are mall clicks plus the other post-search clicks. Both
@@ -200,8 +200,8 @@ namespace GoodsSystem
                         }
                         else
                         {
-                            //求该词推广标识
-                            string Mf_Status = YingLuo.Common.ConvertHelper.GetString(arrpara[0].Substring(6));
+                            //关键词
+                            string Mf_GJC = YingLuo.Common.ConvertHelper.GetString(arrpara[0].Substring(6));
                             //搜索次数
                             int Mf_SsCs = YingLuo.Common.ConvertHelper.GetInteger(arrpara[1].Substring(5));
                             //搜索后商城点击
@@ -219,11 +219,11 @@ namespace GoodsSystem
 
                             row["Mf_ID"] = i.ToString();
 
-                            Mf_Status = Mf_Status.Substring(1);
-                            Mf_Status = Mf_Status.Substring(0, Mf_Status.Length - 1);
+                            Mf_GJC = Mf_GJC.Substring(1);
+                            Mf_GJC = Mf_GJC.Substring(0, Mf_GJC.Length - 1);
 
 
-                            row["Mf_GJC"] = Mf_Status;
+                            row["Mf_GJC"] = Mf_GJC;
                             row["Mf_SsRs"] = Mf_SsRs;
                             row["Mf_SsCs"] = Mf_SsCs;
                             int Mf_DjTimes = Mf_SHDJ + Mf_SHSCDJ;
@@ -328,26 +328,26 @@ namespace GoodsSystem
                     StreamWriter sw = new StreamWriter(fileStream, System.Text.Encoding.Default);
                     // There are ten header names for cells 1 through 10. Every data line ends with
                     // a comma, which leaves an empty last field.
-                    string time = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车\r\n";
+                    string csv = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车\r\n";
                     for (int i = 0; i < dvMofang.Rows.Count; i++)
                     {
                         // A null cell 1 skips the empty new-row line.
                         if (dvMofang.Rows[i].Cells[1].Value != null)
                         {
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[1].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[2].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[3].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[4].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[5].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[6].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[7].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[8].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[9].Value) + ",";
-                            time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[10].Value) + ",";
-                            time += "\r\n";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[1].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[2].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[3].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[4].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[5].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[6].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[7].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[8].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[9].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[10].Value) + ",";
+                            csv += "\r\n";
                         }
                     }
-                    sw.Write(time);
+                    sw.Write(csv);
                     sw.Close();
                     sw.Dispose();
                     fileStream.Close();
@@ -408,7 +408,7 @@ namespace GoodsSystem
                     FileStream fileStream = System.IO.File.Open(filePath, FileMode.Create);
                     StreamWriter sw = new StreamWriter(fileStream, System.Text.Encoding.Default);
                     // This header has an eleventh name, which the Mf_Jq cell fills.
-                    string time = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车,逐鹿推荐指数\r\n";
+                    string csv = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车,逐鹿推荐指数\r\n";
                     int mfOne = 0;
                     for (int i = 0; i < dvMofang.Rows.Count; i++)
                     {
@@ -419,22 +419,22 @@ namespace GoodsSystem
                                 // Exported rows are numbered 1, 2, … in export order instead of
                                 // keeping their grid IDs.
                                 mfOne++;
-                                time = time + PELDEREN.PubData.getString(mfOne) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfGjc"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfRs"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfScs"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfDjcs"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfScdj"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfDjl"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfCj"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfZhl"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfZtc"].Value) + ",";
-                                time = time + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["Mf_Jq"].Value) + ",";
-                                time += "\r\n";
+                                csv = csv + PELDEREN.PubData.getString(mfOne) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfGjc"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfRs"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfScs"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfDjcs"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfScdj"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfDjl"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfCj"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfZhl"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfZtc"].Value) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["Mf_Jq"].Value) + ",";
+                                csv += "\r\n";
                             }
                         }
                     }
-                    sw.Write(time);
+                    sw.Write(csv);
                     sw.Close();
                     sw.Dispose();
                     fileStream.Close();
@@ -463,27 +463,27 @@ namespace GoodsSystem
             try
             {
                 //创建导出窗体
-                SaveFileDialog path = new System.Windows.Forms.SaveFileDialog();
-                path.Filter = "导出Txt (*.txt)|*.txt";
-                path.FilterIndex = 0;
-                path.RestoreDirectory = true;
+                SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                dialog.Filter = "导出Txt (*.txt)|*.txt";
+                dialog.FilterIndex = 0;
+                dialog.RestoreDirectory = true;
                 // CreatePrompt asks for confirmation before a file that does not yet exist is
                 // created.
-                path.CreatePrompt = true;
-                path.Title = "导出文件保存路径";
-                path.FileName = "导出魔方";
+                dialog.CreatePrompt = true;
+                dialog.Title = "导出文件保存路径";
+                dialog.FileName = "导出魔方";
                 if (cbMoFang.Text.ToString().Trim() != "")
                 {
-                    path.FileName = path.FileName + cbMoFang.Text.ToString().Trim();
+                    dialog.FileName = dialog.FileName + cbMoFang.Text.ToString().Trim();
                 }
-                path.FileName = path.FileName + "关键词.txt";
-                if (path.ShowDialog() == DialogResult.OK)
+                dialog.FileName = dialog.FileName + "关键词.txt";
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    string text = path.FileName;
-                    if (text.Length != 0)
+                    string path = dialog.FileName;
+                    if (path.Length != 0)
                     {
                         //创建文件
-                        StreamWriter sw = new StreamWriter(text, false, System.Text.Encoding.UTF8);
+                        StreamWriter sw = new StreamWriter(path, false, System.Text.Encoding.UTF8);
                         sw.BaseStream.Seek(0, SeekOrigin.End);
                         //添加内容
                         for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
@@ -534,24 +534,24 @@ namespace GoodsSystem
             try
             {
                 //创建导出窗体
-                SaveFileDialog path = new System.Windows.Forms.SaveFileDialog();
-                path.Filter = "导出Txt (*.txt)|*.txt";
-                path.FilterIndex = 0;
-                path.RestoreDirectory = true;
-                path.Title = "导出文件保存路径";
-                path.FileName = "魔方_";
+                SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                dialog.Filter = "导出Txt (*.txt)|*.txt";
+                dialog.FilterIndex = 0;
+                dialog.RestoreDirectory = true;
+                dialog.Title = "导出文件保存路径";
+                dialog.FileName = "魔方_";
                 if (cbMoFang.Text.ToString().Trim() != "")
                 {
-                    path.FileName = path.FileName + cbMoFang.Text.ToString().Trim();
+                    dialog.FileName = dialog.FileName + cbMoFang.Text.ToString().Trim();
                 }
-                path.FileName = path.FileName + ".txt";
-                if (path.ShowDialog() == DialogResult.OK)
+                dialog.FileName = dialog.FileName + ".txt";
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    string text = path.FileName;
-                    if (text.Length != 0)
+                    string path = dialog.FileName;
+                    if (path.Length != 0)
                     {
                         //创建文件
-                        StreamWriter sw = new StreamWriter(text, false, System.Text.Encoding.UTF8);
+                        StreamWriter sw = new StreamWriter(path, false, System.Text.Encoding.UTF8);
                         sw.BaseStream.Seek(0, SeekOrigin.End);
 
                         //添加内容

@@ -28,9 +28,9 @@ namespace GoodsSystem
             // grid, strkey and dtKeyUrl stay.
             try
             {
-                var p = (p)obj;
-                string strType = (string)p.o1;
-                DoWorkEventArgs e = (DoWorkEventArgs)p.o2;
+                var arg = (p)obj;
+                string strType = (string)arg.o1;
+                DoWorkEventArgs e = (DoWorkEventArgs)arg.o2;
 
                 if (sosoCk.Checked)
                 {
@@ -827,20 +827,20 @@ namespace GoodsSystem
 
                         // Every data row ends with a comma, so each line has three fields against
                         // the two-column header, the last one empty.
-                        string sb = "关键词,连接\r\n";
+                        string csv = "关键词,连接\r\n";
                         for (int i = 0; i < dtKeyUrl.Rows.Count; i++)
                         {
                             if (dtKeyUrl.Rows[i][0].ToString().Trim() != "")
                             {
 
-                                sb = sb + PELDEREN.PubData.getString(dtKeyUrl.Rows[i][0].ToString().Trim()) + ",";
-                                sb = sb + PELDEREN.PubData.getString(dtKeyUrl.Rows[i][1].ToString()) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dtKeyUrl.Rows[i][0].ToString().Trim()) + ",";
+                                csv = csv + PELDEREN.PubData.getString(dtKeyUrl.Rows[i][1].ToString()) + ",";
 
-                                sb = sb + "\r\n";
+                                csv = csv + "\r\n";
                             }
                         }
 
-                        streamwri.Write(sb);
+                        streamwri.Write(csv);
                         streamwri.Close();
                         streamwri.Dispose();
                         f.Close();

@@ -28,15 +28,15 @@ namespace GoodsSystem
             // Keywords are joined with '+'. Splitting happens only when the first '+' is past
             // index 0: "a+b" becomes two queries, while "a" or "+a" goes out whole through the
             // single-query branch below.
-            string sqlstr = QjGjc;
-            string[] sqlArray = null;
-            if (sqlstr.IndexOf("+") > 0)
+            string gjc = QjGjc;
+            string[] gjcArray = null;
+            if (gjc.IndexOf("+") > 0)
             {
-                sqlArray = sqlstr.Split('+');
+                gjcArray = gjc.Split('+');
             }
-            if (sqlArray != null)
+            if (gjcArray != null)
             {
-                for (int qwlp = 0; qwlp < sqlArray.Length; qwlp++)
+                for (int k = 0; k < gjcArray.Length; k++)
                 {
                     // Yesterday's date fills r1, r2 and f0, so each query covers that one day. The
                     // date is computed per keyword, so a run that passes midnight can mix two
@@ -46,11 +46,11 @@ namespace GoodsSystem
                     // Only "p" and "s" build a URL; any other MfDLType leaves ckurl empty.
                     if (MfDLType == "p")
                     {
-                        ckurl = "http://mofang.taobao.com/p/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + sqlArray[qwlp].ToString() + "?27648-254597-375314";
+                        ckurl = "http://mofang.taobao.com/p/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjcArray[k].ToString() + "?27648-254597-375314";
                     }
                     if (MfDLType == "s")
                     {
-                        ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + sqlArray[qwlp].ToString() + "?27648-254597-375314";
+                        ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjcArray[k].ToString() + "?27648-254597-375314";
                     }
                     string mfhtml = "";
                     // A failed fetch leaves mfhtml empty. Splitting it gives a single piece, the
@@ -199,11 +199,11 @@ namespace GoodsSystem
                 string ckurl = "";
                 if (MfDLType == "p")
                 {
-                    ckurl = "http://mofang.taobao.com/p/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + sqlstr + "?27648-254597-375314";
+                    ckurl = "http://mofang.taobao.com/p/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjc + "?27648-254597-375314";
                 }
                 if (MfDLType == "s")
                 {
-                    ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + sqlstr + "?27648-254597-375314";
+                    ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjc + "?27648-254597-375314";
                 }
                 string mfhtml = "";
                 try
@@ -342,11 +342,11 @@ namespace GoodsSystem
         /// </summary>
         public void YzsZtc()
         {
-            string txturl = "";
+            string reply = "";
             string gjc = "";
             gjc = YingLuo.Common.ConvertHelper.GetString(txtYzsGjc.Text.Trim());
-            // The token and campaign ID come from ZL.PubData and must be set before this call. The
-            // cookie comes from loginweb, not webBrowser1.
+            // The token and campaign ID come from PELDEREN.PubData and must be set before this
+            // call. The cookie comes from loginweb, not webBrowser1.
             string ckurl = "http://subway.simba.taobao.com/bidword/recommendRelative.htm?token=" + PELDEREN.PubData.TaobaoToken + "&campaignId=" + PELDEREN.PubData.TaobaoCampId;
             // The keyword is hex-encoded by UrlToHex before it goes into the form body.
             gjc = PELDEREN.PubData.UrlToHex(gjc);
@@ -366,7 +366,7 @@ namespace GoodsSystem
             sjs = sjs + "&query.adGroupTitle=";
             httpwa.PostData = sjs;
             byte[] bytes = null;
-            // A failed upload leaves bytes null and txturl empty, so no rows are added.
+            // A failed upload leaves bytes null and reply empty, so no rows are added.
             try
             {
                 bytes = httpwa.UploadData();
@@ -376,17 +376,17 @@ namespace GoodsSystem
             }
             if (bytes != null)
             {
-                txturl = Encoding.UTF8.GetString(bytes);
+                reply = Encoding.UTF8.GetString(bytes);
             }
-            if (txturl != "")
+            if (reply != "")
             {
 
                 // The reply is an array of arrays. Stripping "[[" and "]]" and splitting on "],["
                 // turns [["a","1"],["b","2"]] into "a","1" and "b","2". Replace removes these
                 // pairs anywhere in the text, not only at the ends.
-                txturl = txturl.Replace("[[", "");
-                txturl = txturl.Replace("]]", "");
-                string[] arr = txturl.Split(new string[] { "],[" }, StringSplitOptions.None);
+                reply = reply.Replace("[[", "");
+                reply = reply.Replace("]]", "");
+                string[] arr = reply.Split(new string[] { "],[" }, StringSplitOptions.None);
                 for (int qw = 0; qw < arr.Length; qw++)
                 {
                     string tmp = arr[qw];
@@ -422,8 +422,8 @@ namespace GoodsSystem
 
         #region Yzs魔方处理
         /// <summary>
-        /// Appends rows for the category in ZL.PubData.MFCID to yzsDt. Fetch and parse failures are
-        /// swallowed, leaving the rows added so far.
+        /// Appends rows for the category in PELDEREN.PubData.MFCID to yzsDt. Fetch and parse
+        /// failures are swallowed, leaving the rows added so far.
         /// </summary>
         public void YzsMf(DataTable yzsDt)
         {

@@ -119,17 +119,17 @@ namespace GoodsSystem
                 MessageBox.Show("筛选结果为空！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            int dt = 0;
+            int checkCount = 0;
             for (int i = 0; i < dtZTC.Rows.Count; i++)
             {
                 // Selection is stored as the string "True" by ckZtcQX and the double-click
                 // handler, so the comparison relies on that exact form.
                 if (ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXZ"].Value) == "True")
                 {
-                    dt++;
+                    checkCount++;
                 }
             }
-            if (dt == 0)
+            if (checkCount == 0)
             {
                 MessageBox.Show("至少选择一项！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
@@ -240,15 +240,15 @@ namespace GoodsSystem
                 MessageBox.Show("筛选结果为空！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            int dt = 0;
+            int checkCount = 0;
             for (int i = 0; i < dtZTC.Rows.Count; i++)
             {
                 if (ConvertHelper.GetString(dtZTC.Rows[i].Cells["ZtcXZ"].Value) == "True")
                 {
-                    dt++;
+                    checkCount++;
                 }
             }
-            if (dt == 0)
+            if (checkCount == 0)
             {
                 MessageBox.Show("至少选择一项！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
@@ -302,33 +302,33 @@ namespace GoodsSystem
         /// </summary>
         private void btnZtcSX_Click(object sender, EventArgs e)
         {
-            int fX = 0;
-            string sd = comboBox2.SelectedItem.ToString();
-            if (sd == "搜索量")
+            int col = 0;
+            string sField = comboBox2.SelectedItem.ToString();
+            if (sField == "搜索量")
             {
-                fX = 3;
+                col = 3;
             }
-            if (sd == "平均出价")
+            if (sField == "平均出价")
             {
-                fX = 4;
+                col = 4;
             }
-            double flg = 0;
-            double fx = 0;
-            double cm = -1;
+            double lower = 0;
+            double upper = 0;
+            double lowerOnly = -1;
             if (txt1.Text.Trim() != "")
             {
-                flg = ConvertHelper.GetDouble(txt1.Text.Trim());
+                lower = ConvertHelper.GetDouble(txt1.Text.Trim());
             }
             if (txt2.Text.Trim() != "")
             {
-                fx = ConvertHelper.GetDouble(txt2.Text.Trim());
+                upper = ConvertHelper.GetDouble(txt2.Text.Trim());
             }
             // An empty box counts as 0. When the lower bound exceeds the upper one, only the lower
             // bound applies. For example, 100 and an empty box keeps values of 100 or more, while
             // an empty box and 50 keeps 0 through 50. Both empty keep only values equal to 0.
-            if (flg > fx)
+            if (lower > upper)
             {
-                cm = flg;
+                lowerOnly = lower;
             }
 
             DataTable dt = new DataTable();
@@ -338,16 +338,16 @@ namespace GoodsSystem
             dt.Columns.Add("ZTCSc", Type.GetType("System.Double"));
             dt.Columns.Add("ZtcJq", Type.GetType("System.Double"));
 
-            if (cm >= 0)
+            if (lowerOnly >= 0)
             {
                 int f = 0;
                 for (int i = 0; i < dtZTC.Rows.Count - 1; i++)
                 {
-                    double cv = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[fX].Value);
+                    double cv = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[col].Value);
                     // f counts every scanned row, so ZtcXh holds the row's old position, not its
                     // place in the filtered result.
                     f++;
-                    if (cv >= cm)
+                    if (cv >= lowerOnly)
                     {
                         DataRow row = dt.NewRow();
                         row["ZtcXh"] = f.ToString();
@@ -365,8 +365,8 @@ namespace GoodsSystem
                 for (int i = 0; i < dtZTC.Rows.Count - 1; i++)
                 {
                     f++;
-                    double cv = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[fX].Value);
-                    if (cv >= flg && cv <= fx)
+                    double cv = ConvertHelper.GetDouble(dtZTC.Rows[i].Cells[col].Value);
+                    if (cv >= lower && cv <= upper)
                     {
                         DataRow row = dt.NewRow();
                         row["ZtcXh"] = f.ToString();
@@ -491,32 +491,32 @@ namespace GoodsSystem
         private void btnCxMofang_Click(object sender, EventArgs e)
         {
             string txt = cbMoFang.Text.ToString().Trim();
-            string CName = "";
+            string cid = "";
             if (ConvertHelper.GetString(tLm.SelectedItem) != "")
             {
-                CName = tLm.SelectedItem.ToString();
+                cid = tLm.SelectedItem.ToString();
                 // Keeps the text after the first '-', so "12-abc" becomes "abc". Without a '-',
                 // IndexOf returns -1 and the whole string is kept.
-                int ex = CName.IndexOf('-');
-                CName = CName.Substring(ex + 1);
+                int dash = cid.IndexOf('-');
+                cid = cid.Substring(dash + 1);
             }
             else if (ConvertHelper.GetString(sLm.SelectedItem) != "")
             {
-                CName = sLm.SelectedItem.ToString();
-                int ex = CName.IndexOf('-');
-                CName = CName.Substring(ex + 1);
+                cid = sLm.SelectedItem.ToString();
+                int dash = cid.IndexOf('-');
+                cid = cid.Substring(dash + 1);
             }
             else if (ConvertHelper.GetString(fLm.SelectedItem) != "")
             {
-                CName = fLm.SelectedItem.ToString();
-                int ex = CName.IndexOf('-');
-                CName = CName.Substring(ex + 1);
+                cid = fLm.SelectedItem.ToString();
+                int dash = cid.IndexOf('-');
+                cid = cid.Substring(dash + 1);
             }
             else
             {
-                CName = "";
+                cid = "";
             }
-            QjCid = CName;
+            QjCid = cid;
             if (txt == "") return;
             // The button caption doubles as the running flag. "停 止" must match exactly, and
             // Mf_Run_Complete restores the caption. While running, a click starts nothing new.

@@ -129,8 +129,8 @@ namespace GoodsSystem
             int n;
             int addResult;
             int rowsCount;
-            int listtotalCount = list1.Count;
-            if (listtotalCount == 0)
+            int list1Count = list1.Count;
+            if (list1Count == 0)
             {
                 MessageBox.Show("主词根不能为空！！", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -153,7 +153,7 @@ namespace GoodsSystem
                     // root+col3, root+col4, then the three pairs, then the triple.
                     if (m != 0)
                     {
-                        for (int i = 0; i < listtotalCount; i++)
+                        for (int i = 0; i < list1Count; i++)
                         {
                             for (int j = 0; j < m; j++)
                             {
@@ -164,7 +164,7 @@ namespace GoodsSystem
 
                     if (n != 0)
                     {
-                        for (int i = 0; i < listtotalCount; i++)
+                        for (int i = 0; i < list1Count; i++)
                         {
                             for (int j = 0; j < n; j++)
                             {
@@ -174,7 +174,7 @@ namespace GoodsSystem
                     }
                     if (addResult != 0)
                     {
-                        for (int i = 0; i < listtotalCount; i++)
+                        for (int i = 0; i < list1Count; i++)
                         {
                             for (int j = 0; j < addResult; j++)
                             {
@@ -197,7 +197,7 @@ namespace GoodsSystem
                             }
                         }
                         int countListResult = listResult.Count;
-                        for (int i = 0; i < listtotalCount; i++)
+                        for (int i = 0; i < list1Count; i++)
                         {
                             for (int j = 0; j < countListResult; j++)
                             {
@@ -217,7 +217,7 @@ namespace GoodsSystem
                             }
                         }
                         int countlistResultList2List4 = listResultList2List4.Count;
-                        for (int i = 0; i < listtotalCount; i++)
+                        for (int i = 0; i < list1Count; i++)
                         {
                             for (int j = 0; j < countlistResultList2List4; j++)
                             {
@@ -236,7 +236,7 @@ namespace GoodsSystem
                             }
                         }
                         int countListResultList3List4 = listResultList3List4.Count;
-                        for (int i = 0; i < listtotalCount; i++)
+                        for (int i = 0; i < list1Count; i++)
                         {
                             for (int j = 0; j < countListResultList3List4; j++)
                             {
@@ -262,7 +262,7 @@ namespace GoodsSystem
                             }
                         }
                         int countListResultList2List3addResult = listResultList2List3addResult.Count;
-                        for (int i = 0; i < listtotalCount; i++)
+                        for (int i = 0; i < list1Count; i++)
                         {
                             for (int j = 0; j < countListResultList2List3addResult; j++)
                             {
@@ -421,9 +421,9 @@ namespace GoodsSystem
             th4.Join();
         }
         //淘宝
-        private void getHtmlContent(string url, string url1, string url2)
+        private void getHtmlContent(string keyword, string url1, string url2)
         {
-            string urlTaobao = "http://s.taobao.com/search?q=" + UrlToHex(url);
+            string urlTaobao = "http://s.taobao.com/search?q=" + UrlToHex(keyword);
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(urlTaobao);
             request.KeepAlive = false;
             // Int32.MaxValue milliseconds is about 24.8 days. A stalled response holds this thread

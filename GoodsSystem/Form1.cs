@@ -209,11 +209,11 @@ namespace GoodsSystem
                     btnCx.Text = "停 止";
                     try
                     {
-                        Thread ttt = new Thread(new ParameterizedThreadStart(TaoCiThread));
+                        Thread thread = new Thread(new ParameterizedThreadStart(TaoCiThread));
                         // A background thread, so an unfinished query does not keep the process
                         // alive on exit.
-                        ttt.IsBackground = true;
-                        ttt.Start(times);
+                        thread.IsBackground = true;
+                        thread.Start(times);
                     }
                     catch { }
                 }
@@ -603,9 +603,9 @@ namespace GoodsSystem
             // -1 is the header row.
             if (e.RowIndex == -1)
             { return; }
-            DataGridView dt = (DataGridView)sender;
+            DataGridView dgv = (DataGridView)sender;
             // Stored as the string "True", not a bool.
-            dt.Rows[e.RowIndex].Cells["Change"].Value = "True";
+            dgv.Rows[e.RowIndex].Cells["Change"].Value = "True";
         }
 
         private void btnDc_Click(object sender, EventArgs e)
@@ -624,9 +624,9 @@ namespace GoodsSystem
                 if (sd.ShowDialog() == DialogResult.OK)
                 {
                     string selectPath = sd.FileName;
-                    FileStream sw = File.Open(selectPath, FileMode.Create);
+                    FileStream fs = File.Open(selectPath, FileMode.Create);
                     // Written in the system ANSI code page, not UTF-8.
-                    StreamWriter sws = new StreamWriter(sw, System.Text.Encoding.Default);
+                    StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
                     string fh = "序列,关键词,搜索次数,占比(%),点击次数,商城点击比(%),搜索人数,点击率(%),当前宝贝数,转化率,直通车\r\n";
                     // The whole file is built in one string before writing. Each row writes cells
                     // 1 through 11 in grid order.
@@ -648,12 +648,12 @@ namespace GoodsSystem
                             fh += "\r\n";
                         }
                     }
-                    sws.Write(fh);
-                    sws.Close();
-                    sws.Dispose();
-
+                    sw.Write(fh);
                     sw.Close();
                     sw.Dispose();
+
+                    fs.Close();
+                    fs.Dispose();
                     MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
