@@ -571,19 +571,19 @@ namespace GoodsSystem
             // The first item is not trimmed, so it must start right after `,["`.
             str  = str.Trim();
             string[] stringArray = { @",[""" };
-            int aa = str.IndexOf(@""",[""");
+            int listStart = str.IndexOf(@""",[""");
 
-            if (aa == -1)
+            if (listStart == -1)
             {
                 return new string[] { };
             }
 
 
             stringArray = new string[] { @",[""" };
-            string aaa = str.Split(stringArray,StringSplitOptions.None)[1];
+            string listText = str.Split(stringArray,StringSplitOptions.None)[1];
 
             stringArray = new string[] { @""",""" };
-            string[] astrArray1 = aaa.Split(stringArray, StringSplitOptions.None);
+            string[] astrArray1 = listText.Split(stringArray, StringSplitOptions.None);
 
 
 
@@ -634,10 +634,10 @@ namespace GoodsSystem
             // fewer than two pieces and throws.
             if (a == -1)
             {
-                string[] strxx = str.Split('0');
-                string bbb = strxx[strxx.Length-2].Trim(); 
+                string[] pieces = str.Split('0');
+                string entry = pieces[pieces.Length-2].Trim(); 
 
-                stringArray = new string[] { bbb };
+                stringArray = new string[] { entry };
                 return stringArray;
             }
 

@@ -58,9 +58,9 @@ namespace GoodsSystem
                     if (!al.Contains(id) && !string.IsNullOrEmpty(id)) al.Add(id);
                 }
                 rtbZTC.Text = "";
-                for (int ship = 0; ship < al.Count; ship++)
+                for (int i = 0; i < al.Count; i++)
                 {
-                    rtbZTC.Text = rtbZTC.Text + ConvertHelper.GetString(al[ship]) + "\r\n";
+                    rtbZTC.Text = rtbZTC.Text + ConvertHelper.GetString(al[i]) + "\r\n";
                 }
             }
         }

@@ -350,22 +350,22 @@ namespace WebAgent
             }
             else
             {
-                IPHostEntry ddd;
+                IPHostEntry hostEntry;
                 IPAddress ip;
                 try
                 {
                     // DNS is retried once after a one-second pause. A second failure ends the
                     // request with the zero-byte result.
-                    ddd = Dns.Resolve(_host);
-                    ip = ddd.AddressList[0];
+                    hostEntry = Dns.Resolve(_host);
+                    ip = hostEntry.AddressList[0];
                 }
                 catch
                 {
                     Thread.Sleep(1000);
                     try
                     {
-                        ddd = Dns.Resolve(_host);
-                        ip = ddd.AddressList[0];
+                        hostEntry = Dns.Resolve(_host);
+                        ip = hostEntry.AddressList[0];
                     }
                     catch
                     {
