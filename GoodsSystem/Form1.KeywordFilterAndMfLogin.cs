@@ -49,9 +49,9 @@ namespace GoodsSystem
                 sd.Filter = "(*.csv)|*.csv";
                 sd.Title = "导出文件保存路径";
                 sd.FileName = "一键式_";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    sd.FileName = sd.FileName + txtYzsGjc.Text.ToString().Trim();
+                    sd.FileName = sd.FileName + txtYzsGjc.Text.Trim();
                 }
                 sd.FileName = sd.FileName + ".csv";
                 if (sd.ShowDialog() == DialogResult.OK)
@@ -131,9 +131,9 @@ namespace GoodsSystem
                 dialog.CreatePrompt = true;
                 dialog.Title = "导出文件保存路径";
                 dialog.FileName = "导出";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    dialog.FileName = dialog.FileName + txtYzsGjc.Text.ToString().Trim();
+                    dialog.FileName = dialog.FileName + txtYzsGjc.Text.Trim();
                 }
                 dialog.FileName = dialog.FileName + "关键词.txt";
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -202,9 +202,9 @@ namespace GoodsSystem
                 dialog.RestoreDirectory = true;
                 dialog.Title = "导出文件保存路径";
                 dialog.FileName = "一键式_";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    dialog.FileName = dialog.FileName + txtYzsGjc.Text.ToString().Trim();
+                    dialog.FileName = dialog.FileName + txtYzsGjc.Text.Trim();
                 }
                 dialog.FileName = dialog.FileName + ".txt";
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -318,7 +318,7 @@ namespace GoodsSystem
                 {
                     // Lines are appended to whatever the box already holds; nothing is cleared
                     // first.
-                    txtNoising.Text += strLine.ToString() + "\r\n";
+                    txtNoising.Text += strLine + "\r\n";
                 }
                 m_streamReader.Close();
             }

@@ -397,9 +397,9 @@ namespace GoodsSystem
                 sd.Filter = "(*.csv)|*.csv";
                 sd.Title = "导出文件保存路径";
                 sd.FileName = "魔方_";
-                if (cbMoFang.Text.ToString().Trim() != "")
+                if (cbMoFang.Text.Trim() != "")
                 {
-                    sd.FileName = sd.FileName + cbMoFang.Text.ToString().Trim();
+                    sd.FileName = sd.FileName + cbMoFang.Text.Trim();
                 }
                 sd.FileName = sd.FileName + ".csv";
                 if (sd.ShowDialog() == DialogResult.OK)
@@ -472,9 +472,9 @@ namespace GoodsSystem
                 dialog.CreatePrompt = true;
                 dialog.Title = "导出文件保存路径";
                 dialog.FileName = "导出魔方";
-                if (cbMoFang.Text.ToString().Trim() != "")
+                if (cbMoFang.Text.Trim() != "")
                 {
-                    dialog.FileName = dialog.FileName + cbMoFang.Text.ToString().Trim();
+                    dialog.FileName = dialog.FileName + cbMoFang.Text.Trim();
                 }
                 dialog.FileName = dialog.FileName + "关键词.txt";
                 if (dialog.ShowDialog() == DialogResult.OK)
@@ -540,9 +540,9 @@ namespace GoodsSystem
                 dialog.RestoreDirectory = true;
                 dialog.Title = "导出文件保存路径";
                 dialog.FileName = "魔方_";
-                if (cbMoFang.Text.ToString().Trim() != "")
+                if (cbMoFang.Text.Trim() != "")
                 {
-                    dialog.FileName = dialog.FileName + cbMoFang.Text.ToString().Trim();
+                    dialog.FileName = dialog.FileName + cbMoFang.Text.Trim();
                 }
                 dialog.FileName = dialog.FileName + ".txt";
                 if (dialog.ShowDialog() == DialogResult.OK)

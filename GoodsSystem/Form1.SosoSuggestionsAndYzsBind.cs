@@ -768,7 +768,7 @@ namespace GoodsSystem
                 savefiledialog1.FileName += ".txt";
                 if (savefiledialog1.ShowDialog() == DialogResult.OK)
                 {
-                    string localFilePath = savefiledialog1.FileName.ToString();
+                    string localFilePath = savefiledialog1.FileName;
                     if (localFilePath.Length > 0)
                     {
                         // append is false, so an existing file is replaced.
@@ -777,7 +777,7 @@ namespace GoodsSystem
 
                         for (int i = 0; i < strArr.Length; i++)
                         {
-                            sw.WriteLine(strArr[i].ToString());
+                            sw.WriteLine(strArr[i]);
                         }
 
                         sw.Flush();
@@ -1059,7 +1059,7 @@ namespace GoodsSystem
             }
 
             // The string is "True" or "False" and is passed as the thread argument.
-            string tfState = ckTandF.Checked.ToString().ToString();
+            string tfState = ckTandF.Checked.ToString();
             QjGjc = txtYzsGjc.Text.Trim();
 
             string turl = "http://subway.simba.taobao.com/home.htm?";

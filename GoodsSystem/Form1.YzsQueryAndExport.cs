@@ -46,11 +46,11 @@ namespace GoodsSystem
                     // Only "p" and "s" build a URL; any other MfDLType leaves ckurl empty.
                     if (MfDLType == "p")
                     {
-                        ckurl = "http://mofang.taobao.com/p/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjcArray[k].ToString() + "?27648-254597-375314";
+                        ckurl = "http://mofang.taobao.com/p/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjcArray[k] + "?27648-254597-375314";
                     }
                     if (MfDLType == "s")
                     {
-                        ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjcArray[k].ToString() + "?27648-254597-375314";
+                        ckurl = "http://mofang.taobao.com/s/proxy/query/1022/r1:" + dqrq + "/r2:" + dqrq + "/f0:" + dqrq + "/tfix:200/tid:1/dfix:1/query:" + gjcArray[k] + "?27648-254597-375314";
                     }
                     string mfhtml = "";
                     // A failed fetch leaves mfhtml empty. Splitting it gives a single piece, the

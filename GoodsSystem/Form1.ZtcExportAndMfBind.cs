@@ -36,7 +36,7 @@ namespace GoodsSystem
                 string absStr;
                 while ((absStr = sr.ReadLine()) != null)
                 {
-                    rtbZTC.Text = rtbZTC.Text + absStr.ToString() + "\r\n";
+                    rtbZTC.Text = rtbZTC.Text + absStr + "\r\n";
                 }
                 sr.Close();
             }
@@ -490,7 +490,7 @@ namespace GoodsSystem
         /// </summary>
         private void btnCxMofang_Click(object sender, EventArgs e)
         {
-            string txt = cbMoFang.Text.ToString().Trim();
+            string txt = cbMoFang.Text.Trim();
             string cid = "";
             if (ConvertHelper.GetString(tLm.SelectedItem) != "")
             {

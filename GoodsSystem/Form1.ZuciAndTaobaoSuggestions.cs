@@ -317,7 +317,7 @@ namespace GoodsSystem
                         {
                             for (int i = 0; i < strlis.Length; i++)
                             {
-                                FileWriter.WriteLine(strlis[i].ToString());
+                                FileWriter.WriteLine(strlis[i]);
                             }
                         }
                         FileWriter.Flush();

@@ -195,8 +195,8 @@ namespace GoodsSystem
 
         private void btnCx_Click(object sender, EventArgs e)
         {
-            string txtgjc = txtGjc.Text.ToString().Trim();
-            string times = ComTaoci.Text.ToString().Trim();
+            string txtgjc = txtGjc.Text.Trim();
+            string times = ComTaoci.Text.Trim();
             if (txtgjc == "")
             { }
             else
@@ -226,7 +226,7 @@ namespace GoodsSystem
         {
             // Reads the keyword again, on the UI thread, rather than receiving it from
             // btnCx_Click.
-            string txtgjc = (string)Invoke(new Func<string>(() => txtGjc.Text.ToString().Trim()));
+            string txtgjc = (string)Invoke(new Func<string>(() => txtGjc.Text.Trim()));
             string su = "";
             string path = "";
             // An empty value or "昨天" queries yesterday only. "最近7天" spans the seven days ending
