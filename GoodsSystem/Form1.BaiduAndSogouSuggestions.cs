@@ -1,12 +1,8 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.Text;
-using System.Windows.Forms;
 using skinLibrary;
-using System.Web;
 using System.IO;
-using HtmlAgilityPack;
 using ZalroLio.Common;
 
 namespace GoodsSystem

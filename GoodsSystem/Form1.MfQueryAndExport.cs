@@ -1,16 +1,11 @@
 using System;
 using System.Data;
-using System.Text;
 using System.Windows.Forms;
 using skinLibrary;
 using System.IO;
 using System.Text.RegularExpressions;
-using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
-using ICSharpCode.SharpZipLib.Zip.Compression;
-using System.Data.SqlClient;
 using PELDEREN;
 using ClassLibrary;
-using YingLuo.Common;
 
 namespace GoodsSystem
 {

@@ -4,11 +4,9 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using HtmlAgilityPack;
 using System.IO;
 using System.Threading;
 using System.Net;
-using skinLibrary;
 using System.Collections;
 using YingLuo.Common;
 

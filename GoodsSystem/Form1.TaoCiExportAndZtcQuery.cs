@@ -1,18 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Web;
 using System.Windows.Forms;
-using System.Net;
-using System.Windows.Forms.VisualStyles;
-using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.IO;
 using System.Data;
 using System.Threading;
-using ICSharpCode.SharpZipLib.Core;
-using ICSharpCode.SharpZipLib.Zip;
-using System.Web.Services;
 using YingLuo.Common;
 using PELDEREN;
 

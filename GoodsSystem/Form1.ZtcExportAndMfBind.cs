@@ -4,16 +4,11 @@ using System.Windows.Forms;
 using GoodsReptile;
 using GoodsReptile.Data;
 using System.IO;
-using System.Resources;
 using System.Threading;
 using System.Data;
-using System.Text;
 using System.Text.RegularExpressions;
 using YingLuo.Common;
-using ICSharpCode.SharpZipLib.Zip;
 using PELDEREN;
-using HtmlAgilityPack;
-using System.Web;
 using skinLibrary;
 namespace GoodsSystem
 {

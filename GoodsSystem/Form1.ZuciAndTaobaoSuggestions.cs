@@ -4,12 +4,9 @@ using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using ClassLibrary;
 using ClassLibrary.extend;
 using System.Threading;
 using System.Net;
-using System.Web.Services.Protocols;
-using System.Web;
 
 
 using skinLibrary;

@@ -1,19 +1,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using System.Media; 
 using System.Text;
-using System.Text.RegularExpressions;
 using System.IO;
 using System.Web;
 using System.Net;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
-using skinLibrary;
-using PELDEREN;
-using YingLuo;
-using HtmlAgilityPack;
 using YingLuo.Common;
 
 namespace GoodsSystem

@@ -1,11 +1,9 @@
 using System;
-using System.Text;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using ICSharpCode.SharpZipLib.GZip;
 using System.Threading;
-using System.Data;
 namespace WebAgent
 {
     /// <summary>
