@@ -125,12 +125,11 @@ namespace GoodsSystem
                     for (int i = 1; i < arrGK.Length; i++)
                     {
                         DataRow row = dtGK.NewRow();
-                        string comssd = arrGK[i];//获取值
                         // Each object is split on `,"` into key/value pieces in a fixed order.
                         // Every later index and Substring offset depends on that order, and a
                         // piece with fewer than eight fields throws into the outer catch, which
                         // drops the whole result.
-                        string[] arrpara = Regex.Split(comssd, ",\"", RegexOptions.IgnoreCase); //拆分
+                        string[] arrpara = Regex.Split(arrGK[i], ",\"", RegexOptions.IgnoreCase); //拆分
                         // The last piece ends with one more trailing character than the others.
                         // Apart from the PPC trim, both branches do the same work.
                         if (i == arrGK.Length - 1)

@@ -743,10 +743,8 @@ namespace GoodsSystem
         {
             if (strkey.Count != 0)
             {
-                string[] strArr = new string[strkey.Count];
                 // ToArray throws InvalidCastException if strkey holds anything other than strings.
-                // The array made on the line above is replaced.
-                strArr = (string[])strkey.ToArray(Type.GetType("System.String"));
+                string[] strArr = (string[])strkey.ToArray(Type.GetType("System.String"));
                 //设置导出文件保存路径
                 SaveFileDialog savefiledialog1 = new SaveFileDialog();
                 savefiledialog1.Filter = "文本文档(*.txt)|*.txt";

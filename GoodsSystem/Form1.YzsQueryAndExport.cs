@@ -86,13 +86,12 @@ namespace GoodsSystem
                             if (q - 1 == 0)
                             {
                                 DataRow dr0 = dt.NewRow();
-                                string shuju0 = shuju2[0];
                                 // Fields are split on ,\" so each piece begins with its field
                                 // name, and the fixed Substring offsets cut off that name prefix.
                                 // Piece 0's first field is cut at 8 instead of 5 because it still
                                 // starts with the response's opening characters. Index 7 is never
                                 // read, and positions 8 to 10 must stay where they are.
-                                string[] ssz = System.Text.RegularExpressions.Regex.Split(shuju0, ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                string[] ssz = System.Text.RegularExpressions.Regex.Split(shuju2[0], ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
                                 string mySearchWord = YingLuo.Common.ConvertHelper.GetString(ssz[0].Substring(8));
                                 int mySearchIdentity = YingLuo.Common.ConvertHelper.GetInteger(ssz[1].Substring(4));
@@ -125,9 +124,7 @@ namespace GoodsSystem
                                 dr0["Yzs_ZTC"] = Math.Round(YingLuo.Common.ConvertHelper.GetDecimal(ZTC), 2);
                                 dt.Rows.Add(dr0);
                             }
-                            string shuju = shuju2[q];
-
-                            string[] str = System.Text.RegularExpressions.Regex.Split(shuju, ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] str = System.Text.RegularExpressions.Regex.Split(shuju2[q], ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                             // YzsMf numbers its rows from this value, so it must be set before
                             // YzsMf runs. It keeps the index of the last record reached, whichever
                             // keyword that was.
@@ -226,8 +223,7 @@ namespace GoodsSystem
                         if (q - 1 == 0)
                         {
                             DataRow dr0 = dt.NewRow();
-                            string shuju0 = shuju2[0];
-                            string[] ssz = System.Text.RegularExpressions.Regex.Split(shuju0, ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] ssz = System.Text.RegularExpressions.Regex.Split(shuju2[0], ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                             string mySearchWord = YingLuo.Common.ConvertHelper.GetString(ssz[0].Substring(8));
                             int mySearchIdentity = YingLuo.Common.ConvertHelper.GetInteger(ssz[1].Substring(4));
                             int ssTimes = YingLuo.Common.ConvertHelper.GetInteger(ssz[2].Substring(4));
@@ -251,9 +247,7 @@ namespace GoodsSystem
                             dr0["Yzs_ZTC"] = Math.Round(YingLuo.Common.ConvertHelper.GetDecimal(ZTC), 2);
                             dt.Rows.Add(dr0);
                         }
-                        string shuju = shuju2[q];
-
-                        string[] str = System.Text.RegularExpressions.Regex.Split(shuju, ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                        string[] str = System.Text.RegularExpressions.Regex.Split(shuju2[q], ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                         YzsMfXh = q;
                         if (q == shuju2.Length - 1)
                         {
@@ -478,8 +472,7 @@ namespace GoodsSystem
                 string[] shuju2 = mfhtml.Split('{');
                 for (int q = 1; q < shuju2.Length; q++)
                 {
-                    string shuju = shuju2[q];
-                    string[] str = System.Text.RegularExpressions.Regex.Split(shuju, ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                    string[] str = System.Text.RegularExpressions.Regex.Split(shuju2[q], ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     DataRow dr = yzsDt.NewRow();
                     // Only the cost trim differs between the branches. The last piece also carries
                     // the response's closing characters, so three characters are cut there instead

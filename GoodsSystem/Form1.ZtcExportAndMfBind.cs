@@ -41,8 +41,7 @@ namespace GoodsSystem
             // Newlines and every '+' both become '@', so a '+' inside a keyword also splits it.
             // For example, "a\nb+c\na" becomes "a@b@c@a", which dedupes to a, b, c.
             string str = Regex.Replace(rtbZTC.Text.Trim().Replace("\n", "@"), @"[@+]", "@");
-            string str2 = str;
-            string[] ary = str2.Split('@');
+            string[] ary = str.Split('@');
             if (ary.Length > 0)
             {
                 ArrayList al = new ArrayList();

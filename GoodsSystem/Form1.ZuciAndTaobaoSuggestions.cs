@@ -291,10 +291,9 @@ namespace GoodsSystem
         {
             if (listImport.Count != 0)
             {
-                string[] strlis = new string[listImport.Count];
                 // ToArray with a string element type throws if any item is not a string. Every
                 // phrase added in btnzuci_Click is a string.
-                strlis = (string[])listImport.ToArray(Type.GetType("System.String"));
+                string[] strlis = (string[])listImport.ToArray(Type.GetType("System.String"));
                 SaveFileDialog sfd = new SaveFileDialog();
                 sfd.Filter = "文本文档(*.txt)|*.txt";
                 sfd.Title = "导出文件保存路径";

@@ -350,8 +350,7 @@ namespace GoodsSystem
                         dr1["Goods_ZTC"] = Math.Round(ConvertHelper.GetDecimal(Goods_ZTC), 2);
                         dt.Rows.Add(dr1);
                     }
-                    string valuest = vals[i];
-                 string[] values = System.Text.RegularExpressions.Regex.Split(valuest, ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                 string[] values = System.Text.RegularExpressions.Regex.Split(vals[i], ",\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     // The last record ends with extra closing characters, so its ad price is
                     // trimmed by 3 characters instead of 1.
                     if (i == vals.Length - 1)
