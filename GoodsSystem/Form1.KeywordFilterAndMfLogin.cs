@@ -21,9 +21,9 @@ namespace GoodsSystem
             // last row is the grid's blank row for new entries, so one row means no data.
             if (dvYzs.Rows.Count == 1)
             {
-                System.Windows.Forms.MessageBox.Show("筛选结果为空！", "提示",
-                                        System.Windows.Forms.MessageBoxButtons.OK,
-                                        System.Windows.Forms.MessageBoxIcon.Information);
+                MessageBox.Show("筛选结果为空！", "提示",
+                                        MessageBoxButtons.OK,
+                                        MessageBoxIcon.Information);
                 return;
             }
             int iQxCount = 0;
@@ -38,9 +38,9 @@ namespace GoodsSystem
             }
             if (iQxCount == 0)
             {
-                System.Windows.Forms.MessageBox.Show("至少选择一项！", "提示",
-                                        System.Windows.Forms.MessageBoxButtons.OK,
-                                        System.Windows.Forms.MessageBoxIcon.Information);
+                MessageBox.Show("至少选择一项！", "提示",
+                                        MessageBoxButtons.OK,
+                                        MessageBoxIcon.Information);
                 return;
             }
             try
@@ -61,7 +61,7 @@ namespace GoodsSystem
                     System.IO.FileStream fs = System.IO.File.Open(path, System.IO.FileMode.Create);
                     // Encoding.Default is the system ANSI code page, not UTF-8, so the Chinese
                     // headings depend on the machine's locale.
-                    System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, System.Text.Encoding.Default);
+                    System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.Default);
                     string csv = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
                     int index = 0;
                     for (int i = 0; i < dvYzs.Rows.Count; i++)
@@ -95,9 +95,9 @@ namespace GoodsSystem
                     sw.Dispose();
                     fs.Close();
                     fs.Dispose();
-                    System.Windows.Forms.MessageBox.Show("数据已经成功导出!", "提示",
-                                               System.Windows.Forms.MessageBoxButtons.OK,
-                                               System.Windows.Forms.MessageBoxIcon.Information);
+                    MessageBox.Show("数据已经成功导出!", "提示",
+                                               MessageBoxButtons.OK,
+                                               MessageBoxIcon.Information);
                 }
             }
             catch (Exception Err)
@@ -115,14 +115,14 @@ namespace GoodsSystem
         {
             if (dvYzs.Rows.Count == 1)
             {
-                System.Windows.Forms.MessageBox.Show("筛选结果为空！", "提示",
-                                        System.Windows.Forms.MessageBoxButtons.OK,
-                                        System.Windows.Forms.MessageBoxIcon.Information);
+                MessageBox.Show("筛选结果为空！", "提示",
+                                        MessageBoxButtons.OK,
+                                        MessageBoxIcon.Information);
                 return;
             }
             try
             {
-                System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                SaveFileDialog dialog = new SaveFileDialog();
                 dialog.Filter = "导出Txt (*.txt)|*.txt";
                 dialog.FilterIndex = 0;
                 dialog.RestoreDirectory = true;
@@ -135,14 +135,14 @@ namespace GoodsSystem
                     dialog.FileName = dialog.FileName + txtYzsGjc.Text.Trim();
                 }
                 dialog.FileName = dialog.FileName + "关键词.txt";
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     string path = dialog.FileName;
                     if (path.Length != 0)
                     {
                         System.IO.StreamWriter sw;
                         // Encoding.UTF8 writes a byte-order mark at the start of the file.
-                        sw = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8);
+                        sw = new System.IO.StreamWriter(path, false, Encoding.UTF8);
                         sw.BaseStream.Seek(0, System.IO.SeekOrigin.End);
                         // This export ignores the ticks and writes cell 2 of every row above the
                         // blank new-entry row.
@@ -152,9 +152,9 @@ namespace GoodsSystem
                         }
                         sw.Flush();
                         sw.Close();
-                        System.Windows.Forms.MessageBox.Show("数据已经成功导出!", "提示",
-                                               System.Windows.Forms.MessageBoxButtons.OK,
-                                               System.Windows.Forms.MessageBoxIcon.Information);
+                        MessageBox.Show("数据已经成功导出!", "提示",
+                                               MessageBoxButtons.OK,
+                                               MessageBoxIcon.Information);
                     }
                 }
             }
@@ -173,9 +173,9 @@ namespace GoodsSystem
         {
             if (dvYzs.Rows.Count == 1)
             {
-                System.Windows.Forms.MessageBox.Show("筛选结果为空！", "提示",
-                                        System.Windows.Forms.MessageBoxButtons.OK,
-                                        System.Windows.Forms.MessageBoxIcon.Information);
+                MessageBox.Show("筛选结果为空！", "提示",
+                                        MessageBoxButtons.OK,
+                                        MessageBoxIcon.Information);
                 return;
             }
             int iQxCount = 0;
@@ -188,14 +188,14 @@ namespace GoodsSystem
             }
             if (iQxCount == 0)
             {
-                System.Windows.Forms.MessageBox.Show("至少选择一项！", "提示",
-                                        System.Windows.Forms.MessageBoxButtons.OK,
-                                        System.Windows.Forms.MessageBoxIcon.Information);
+                MessageBox.Show("至少选择一项！", "提示",
+                                        MessageBoxButtons.OK,
+                                        MessageBoxIcon.Information);
                 return;
             }
             try
             {
-                System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                SaveFileDialog dialog = new SaveFileDialog();
                 dialog.Filter = "导出Txt (*.txt)|*.txt";
                 dialog.FilterIndex = 0;
                 dialog.RestoreDirectory = true;
@@ -206,13 +206,13 @@ namespace GoodsSystem
                     dialog.FileName = dialog.FileName + txtYzsGjc.Text.Trim();
                 }
                 dialog.FileName = dialog.FileName + ".txt";
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     string path = dialog.FileName;
                     if (path.Length != 0)
                     {
                         System.IO.StreamWriter sw;
-                        sw = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8);
+                        sw = new System.IO.StreamWriter(path, false, Encoding.UTF8);
                         sw.BaseStream.Seek(0, System.IO.SeekOrigin.End);
                         // Only ticked rows are written, and the value comes from cell 2.
                         for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
@@ -224,9 +224,9 @@ namespace GoodsSystem
                         }
                         sw.Flush();
                         sw.Close();
-                        System.Windows.Forms.MessageBox.Show("数据已经成功导出!", "提示",
-                                               System.Windows.Forms.MessageBoxButtons.OK,
-                                               System.Windows.Forms.MessageBoxIcon.Information);
+                        MessageBox.Show("数据已经成功导出!", "提示",
+                                               MessageBoxButtons.OK,
+                                               MessageBoxIcon.Information);
                     }
                 }
             }
@@ -304,9 +304,9 @@ namespace GoodsSystem
         /// <param name="e"></param>
         private void btnImport_Click(object sender, EventArgs e)
         {
-            System.Windows.Forms.OpenFileDialog openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+            OpenFileDialog openFileDialog1 = new OpenFileDialog();
             openFileDialog1.Filter = "(*.txt)|*.txt|(*.*)|*.*";
-            if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 // This overload still honours a byte-order mark, so UTF-8 files with a BOM are
                 // decoded as UTF-8. Files without a mark are decoded as GB2312.
@@ -338,7 +338,7 @@ namespace GoodsSystem
             string[] keyWord = Texts.Split(new Char[] { '@' });
             if (keyWord.Length > 0)
             {
-                System.Collections.ArrayList arrNew = new System.Collections.ArrayList();
+                ArrayList arrNew = new ArrayList();
                 foreach (string str in keyWord)
                 {
                     // Comparison is ordinal and case-sensitive, and spaces inside a line are kept,
@@ -434,20 +434,20 @@ namespace GoodsSystem
                 {
                     return;
                 }
-                System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                SaveFileDialog dialog = new SaveFileDialog();
                 dialog.Filter = "导出Txt (*.txt)|*.txt";
                 dialog.FilterIndex = 0;
                 dialog.RestoreDirectory = true;
                 dialog.Title = "导出文件保存路径";
                 dialog.FileName = "筛选";
                 dialog.FileName = dialog.FileName + "关键词.txt";
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     string path = dialog.FileName;
                     if (path.Length != 0)
                     {
                         System.IO.StreamWriter sw;
-                        sw = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8);
+                        sw = new System.IO.StreamWriter(path, false, Encoding.UTF8);
                         sw.BaseStream.Seek(0, System.IO.SeekOrigin.End);
                         // This uses the same normalisation as deduplication. Empty entries from
                         // blank lines are written here as blank lines, not dropped.
@@ -608,7 +608,7 @@ namespace GoodsSystem
                 return;
             }
 
-            System.Windows.Forms.HtmlDocument hd = loginMfWeb.Document;
+            HtmlDocument hd = loginMfWeb.Document;
             string strHTML = hd.Body.InnerHtml;
 
             string string1 = "cid";
@@ -717,7 +717,7 @@ namespace GoodsSystem
 
             // Same cid parsing and category fetch as in loginMfWeb_DocumentCompleted, driven by
             // webBrowser1.
-            System.Windows.Forms.HtmlDocument hd = webBrowser1.Document;
+            HtmlDocument hd = webBrowser1.Document;
             string strHTML = hd.Body.InnerHtml;
 
             string string1 = "cid";
@@ -814,7 +814,7 @@ namespace GoodsSystem
 
             // Same cid parsing and category fetch as in loginMfWeb_DocumentCompleted, driven by
             // webBrowser2.
-            System.Windows.Forms.HtmlDocument hd = webBrowser2.Document;
+            HtmlDocument hd = webBrowser2.Document;
             string strHTML = hd.Body.InnerHtml;
 
             string string1 = "cid";

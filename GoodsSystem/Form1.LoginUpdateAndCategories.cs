@@ -353,13 +353,13 @@ namespace GoodsSystem
             }
 
             DataTable dt = new DataTable();
-            dt.Columns.Add("Yzs_ID", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_GJC", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_SsTimes", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_BBCounts", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZHL", System.Type.GetType("System.Double"));
-            dt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
-            dt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
+            dt.Columns.Add("Yzs_ID", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_SsTimes", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_BBCounts", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZHL", Type.GetType("System.Double"));
+            dt.Columns.Add("Yzs_ZTC", Type.GetType("System.Decimal"));
+            dt.Columns.Add("Yzs_Jq", Type.GetType("System.Double"));
 
             if (lowerOnly >= 0)
             {

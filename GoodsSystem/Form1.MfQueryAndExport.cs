@@ -316,7 +316,7 @@ namespace GoodsSystem
                 if (sd.ShowDialog() == DialogResult.OK)
                 {
                     string filePath = sd.FileName;
-                    FileStream fileStream = System.IO.File.Open(filePath, FileMode.Create);
+                    FileStream fileStream = File.Open(filePath, FileMode.Create);
                     // Encoding.Default writes in the machine's ANSI code page, unlike the UTF-8
                     // text exports.
                     StreamWriter sw = new StreamWriter(fileStream, System.Text.Encoding.Default);
@@ -328,16 +328,16 @@ namespace GoodsSystem
                         // A null cell 1 skips the empty new-row line.
                         if (dvMofang.Rows[i].Cells[1].Value != null)
                         {
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[1].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[2].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[3].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[4].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[5].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[6].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[7].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[8].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[9].Value) + ",";
-                            csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells[10].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[1].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[2].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[3].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[4].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[5].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[6].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[7].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[8].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[9].Value) + ",";
+                            csv = csv + PubData.getString(dvMofang.Rows[i].Cells[10].Value) + ",";
                             csv += "\r\n";
                         }
                     }
@@ -399,7 +399,7 @@ namespace GoodsSystem
                 if (sd.ShowDialog() == DialogResult.OK)
                 {
                     string filePath = sd.FileName;
-                    FileStream fileStream = System.IO.File.Open(filePath, FileMode.Create);
+                    FileStream fileStream = File.Open(filePath, FileMode.Create);
                     StreamWriter sw = new StreamWriter(fileStream, System.Text.Encoding.Default);
                     // This header has an eleventh name, which the Mf_Jq cell fills.
                     string csv = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车,逐鹿推荐指数\r\n";
@@ -413,17 +413,17 @@ namespace GoodsSystem
                                 // Exported rows are numbered 1, 2, … in export order instead of
                                 // keeping their grid IDs.
                                 mfOne++;
-                                csv = csv + PELDEREN.PubData.getString(mfOne) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfGjc"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfRs"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfScs"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfDjcs"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfScdj"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfDjl"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfCj"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfZhl"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["mfZtc"].Value) + ",";
-                                csv = csv + PELDEREN.PubData.getString(dvMofang.Rows[i].Cells["Mf_Jq"].Value) + ",";
+                                csv = csv + PubData.getString(mfOne) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfGjc"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfRs"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfScs"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfDjcs"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfScdj"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfDjl"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfCj"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfZhl"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["mfZtc"].Value) + ",";
+                                csv = csv + PubData.getString(dvMofang.Rows[i].Cells["Mf_Jq"].Value) + ",";
                                 csv += "\r\n";
                             }
                         }
@@ -457,7 +457,7 @@ namespace GoodsSystem
             try
             {
                 //创建导出窗体
-                SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                SaveFileDialog dialog = new SaveFileDialog();
                 dialog.Filter = "导出Txt (*.txt)|*.txt";
                 dialog.FilterIndex = 0;
                 dialog.RestoreDirectory = true;
@@ -528,7 +528,7 @@ namespace GoodsSystem
             try
             {
                 //创建导出窗体
-                SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+                SaveFileDialog dialog = new SaveFileDialog();
                 dialog.Filter = "导出Txt (*.txt)|*.txt";
                 dialog.FilterIndex = 0;
                 dialog.RestoreDirectory = true;

@@ -48,7 +48,7 @@ namespace GoodsSystem
                 {
                     string file = sd.FileName;
                     //导出表头
-                    FileStream fileStream = File.Open(file, System.IO.FileMode.Create);
+                    FileStream fileStream = File.Open(file, FileMode.Create);
 
                     // Encoding.Default is the machine's ANSI code page, so the bytes of this file
                     // depend on the system locale. The text exports use UTF-8 instead.

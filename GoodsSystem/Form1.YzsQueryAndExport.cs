@@ -17,13 +17,13 @@ namespace GoodsSystem
         public void YzsTaoci(object cktf)
         {
             DataTable dt = new DataTable();
-            dt.Columns.Add(new DataColumn("Yzs_ID", System.Type.GetType("System.String")));
-            dt.Columns.Add(new DataColumn("Yzs_GJC", System.Type.GetType("System.String")));
-            dt.Columns.Add(new DataColumn("Yzs_SsTimes", System.Type.GetType("System.Int32")));
-            dt.Columns.Add(new DataColumn("Yzs_BBCounts", System.Type.GetType("System.String")));
-            dt.Columns.Add(new DataColumn("Yzs_ZHL", System.Type.GetType("System.Double")));
-            dt.Columns.Add(new DataColumn("Yzs_ZTC", System.Type.GetType("System.Decimal")));
-            dt.Columns.Add(new DataColumn("Yzs_Jq", System.Type.GetType("System.Double")));
+            dt.Columns.Add(new DataColumn("Yzs_ID", Type.GetType("System.String")));
+            dt.Columns.Add(new DataColumn("Yzs_GJC", Type.GetType("System.String")));
+            dt.Columns.Add(new DataColumn("Yzs_SsTimes", Type.GetType("System.Int32")));
+            dt.Columns.Add(new DataColumn("Yzs_BBCounts", Type.GetType("System.String")));
+            dt.Columns.Add(new DataColumn("Yzs_ZHL", Type.GetType("System.Double")));
+            dt.Columns.Add(new DataColumn("Yzs_ZTC", Type.GetType("System.Decimal")));
+            dt.Columns.Add(new DataColumn("Yzs_Jq", Type.GetType("System.Double")));
 
             // Keywords are joined with '+'. Splitting happens only when the first '+' is past
             // index 0: "a+b" becomes two queries, while "a" or "+a" goes out whole through the

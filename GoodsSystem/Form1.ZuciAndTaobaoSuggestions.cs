@@ -307,7 +307,7 @@ namespace GoodsSystem
                         // Passing false for append truncates an existing file. Encoding.UTF8
                         // writes a byte-order mark first, then one phrase per line.
                         StreamWriter FileWriter = new
-                        StreamWriter(strPath, false, System.Text.Encoding.UTF8);
+                        StreamWriter(strPath, false, Encoding.UTF8);
                         FileWriter.BaseStream.Seek(0, SeekOrigin.End);
                         if (strlis.Length > 0)
                         {

@@ -454,14 +454,14 @@ namespace GoodsSystem
         private string getHtml(string Url)
         {
             string htmlstr = "";
-            System.Net.HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url);
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url);
             request.Method = "GET";
             request.KeepAlive = false;
             // Times out after 1.5 seconds; a slow response throws to the caller. The body is
             // decoded with the system ANSI code page.
             request.Timeout = 1500;
             request.Headers.Set("Pragma", "no-cache");
-            System.Net.HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             Stream myResponseStream = response.GetResponseStream();  //GetResponseStream方法取回服务器“發回”的资料
             StreamReader myStreamReader = new StreamReader(myResponseStream, Encoding.Default);   //StreamReader是一個用于讀取字符的StreamReader类  
             htmlstr = myStreamReader.ReadToEnd();    //用于讀取流指定字符的方法
@@ -479,7 +479,7 @@ namespace GoodsSystem
             if (!string.IsNullOrEmpty(url))
             {
                 // A process-wide setting that affects every later request, not only this one.
-                System.Net.ServicePointManager.DefaultConnectionLimit = 100;
+                ServicePointManager.DefaultConnectionLimit = 100;
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 request.KeepAlive = false;
                 request.Timeout = 30 * 1000;
@@ -619,7 +619,7 @@ namespace GoodsSystem
                     string selectPath = sd.FileName;
                     FileStream fs = File.Open(selectPath, FileMode.Create);
                     // Written in the system ANSI code page, not UTF-8.
-                    StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
+                    StreamWriter sw = new StreamWriter(fs, Encoding.Default);
                     string fh = "序列,关键词,搜索次数,占比(%),点击次数,商城点击比(%),搜索人数,点击率(%),当前宝贝数,转化率,直通车\r\n";
                     // The whole file is built in one string before writing. Each row writes cells
                     // 1 through 11 in grid order.

@@ -337,12 +337,12 @@ namespace WebAgent
             int totalcount = 0;           //已接收总大小
 
             //定义socket接口
-            Socket sockobj = new Socket(AddressFamily.InterNetwork, SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+            Socket sockobj = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
             IPEndPoint remoteEndPoint;
             if (_useproxy)
             {
-                System.Console.WriteLine("User Proxy");
+                Console.WriteLine("User Proxy");
                 IPAddress proxyip = IPAddress.Parse(_proxyhost);
                 remoteEndPoint = new IPEndPoint(proxyip, _proxyport);
             }
@@ -381,7 +381,7 @@ namespace WebAgent
             {
                 sockobj.Connect(remoteEndPoint);//这里会出现当没有网络时,引发异常
             }
-            catch (System.Exception)
+            catch (Exception)
             {
                 acceptbuffer = new byte[1];
                 acceptbuffer[0] = 0;
@@ -394,7 +394,7 @@ namespace WebAgent
             {
                 sockobj.Send(result, result.Length, SocketFlags.None);
             }
-            catch (System.Exception)
+            catch (Exception)
             {
                 acceptbuffer = new byte[1];
                 acceptbuffer[0] = 0;
@@ -574,7 +574,7 @@ namespace WebAgent
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine(ex.ToString());
+                Console.WriteLine(ex.ToString());
                 sockobj.Close();
             }
 
