@@ -409,10 +409,10 @@ namespace GoodsSystem
         /// dtKeyUrl (read by the CSV export) and strkey (read by the text export). dtKeyUrl must
         /// have "content" and "url" columns.
         /// </summary>
-        private void getDataTable(DataGridView dgv,string url1, string url2 ,string[] strJson)
+        private void getDataTable(DataGridView dgv,string url1, string url2 ,string[] keywords)
         {
             // An empty reply adds nothing and skips the call to the UI thread.
-            if (strJson.Length == 0)
+            if (keywords.Length == 0)
             {
                 return;
             }
@@ -423,17 +423,17 @@ namespace GoodsSystem
 
             // The four engine threads add to dtKeyUrl and strkey at once; neither is thread-safe.
             lock (dtKeyUrl)
-            for (int i = 0; i < strJson.Length; i++)
+            for (int i = 0; i < keywords.Length; i++)
             {
                 DataRow dr = dt.NewRow();
                 DataRow dr1 = dtKeyUrl.NewRow();
-                dr["关键词"] = strJson[i];
-                dr["链接"] = url1 + strJson[i] + url2;
+                dr["关键词"] = keywords[i];
+                dr["链接"] = url1 + keywords[i] + url2;
 
-                dr1["content"] = strJson[i];
-                dr1["url"] = url1 + strJson[i] + url2;
+                dr1["content"] = keywords[i];
+                dr1["url"] = url1 + keywords[i] + url2;
 
-                strkey.Add(strJson[i]);
+                strkey.Add(keywords[i]);
                 dtKeyUrl.Rows.Add(dr1);
                 dt.Rows.Add(dr);
             }
@@ -507,24 +507,24 @@ namespace GoodsSystem
             if (astrArray1.Length == 1)
             {
 
-                string str2 = astrArray1[0];
+                string piece = astrArray1[0];
 
-                string[] str3 = { @"[""" };
-                int num2 = str2.IndexOf("[\"");
-                if (num2 == -1)
+                string[] open = { @"[""" };
+                int openAt = piece.IndexOf("[\"");
+                if (openAt == -1)
                 {
                     return new string[] { };
                 }
                 else
                 {
-                    string[] str4 = str2.Split(str3, StringSplitOptions.None);
+                    string[] parts = piece.Split(open, StringSplitOptions.None);
 
-                    string str5 = str4[1];
+                    string rest = parts[1];
 
-                    int num = str5.IndexOf('\"');
-                    string str7 = str5.Substring(0, num);
+                    int num = rest.IndexOf('\"');
+                    string word = rest.Substring(0, num);
 
-                    return new string[] { str7 };
+                    return new string[] { word };
                 }
 
             }

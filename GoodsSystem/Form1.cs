@@ -620,28 +620,28 @@ namespace GoodsSystem
                     FileStream fs = File.Open(selectPath, FileMode.Create);
                     // Written in the system ANSI code page, not UTF-8.
                     StreamWriter sw = new StreamWriter(fs, Encoding.Default);
-                    string fh = "序列,关键词,搜索次数,占比(%),点击次数,商城点击比(%),搜索人数,点击率(%),当前宝贝数,转化率,直通车\r\n";
+                    string csv = "序列,关键词,搜索次数,占比(%),点击次数,商城点击比(%),搜索人数,点击率(%),当前宝贝数,转化率,直通车\r\n";
                     // The whole file is built in one string before writing. Each row writes cells
                     // 1 through 11 in grid order.
                     for (int i = 0; i < dtTaoCi.Rows.Count; i++)
                     {
                         if (dtTaoCi.Rows[i].Cells[1].Value != null)
                         {
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[1].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[2].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[3].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[4].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[5].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[6].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[7].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[8].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[9].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[10].Value) + ",";
-                            fh = fh + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[11].Value);
-                            fh += "\r\n";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[1].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[2].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[3].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[4].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[5].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[6].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[7].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[8].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[9].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[10].Value) + ",";
+                            csv = csv + PELDEREN.PubData.getString(dtTaoCi.Rows[i].Cells[11].Value);
+                            csv += "\r\n";
                         }
                     }
-                    sw.Write(fh);
+                    sw.Write(csv);
                     sw.Close();
                     sw.Dispose();
 
