@@ -284,8 +284,8 @@ namespace RalleMex
 
         private void btnCx_Click(object sender, EventArgs e)
         {
-            string juzi = txtGjc.Text.ToString().Trim();
-            string time = ComTaoci.Text.ToString().Trim();
+            string juzi = txtGjc.Text.Trim();
+            string time = ComTaoci.Text.Trim();
 
             if (juzi == "")
             {
@@ -324,7 +324,7 @@ namespace RalleMex
         private void TaoCiThread(object times)
         {
             // The keyword box belongs to the UI thread, so it is read there.
-            string juzi = (string)Invoke(new Func<string>(() => txtGjc.Text.ToString().Trim()));
+            string juzi = (string)Invoke(new Func<string>(() => txtGjc.Text.Trim()));
             string cjrq = "";
             string url = "";
 

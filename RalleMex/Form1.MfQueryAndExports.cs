@@ -391,9 +391,9 @@ namespace RalleMex
                         // The default name joins the prefix with the trimmed combo box text, e.g.
                         // "abc" gives "魔方_abc.csv", and an empty box gives "魔方_.csv".
                         sd.FileName = "魔方_";
-                        if (cbMoFang.Text.ToString().Trim() != "")
+                        if (cbMoFang.Text.Trim() != "")
                         {
-                            sd.FileName = sd.FileName + cbMoFang.Text.ToString().Trim();
+                            sd.FileName = sd.FileName + cbMoFang.Text.Trim();
                         }
                         sd.FileName = sd.FileName + ".csv";
                         if (sd.ShowDialog() == DialogResult.OK)
@@ -465,9 +465,9 @@ namespace RalleMex
                     fDialog.CreatePrompt = true;
                     fDialog.Title = "导出文件保存路径";
                     fDialog.FileName = "导出魔方";
-                    if (cbMoFang.Text.ToString().Trim() != "")
+                    if (cbMoFang.Text.Trim() != "")
                     {
-                        fDialog.FileName = fDialog.FileName + cbMoFang.Text.ToString().Trim();
+                        fDialog.FileName = fDialog.FileName + cbMoFang.Text.Trim();
                     }
                     fDialog.FileName = fDialog.FileName + "关键词.txt";
                     if (fDialog.ShowDialog() == DialogResult.OK)
@@ -529,9 +529,9 @@ namespace RalleMex
                         fDialog.RestoreDirectory = true;
                         fDialog.Title = "导出文件保存路径";
                         fDialog.FileName = "魔方_";
-                        if (cbMoFang.Text.ToString().Trim() != "")
+                        if (cbMoFang.Text.Trim() != "")
                         {
-                            fDialog.FileName = fDialog.FileName + cbMoFang.Text.ToString().Trim();
+                            fDialog.FileName = fDialog.FileName + cbMoFang.Text.Trim();
                         }
                         fDialog.FileName = fDialog.FileName + ".txt";
                         if (fDialog.ShowDialog() == DialogResult.OK)

@@ -90,7 +90,7 @@ namespace RalleMex
                         sw.BaseStream.Seek(0, SeekOrigin.End);
                         for (int i = 0; i < data.Length; i++)
                         {
-                            sw.WriteLine(data[i].ToString());
+                            sw.WriteLine(data[i]);
                         }
                         sw.Flush();
                         sw.Close();
@@ -575,7 +575,7 @@ namespace RalleMex
                         {
                             for (int i = 0; i < data.Length; i++)
                             {
-                                sw.WriteLine(data[i].ToString());
+                                sw.WriteLine(data[i]);
                             }
                         }
                         sw.Flush();
@@ -640,7 +640,7 @@ namespace RalleMex
                 string s;
                 while ((s = sr.ReadLine()) != null)
                 {
-                    txtNoising.Text = txtNoising.Text + s.ToString() + "\r\n";
+                    txtNoising.Text = txtNoising.Text + s + "\r\n";
 
                 }
                 sr.Close();

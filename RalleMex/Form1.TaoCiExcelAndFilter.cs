@@ -236,7 +236,7 @@ namespace RalleMex
                                 // A null keyword cell throws here. The catch below then shows the
                                 // message, and lines already written stay in the buffer that is
                                 // never flushed.
-                                strwriter.WriteLine(((object)dtTaoCi.Rows[j].Cells["gjc"].Value).ToString());
+                                strwriter.WriteLine(dtTaoCi.Rows[j].Cells["gjc"].Value.ToString());
                             }
                             strwriter.Flush();
                             strwriter.Close();
@@ -310,7 +310,7 @@ namespace RalleMex
                                     {
                                         // Cell 1 is read by position here, while the full keyword
                                         // export reads the "gjc" column by name.
-                                        strwriter.WriteLine(((object)dtTaoCi.Rows[j].Cells[1].Value).ToString());
+                                        strwriter.WriteLine(dtTaoCi.Rows[j].Cells[1].Value.ToString());
                                     }
                                 }
                                 strwriter.Flush();

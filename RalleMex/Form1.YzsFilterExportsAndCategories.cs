@@ -364,9 +364,9 @@ namespace RalleMex
 
                 sd.Title = "导出文件保存路径";
                 sd.FileName = "一键式_";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    sd.FileName += txtYzsGjc.Text.ToString().Trim();
+                    sd.FileName += txtYzsGjc.Text.Trim();
                 }
                 sd.FileName += ".csv";
 
@@ -437,9 +437,9 @@ namespace RalleMex
                 dlg.CreatePrompt = true;
                 dlg.Title = "导出文件保存路径";
                 dlg.FileName = "导出";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    dlg.FileName += txtYzsGjc.Text.ToString().Trim();
+                    dlg.FileName += txtYzsGjc.Text.Trim();
                 }
                 dlg.FileName += "关键词.txt";
 
@@ -506,9 +506,9 @@ namespace RalleMex
 
                 dlg.Title = "导出文件保存路径";
                 dlg.FileName = "一键式_";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    dlg.FileName += txtYzsGjc.Text.ToString().Trim();
+                    dlg.FileName += txtYzsGjc.Text.Trim();
                 }
                 dlg.FileName += ".txt";
 

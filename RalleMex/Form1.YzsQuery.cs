@@ -250,22 +250,22 @@ namespace RalleMex
                         // the request fails into the catch and no rows are added.
                         if (MfDLType == "p")
                         {
-                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                         if (MfDLType == "s")
                         {
-                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                     }
                     else
                     {
                         if (MfDLType == "p")
                         {
-                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                         if (MfDLType == "s")
                         {
-                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                     }
 
@@ -631,7 +631,7 @@ namespace RalleMex
                 strZtcAll = strZtcAll.Replace("]]", "");
                 for (int i = 0; i < strZtcAll.Split(new string[] { "],[" }, StringSplitOptions.None).Length; i++)
                 {
-                    strxmlZtc = strZtcAll.Split(new string[] { "],[" }, StringSplitOptions.None)[i].ToString();
+                    strxmlZtc = strZtcAll.Split(new string[] { "],[" }, StringSplitOptions.None)[i];
                     if (this.InvokeRequired)
                     {
                         MySetGetZtc MySetGetztc = new MySetGetZtc(this.GetZtc);

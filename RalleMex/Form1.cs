@@ -446,14 +446,14 @@ namespace RalleMex
 
         private void dtZTC_CellFormatting(object sender, Telerik.WinControls.UI.CellFormattingEventArgs e)
         {
-            ((Telerik.WinControls.VisualElement)(e.CellElement)).Font = new System.Drawing.Font("宋体", 10.0F);
+            e.CellElement.Font = new System.Drawing.Font("宋体", 10.0F);
 
 
             // Index 4 counts grid columns as shown, so adding or moving a column moves the red
             // highlight.
             if (e.CellElement.ColumnIndex.ToString() == "4")
             {
-                ((Telerik.WinControls.VisualElement)(e.CellElement)).ForeColor = System.Drawing.Color.Red;
+                e.CellElement.ForeColor = System.Drawing.Color.Red;
             }
         }
         #endregion
@@ -542,7 +542,7 @@ namespace RalleMex
 
         private void btnCxMofang_Click(object sender, EventArgs e)
         {
-            string gjc = cbMoFang.Text.ToString().Trim();
+            string gjc = cbMoFang.Text.Trim();
             #region 类目
 
 
