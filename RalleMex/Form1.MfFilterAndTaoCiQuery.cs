@@ -404,11 +404,10 @@ namespace RalleMex
                     if (i - 1 == 0)
                     {
                         DataRow newRow1 = dt.NewRow();
-                        string s1 = sArray[0];
                         // Fields are split on `,"` and each value is cut at a fixed offset past
                         // its key. Field order and key lengths must therefore stay as the service
                         // sends them. a[7] is not read.
-                        string[] a1 = Regex.Split(s1, ",\"", RegexOptions.IgnoreCase);
+                        string[] a1 = Regex.Split(sArray[0], ",\"", RegexOptions.IgnoreCase);
                         // The first chunk still carries the text before the first record, so its
                         // keyword starts at offset 8 instead of 5.
                         string guanjianc = ConvertHelper.GetString(a1[0].Substring(8));
@@ -429,7 +428,6 @@ namespace RalleMex
                         // Ratios arrive as fractions and are shown as rounded percentages, so
                         // 0.03456 becomes "3.46%".
                         newRow1["Goods_ZB"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(zb) * 100), 2) + "%";
-                        int zzds = sspeoples + sstimes;
                         newRow1["Goods_DjTimes"] = djtimes;
                         newRow1["Goods_SCDJTimes"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(alldjtimes) * 100), 2) + "%";
                         newRow1["Goods_SSPeoples"] = sspeoples;
@@ -448,8 +446,7 @@ namespace RalleMex
                         dt.Rows.Add(newRow1);
                     }
 
-                    string s = sArray[i];
-                    string[] a = Regex.Split(s, ",\"", RegexOptions.IgnoreCase);
+                    string[] a = Regex.Split(sArray[i], ",\"", RegexOptions.IgnoreCase);
 
                     if (i == sArray.Length - 1)
                     {
@@ -470,7 +467,6 @@ namespace RalleMex
                         newRow["Goods_GJC"] = guanjianc;
                         newRow["Goods_SsTimes"] = sstimes;
                         newRow["Goods_ZB"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(zb) * 100), 2) + "%";
-                        int zzds = sspeoples + sstimes;
                         newRow["Goods_DjTimes"] = djtimes;
                         newRow["Goods_SCDJTimes"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(alldjtimes) * 100), 2) + "%";
                         newRow["Goods_SSPeoples"] = sspeoples;
@@ -501,7 +497,6 @@ namespace RalleMex
                         newRow["Goods_GJC"] = guanjianc;
                         newRow["Goods_SsTimes"] = sstimes;
                         newRow["Goods_ZB"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(zb) * 100), 2) + "%";
-                        int zzds = sspeoples + sstimes;
                         newRow["Goods_DjTimes"] = djtimes;
                         newRow["Goods_SCDJTimes"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(alldjtimes) * 100), 2) + "%";
                         newRow["Goods_SSPeoples"] = sspeoples;
@@ -522,8 +517,7 @@ namespace RalleMex
                 {
                     try
                     {
-                        MySetTaoCiData generatedPageData = new MySetTaoCiData(TaoCiDataBind);
-                        Invoke(generatedPageData, dt);
+                        Invoke(new MySetTaoCiData(TaoCiDataBind), dt);
                     }
                     catch
                     {

@@ -134,13 +134,12 @@ namespace RalleMex
                     for (int i = 1; i < RGAData.Length; i++)
                     {
                         DataRow dr = dt.NewRow();
-                        string SJs = RGAData[i];
 
 
                         // Fields inside a record are separated by a comma followed by a quote, and
                         // the nine fields are read by position, so the response must keep this
                         // field order.
-                        string[] SJsArry = Regex.Split(SJs, ",\"", RegexOptions.IgnoreCase);
+                        string[] SJsArry = Regex.Split(RGAData[i], ",\"", RegexOptions.IgnoreCase);
 
                         string gjc;
                         int hi;
@@ -219,8 +218,7 @@ namespace RalleMex
                         {
                             // An exception from binding is swallowed here so that CompleteMfThread
                             // below is still invoked.
-                            MySetMfData d = new MySetMfData(MfDataBind);
-                            this.Invoke(d, new object[] { dt });
+                            this.Invoke(new MySetMfData(MfDataBind), new object[] { dt });
                         }
                         catch
                         {

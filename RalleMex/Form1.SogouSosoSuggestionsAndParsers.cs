@@ -648,8 +648,7 @@ namespace RalleMex
             // Invoke blocks this worker thread until the UI thread has added the rows, so grid
             // order always follows request order. If the form's handle no longer exists, Invoke
             // throws and the caller's empty catch ends the walk.
-            Mydelete d = new Mydelete(BindDataSome);
-            this.Invoke(d, new object[] { dt, dgv });
+            this.Invoke(new Mydelete(BindDataSome), new object[] { dt, dgv });
 
             #endregion
             #endregion

@@ -61,10 +61,9 @@ namespace RalleMex
         {
             if (strkey.Count != 0)
             {
-                var data = new string[strkey.Count];
                 // ToArray with the string type throws InvalidCastException unless every element of
                 // strkey is a string.
-                data = (string[]) strkey.ToArray(Type.GetType("System.String"));
+                var data = (string[]) strkey.ToArray(Type.GetType("System.String"));
                 var dialog = new SaveFileDialog
                     {
                         Filter = "文本文档(*.txt)|*.txt",
@@ -556,8 +555,7 @@ namespace RalleMex
         {
             if (listImport.Count != 0)
             {
-                var data = new string[listImport.Count];
-                data = (string[])listImport.ToArray(Type.GetType("System.String"));
+                var data = (string[])listImport.ToArray(Type.GetType("System.String"));
                 var dialog = new SaveFileDialog
                     {
                         Filter = "文本文档(*.txt)|*.txt",

@@ -348,8 +348,7 @@ namespace RalleMex
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 // InExcelData shows its own error message, so only success is reported here.
-                bool isok = InExcelData(openFileDialog1.FileName);
-                if (isok==true)
+                if (InExcelData(openFileDialog1.FileName))
                 {
                     MessageBox.Show("导入成功", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     

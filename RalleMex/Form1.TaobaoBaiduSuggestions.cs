@@ -168,8 +168,7 @@ namespace RalleMex
                     string[] summarys = new string[count];
                     for (int i = 0; i < count; i++)
                     {
-                        HtmlNode contenUrl = nodes[i].SelectSingleNode("./a");
-                        summarys[i] = contenUrl.InnerText;
+                        summarys[i] = nodes[i].SelectSingleNode("./a").InnerText;
                     }
                     // Nothing is added when the page has no related searches.
                     getDataTable(dataGvTaobao, url1, url2, summarys);

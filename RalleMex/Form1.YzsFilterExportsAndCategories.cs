@@ -87,12 +87,11 @@ namespace RalleMex
 
                 for (int i = 1; i < sstr.Length; i++)
                 {
-                    string ss = sstr[i];
 
                     // Each record is split on ',"'. The code then reads fields purely by position:
                     // index 0 is the keyword and indexes 1 to 8 are numeric fields. Any change to
                     // the field order in the response shifts every value read below.
-                    string[] ssp = System.Text.RegularExpressions.Regex.Split(ss, @",\""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                    string[] ssp = System.Text.RegularExpressions.Regex.Split(sstr[i], @",\""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
                     DataRow myrow = yzsDt.NewRow();
 
@@ -652,8 +651,7 @@ namespace RalleMex
 
             // This needs lmdt to have at least one row. With none, SelectedValue is null and
             // ToString throws before the second-level picker is filled.
-            string s = fLm.SelectedValue.ToString();
-            sLmBind(s);
+            sLmBind(fLm.SelectedValue.ToString());
         }
 
         /// <summary>
@@ -693,8 +691,7 @@ namespace RalleMex
             fLm.DisplayMember = "lmName";
             fLm.ValueMember = "lmID";
 
-            string s = fLm.SelectedValue.ToString();
-            sLmBind(s);
+            sLmBind(fLm.SelectedValue.ToString());
         }
 
         private void fLm_SelectedIndexChanged(object sender, EventArgs e)

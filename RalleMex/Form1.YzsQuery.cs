@@ -52,8 +52,7 @@ namespace RalleMex
             for (int Yzsj = 0; Yzsj < Yzsdr.Length; Yzsj++)
             {
                 //判断列表中是否包括分类名
-                bool HasCode = a.Contains(Yzsdr[Yzsj][1].ToString());
-                if (HasCode == false)
+                if (!a.Contains(Yzsdr[Yzsj][1].ToString()))
                 {
                     a.Add(Yzsdr[Yzsj][1].ToString());
 
@@ -145,7 +144,7 @@ namespace RalleMex
         /// <param name="e"></param>
         private void btnYzsCx_Click(object sender, EventArgs e)
         {
-            string StrMfUrl, Cktf;
+            string Cktf;
             // An empty or blank keyword starts nothing.
             if (txtYzsGjc.Text.Trim() == "")
             {
@@ -302,11 +301,10 @@ namespace RalleMex
                             {
                                 DataRow dr1 = dt.NewRow();
 
-                                string tbjp = stAll[0];
                                 // Fields are cut at each `,"` and read by position, and position 7
                                 // is never read. If the field order or count in the response
                                 // changes, every value shifts or the read throws.
-                                string[] b0123 = System.Text.RegularExpressions.Regex.Split(tbjp, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                string[] b0123 = System.Text.RegularExpressions.Regex.Split(stAll[0], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                                 // Segment 0 has three more leading characters before its keyword
                                 // field than later segments, hence 8 here and 5 below.
                                 // Substring(4) drops a four-character field prefix, and the
@@ -342,8 +340,7 @@ namespace RalleMex
                                 dt.Rows.Add(dr1);
                             }
 
-                            string tmpMf = stAll[i];
-                            string[] aa3 = System.Text.RegularExpressions.Regex.Split(tmpMf, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] aa3 = System.Text.RegularExpressions.Regex.Split(stAll[i], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
                             // YzsMfXh ends up holding the index of the last segment reached.
                             YzsMfXh = i;
@@ -462,8 +459,7 @@ namespace RalleMex
                         {
                             DataRow dr1 = dt.NewRow();
 
-                            string tbjp = stAll[0];
-                            string[] b0123 = System.Text.RegularExpressions.Regex.Split(tbjp, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] b0123 = System.Text.RegularExpressions.Regex.Split(stAll[0], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                             string MfGjc = ConvertHelper.GetString(b0123[0].Substring(8));
                             int YzsScTimes = ConvertHelper.GetInteger(b0123[1].Substring(4));
                             int YzsSsTimes = ConvertHelper.GetInteger(b0123[2].Substring(4));
@@ -488,8 +484,7 @@ namespace RalleMex
                             dt.Rows.Add(dr1);
                         }
 
-                        string tmpMf = stAll[i];
-                        string[] aa3 = System.Text.RegularExpressions.Regex.Split(tmpMf, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                        string[] aa3 = System.Text.RegularExpressions.Regex.Split(stAll[i], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
                         YzsMfXh = i;
 
@@ -566,8 +561,7 @@ namespace RalleMex
             {
                 try
                 {
-                    MyYzsTaoCiData YzsDataBindEvent = new MyYzsTaoCiData(this.YzsDataBind);
-                    this.Invoke(YzsDataBindEvent, new object[] { dt });
+                    this.Invoke(new MyYzsTaoCiData(this.YzsDataBind), new object[] { dt });
                 }
                 catch
                 {
@@ -634,8 +628,7 @@ namespace RalleMex
                     strxmlZtc = strZtcAll.Split(new string[] { "],[" }, StringSplitOptions.None)[i];
                     if (this.InvokeRequired)
                     {
-                        MySetGetZtc MySetGetztc = new MySetGetZtc(this.GetZtc);
-                        this.Invoke(MySetGetztc, new object[] { strxmlZtc });
+                        this.Invoke(new MySetGetZtc(this.GetZtc), new object[] { strxmlZtc });
                     }
                 }
             }

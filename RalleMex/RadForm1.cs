@@ -113,9 +113,8 @@ namespace RalleMex
 
         private void radGridView1_CellFormatting(object sender, Telerik.WinControls.UI.CellFormattingEventArgs e)
         {
-            int ii = e.CellElement.ColumnIndex;
             // Column 1 holds the date text, and only that column is shaded.
-            if (ii.ToString() == "1")
+            if (e.CellElement.ColumnIndex.ToString() == "1")
             {
          
                     // Convert.ToDateTime throws on an empty string, so blank cells are skipped.
