@@ -1,5 +1,4 @@
 extern alias GS;
-using System;
 using System.Collections;
 using System.Data;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
@@ -9,8 +8,6 @@ using YingLuo.Common;
 using System.Net;
 using System.Data;
 using System.Threading;
-using System.Data.SqlClient;
-using ICSharpCode.SharpZipLib.Zip;
 namespace RalleMex
 {
     public partial class Form1 : Telerik.WinControls.UI.RadForm

@@ -4,10 +4,6 @@ using System.Data;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Threading;
-using System.Windows.Forms;
-using Telerik.WinControls;
-using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
 namespace RalleMex
 {

@@ -3,23 +3,14 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using System.IO.Compression;
 using System.Collections;
 using skinLibrary;
-using System.Web;
 using System.Net;
 using System.Text;
 using System.Diagnostics;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using System.Threading;
-using Object = System.Object;
-using Process = System.Diagnostics.Process;
-using ICSharpCode.SharpZipLib.Zip;
-using System.Runtime;
 using Telerik.WinControls.UI;
-using HtmlAgilityPack;
-using System.Linq;
 
 #endregion
 

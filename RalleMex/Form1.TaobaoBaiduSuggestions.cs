@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using Telerik.WinControls.UI;
-using ClassLibrary;
-using YingLuo.Common;
 using System.Windows.Forms;
 using System.Threading;
 using System.Net;

@@ -5,14 +5,9 @@ using System.Data;
 using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
-using System.Web.Security;
-using System.Security.Cryptography;
 using YingLuo.Common;
-using ClassLibrary;
-using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using System.Xml;
-using Telerik.WinControls;
 using Telerik.WinControls.UI;
 
 namespace RalleMex

@@ -2,22 +2,11 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Threading;
-using System.Web;
 using System.Text.RegularExpressions;
 using System.Data;
-using System.Net;
-using System.Data.SqlClient;
-using HtmlAgilityPack;
 
-using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Data;
 using YingLuo.Common;
-using ClassLibrary;
-using ICSharpCode.SharpZipLib.GZip;
-using HtmlDocument = HtmlAgilityPack.HtmlDocument;
-using HtmlElement = HtmlAgilityPack.HtmlNode;
-using ICSharpCode.SharpZipLib.Zip;
 
 using System.Windows.Forms;
 

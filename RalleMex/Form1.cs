@@ -1,13 +1,10 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Threading;
-using System.Web.Services.Description;
 using System.Windows.Forms;
-using RalleMex.ClassLibrary;
 using RalleMex.HuaZhi;
 using zhuyici.Common.Adapter;
 using zhuyici.Common.Entity;
@@ -16,12 +13,8 @@ using RalleMex.ZL.DAL.Model;
 using RalleMex.ZL.Model;
 using PELDEREN;
 using YingLuo.Common;
-using System.Data.Common;
-using ICSharpCode.SharpZipLib.Zip;
 using ZL.Seo;
 using SEOTool.Core;
-using System.Net.Mail;
-using System.Web;
 
 namespace RalleMex
 {

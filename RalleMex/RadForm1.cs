@@ -6,9 +6,7 @@ using System.Windows.Forms;
 
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Primitives;
 using Telerik.WinControls.Themes;
-using ClassLibrary;
 
 namespace RalleMex
 {
