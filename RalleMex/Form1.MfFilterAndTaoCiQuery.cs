@@ -329,7 +329,7 @@ namespace RalleMex
             // yesterday. Any other text, or an MfDLType other than "p" or "s", leaves url empty.
             if (ConvertHelper.GetString(times) == "" || ConvertHelper.GetString(times) == "昨天")
             {
-                cjrq = ConvertHelper.GetShortDateString(System.DateTime.Now.AddDays(-1));
+                cjrq = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
                 if (MfDLType == "p")
                 {
                     // The keyword is concatenated into the path as typed, without escaping.
@@ -342,8 +342,8 @@ namespace RalleMex
             }
             if (ConvertHelper.GetString(times) == "最近7天")
             {
-                string star = ConvertHelper.GetShortDateString(System.DateTime.Now.AddDays(-7));
-                string end1 = ConvertHelper.GetShortDateString(System.DateTime.Now.AddDays(-1));
+                string star = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-7));
+                string end1 = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
                 if (MfDLType == "p")
                 {
                     url = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + star + "/r2:" + end1 + "/f0:" + end1 + "/tfix:200/tid:1/dfix:1/query:" + juzi + "?31278-254597-376153";

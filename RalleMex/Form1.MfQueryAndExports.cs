@@ -97,7 +97,7 @@ namespace RalleMex
                     // the user's logged-in session, and that page must already be loaded. The
                     // browser's address is read on the UI thread, which owns the control.
                     string CookieCookieString = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                    html = this.GetHtml_POST(MF_Url, CookieCookieString, System.Text.Encoding.UTF8);
+                    html = this.GetHtml_POST(MF_Url, CookieCookieString, Encoding.UTF8);
                 }
                 catch//页面与软件帐号不能同时登录!
                 {
@@ -113,18 +113,18 @@ namespace RalleMex
                     // why the loop starts at 1 and Mf_ID runs 1, 2, 3 in response order.
                     string[] RGAData = html.Split('{');
                     DataTable dt = new DataTable();
-                    dt.Columns.Add("Mf_ID", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_GJC", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_SsRs", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_SsCs", System.Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_ID", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_GJC", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_SsRs", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_SsCs", Type.GetType("System.Int32"));
 
-                    dt.Columns.Add("Mf_DjTimes", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_SCDJTimes", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_Djl", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_Cjs", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_ZHL", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_ZTC", System.Type.GetType("System.Decimal"));
-                    dt.Columns.Add("Mf_Jq", System.Type.GetType("System.Double"));
+                    dt.Columns.Add("Mf_DjTimes", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_SCDJTimes", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_Djl", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_Cjs", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_ZHL", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_ZTC", Type.GetType("System.Decimal"));
+                    dt.Columns.Add("Mf_Jq", Type.GetType("System.Double"));
                     for (int i = 1; i < RGAData.Length; i++)
                     {
                         DataRow dr = dt.NewRow();
@@ -345,14 +345,14 @@ namespace RalleMex
                         MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
-                catch (System.Exception ex)
+                catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, "错误提示");
                 }
             }
         }
 
-        private void btnMfDcXz_Click(object sender, System.EventArgs e)
+        private void btnMfDcXz_Click(object sender, EventArgs e)
         {
             if (dvMofang.Rows.Count == 1)
             {
@@ -393,7 +393,7 @@ namespace RalleMex
                             //save the file to the path
                             string FilePath = sd.FileName;
                             FileStream FileStream = File.Open(FilePath, FileMode.Create);
-                            StreamWriter StreamWriter = new StreamWriter(FileStream, System.Text.Encoding.Default);
+                            StreamWriter StreamWriter = new StreamWriter(FileStream, Encoding.Default);
 
                             string sOutput = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车,逐鹿推荐指数" + "\r\n";
                             int XlNum = 0;
@@ -470,7 +470,7 @@ namespace RalleMex
                             // Passing false for append truncates the file, so the seek to the end
                             // leaves the position at 0. Encoding.UTF8 makes the writer emit a byte
                             // order mark.
-                            StreamWriter f2 = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                            StreamWriter f2 = new StreamWriter(localFilePath, false, Encoding.UTF8);
                             f2.BaseStream.Seek(0, SeekOrigin.End);
                             // One keyword is written per line, read from cell 1 by position.
                             for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
@@ -483,7 +483,7 @@ namespace RalleMex
                         }
                     }
                 }
-                catch (System.Exception ex)
+                catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, "错误提示");
                 }
@@ -531,7 +531,7 @@ namespace RalleMex
                             string localFilePath = fDialog.FileName;
                             if (localFilePath.Length > 0)
                             {
-                                StreamWriter f2 = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                                StreamWriter f2 = new StreamWriter(localFilePath, false, Encoding.UTF8);
                                 f2.BaseStream.Seek(0, SeekOrigin.End);
                                 for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
                                 {
@@ -548,7 +548,7 @@ namespace RalleMex
                             }
                         }
                     }
-                    catch (System.Exception ex)
+                    catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message, "错误提示");
                     }

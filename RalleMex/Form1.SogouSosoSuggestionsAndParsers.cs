@@ -602,7 +602,7 @@ namespace RalleMex
         {
 
             StringBuilder sb = new StringBuilder();
-            byte[] by = System.Text.Encoding.UTF8.GetBytes(url); for (int i = 0; i < by.Length; i++)
+            byte[] by = Encoding.UTF8.GetBytes(url); for (int i = 0; i < by.Length; i++)
             {
                 sb.Append("%" + by[i].ToString("x2"));
             }
@@ -624,8 +624,8 @@ namespace RalleMex
                 return;
             }
             DataTable dt = new DataTable();
-            dt.Columns.Add("关键词", System.Type.GetType("System.String"));
-            dt.Columns.Add("链接", System.Type.GetType("System.String"));
+            dt.Columns.Add("关键词", Type.GetType("System.String"));
+            dt.Columns.Add("链接", Type.GetType("System.String"));
             // The four engine threads add to dtKeyUrl and strkey at once; neither is thread-safe.
             lock (dtKeyUrl)
             for (int i = 0; i < strJson.Length; i++)

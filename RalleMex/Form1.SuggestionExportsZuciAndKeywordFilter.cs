@@ -121,7 +121,7 @@ namespace RalleMex
                 {
                     txt_filename = sd.FileName;
                     // FileMode.Create truncates an existing file.
-                    myFs = System.IO.File.Open(txt_filename, FileMode.Create);
+                    myFs = File.Open(txt_filename, FileMode.Create);
                     // Encoding.Default is the system ANSI code page, unlike the UTF-8 .txt
                     // exports.
                     mySw = new StreamWriter(myFs, Encoding.Default);
@@ -341,7 +341,7 @@ namespace RalleMex
             // null and throws on .Text. Blank boxes and repeats within a column are skipped.
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt1" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt1" + i] as TextBox;
                 if (tb.Text.Trim() != "")
                 {
                     if (!list1.Contains(tb.Text.Trim()))
@@ -352,7 +352,7 @@ namespace RalleMex
             }
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt2" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt2" + i] as TextBox;
                 if (tb.Text.Trim() != "")
                 {
                     if (!list2.Contains(tb.Text.Trim()))
@@ -364,7 +364,7 @@ namespace RalleMex
             }
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt3" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt3" + i] as TextBox;
                 // Column 3 skips words already in column 2, and column 4 skips words in columns 2
                 // or 3, so one word never lands in two modifier columns. Root words are not
                 // checked against them.
@@ -378,7 +378,7 @@ namespace RalleMex
             }
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt4" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt4" + i] as TextBox;
                 if (tb.Text.Trim() != "" && !list2.Contains(tb.Text.Trim()) && !list3.Contains(tb.Text.Trim()))
                 {
                     if (!list4.Contains(tb.Text.Trim()))

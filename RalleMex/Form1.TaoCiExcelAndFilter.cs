@@ -80,7 +80,7 @@ namespace RalleMex
                         MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
-                catch (System.Exception err)
+                catch (Exception err)
                 {
                     MessageBox.Show(err.Message, "错误提示");
                 }
@@ -109,7 +109,7 @@ namespace RalleMex
                     // The tick column is compared as the text "True". The select-all handlers
                     // below write the strings "True" and "False", so both kinds of value must
                     // stringify to that exact spelling.
-                    if (YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[o].Cells["Change"].Value) == "True")
+                    if (ConvertHelper.GetString(dtTaoCi.Rows[o].Cells["Change"].Value) == "True")
                     {
                         selectCount++;
                     }
@@ -144,7 +144,7 @@ namespace RalleMex
                             int i = 0;
                             for (int q = 0; q < dtTaoCi.Rows.Count; q++)
                             {
-                                if (YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[q].Cells["Change"].Value) == "True")
+                                if (ConvertHelper.GetString(dtTaoCi.Rows[q].Cells["Change"].Value) == "True")
                                 {
                                     // i counts ticked rows only, so the first column restarts at 1
                                     // no matter where the ticked rows sit in the grid. It advances
@@ -181,7 +181,7 @@ namespace RalleMex
                             MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     }
-                    catch (System.Exception err)
+                    catch (Exception err)
                     {
                         MessageBox.Show(err.Message, "错误提示");
                     }
@@ -226,7 +226,7 @@ namespace RalleMex
                         {
                             // Passing false for append truncates the file, so the stream starts
                             // empty.
-                            StreamWriter strwriter = new StreamWriter(Url, false, System.Text.Encoding.UTF8);
+                            StreamWriter strwriter = new StreamWriter(Url, false, Encoding.UTF8);
                             strwriter.BaseStream.Seek(0, SeekOrigin.End);
 
                             // Count - 1 leaves out the last grid row, matching the
@@ -245,7 +245,7 @@ namespace RalleMex
                         }
                     }
                 }
-                catch (System.Exception err)
+                catch (Exception err)
                 {
                     MessageBox.Show(err.Message, "错误提示");
                 }
@@ -270,7 +270,7 @@ namespace RalleMex
                 int selectCount = 0;
                 for (int o = 0; o < dtTaoCi.Rows.Count; o++)
                 {
-                    if (YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[o].Cells["Change"].Value) == "True")
+                    if (ConvertHelper.GetString(dtTaoCi.Rows[o].Cells["Change"].Value) == "True")
                     {
                         selectCount++;
                     }
@@ -299,14 +299,14 @@ namespace RalleMex
                             string Url = saveFileDialog1.FileName;
                             if (Url.Length != 0)
                             {
-                                StreamWriter strwriter = new StreamWriter(Url, false, System.Text.Encoding.UTF8);
+                                StreamWriter strwriter = new StreamWriter(Url, false, Encoding.UTF8);
                                 strwriter.BaseStream.Seek(0, SeekOrigin.End);
 
                                 // Ticked rows are written only up to the second-to-last row, so a
                                 // tick on the last row is counted in selectCount but not exported.
                                 for (int j = 0; j < dtTaoCi.Rows.Count - 1; j++)
                                 {
-                                    if (YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["Change"].Value) == "True")
+                                    if (ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["Change"].Value) == "True")
                                     {
                                         // Cell 1 is read by position here, while the full keyword
                                         // export reads the "gjc" column by name.
@@ -320,7 +320,7 @@ namespace RalleMex
                             }
                         }
                     }
-                    catch (System.Exception err)
+                    catch (Exception err)
                     {
                         MessageBox.Show(err.Message, "错误提示");
                     }
@@ -502,11 +502,11 @@ namespace RalleMex
             double shengqiu = -1;
             if (txt5.Text.Trim() != "")
             {
-                min = YingLuo.Common.ConvertHelper.GetDouble(txt5.Text.Trim());
+                min = ConvertHelper.GetDouble(txt5.Text.Trim());
             }
             if (txt6.Text.Trim() != "")
             {
-                max = YingLuo.Common.ConvertHelper.GetDouble(txt6.Text.Trim());
+                max = ConvertHelper.GetDouble(txt6.Text.Trim());
             }
             // An empty max field leaves max at 0, so typing only a minimum switches to
             // lower-bound-only filtering. For example, min 100 with max blank keeps rows with
@@ -539,7 +539,7 @@ namespace RalleMex
                     // The "%" is stripped so values displayed as percentages, such as "12.5%",
                     // still parse as 12.5. A null cell throws, and this branch has no catch, so
                     // the exception leaves the handler and the grid stays unchanged.
-                    double zhi = YingLuo.Common.ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells[index].Value.ToString().Replace("%", ""));
+                    double zhi = ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells[index].Value.ToString().Replace("%", ""));
                     if (zhi >= shengqiu)
                     {
                         num = num + 1;
@@ -547,17 +547,17 @@ namespace RalleMex
                         // Rows are renumbered from 1 in filter order, so the first column no
                         // longer matches the imported Goods_ID.
                         dr["Goods_ID"] = num.ToString();
-                        dr["Goods_GJC"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["gjc"].Value);
-                        dr["Goods_SsTimes"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["sscs"].Value);
-                        dr["Goods_ZB"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["zb"].Value);
-                        dr["Goods_DjTimes"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djcs"].Value);
-                        dr["Goods_SCDJTimes"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["scdj"].Value);
-                        dr["Goods_SSPeoples"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ssrs"].Value);
-                        dr["Goods_DJL"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djl"].Value);
-                        dr["Goods_BBCounts"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["dqbbs"].Value);
-                        dr["Goods_ZHL"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djll"].Value);
-                        dr["Goods_ZTC"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ztc"].Value);
-                        dr["Goods_Jq"] = YingLuo.Common.ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells["Goods_Jq"].Value);
+                        dr["Goods_GJC"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["gjc"].Value);
+                        dr["Goods_SsTimes"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["sscs"].Value);
+                        dr["Goods_ZB"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["zb"].Value);
+                        dr["Goods_DjTimes"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djcs"].Value);
+                        dr["Goods_SCDJTimes"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["scdj"].Value);
+                        dr["Goods_SSPeoples"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ssrs"].Value);
+                        dr["Goods_DJL"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djl"].Value);
+                        dr["Goods_BBCounts"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["dqbbs"].Value);
+                        dr["Goods_ZHL"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djll"].Value);
+                        dr["Goods_ZTC"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ztc"].Value);
+                        dr["Goods_Jq"] = ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells["Goods_Jq"].Value);
                         dt.Rows.Add(dr);
                     }
                 }
@@ -569,7 +569,7 @@ namespace RalleMex
                     int num = 0;
                     for (int j = 0; j < dtTaoCi.Rows.Count; j++)
                     {
-                        double zhi = YingLuo.Common.ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells[index].Value.ToString().Replace("%", ""));
+                        double zhi = ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells[index].Value.ToString().Replace("%", ""));
                         // Both bounds are inclusive. For example, min 10 and max 20 keep 10, 15
                         // and 20.
                         if (zhi >= min && zhi <= max)
@@ -577,17 +577,17 @@ namespace RalleMex
                             num = num + 1;
                             DataRow dr = dt.NewRow();
                             dr["Goods_ID"] = num.ToString();
-                            dr["Goods_GJC"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["gjc"].Value);
-                            dr["Goods_SsTimes"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["sscs"].Value);
-                            dr["Goods_ZB"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["zb"].Value);
-                            dr["Goods_DjTimes"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djcs"].Value);
-                            dr["Goods_SCDJTimes"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["scdj"].Value);
-                            dr["Goods_SSPeoples"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ssrs"].Value);
-                            dr["Goods_DJL"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djl"].Value);
-                            dr["Goods_BBCounts"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["dqbbs"].Value);
-                            dr["Goods_ZHL"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djll"].Value);
-                            dr["Goods_ZTC"] = YingLuo.Common.ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ztc"].Value);
-                            dr["Goods_Jq"] = YingLuo.Common.ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells["Goods_Jq"].Value);
+                            dr["Goods_GJC"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["gjc"].Value);
+                            dr["Goods_SsTimes"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["sscs"].Value);
+                            dr["Goods_ZB"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["zb"].Value);
+                            dr["Goods_DjTimes"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djcs"].Value);
+                            dr["Goods_SCDJTimes"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["scdj"].Value);
+                            dr["Goods_SSPeoples"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ssrs"].Value);
+                            dr["Goods_DJL"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djl"].Value);
+                            dr["Goods_BBCounts"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["dqbbs"].Value);
+                            dr["Goods_ZHL"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["djll"].Value);
+                            dr["Goods_ZTC"] = ConvertHelper.GetString(dtTaoCi.Rows[j].Cells["ztc"].Value);
+                            dr["Goods_Jq"] = ConvertHelper.GetDouble(dtTaoCi.Rows[j].Cells["Goods_Jq"].Value);
                             dt.Rows.Add(dr);
                         }
                     }

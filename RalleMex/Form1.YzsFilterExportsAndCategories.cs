@@ -67,7 +67,7 @@ namespace RalleMex
                 // query is only answered for that browser session. This runs on the query's worker
                 // thread, so the browser's address is read on the UI thread.
                 string Cookiesc = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                strl = GetHtml_POST(balanceUrl, Cookiesc, System.Text.Encoding.UTF8);
+                strl = GetHtml_POST(balanceUrl, Cookiesc, Encoding.UTF8);
             }
             catch (Exception ex)
             {
@@ -86,7 +86,7 @@ namespace RalleMex
                     // Each record is split on ',"'. The code then reads fields purely by position:
                     // index 0 is the keyword and indexes 1 to 8 are numeric fields. Any change to
                     // the field order in the response shifts every value read below.
-                    string[] ssp = System.Text.RegularExpressions.Regex.Split(sstr[i], @",\""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                    string[] ssp = Regex.Split(sstr[i], @",\""", RegexOptions.IgnoreCase);
 
                     DataRow myrow = yzsDt.NewRow();
 
@@ -195,13 +195,13 @@ namespace RalleMex
             }
 
             DataTable newYzsDt = new DataTable();
-            newYzsDt.Columns.Add("Yzs_ID", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_GJC", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_SsTimes", System.Type.GetType("System.Int32"));
-            newYzsDt.Columns.Add("Yzs_BBCounts", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_ZHL", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
-            newYzsDt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
+            newYzsDt.Columns.Add("Yzs_ID", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_SsTimes", Type.GetType("System.Int32"));
+            newYzsDt.Columns.Add("Yzs_BBCounts", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_ZHL", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_ZTC", Type.GetType("System.Decimal"));
+            newYzsDt.Columns.Add("Yzs_Jq", Type.GetType("System.Double"));
 
             if (qzf >= 0)
             {
@@ -289,10 +289,10 @@ namespace RalleMex
                 {
                     string estr = sd.FileName;
 
-                    System.IO.FileStream fstrme = System.IO.File.Open(estr, System.IO.FileMode.Create);
+                    FileStream fstrme = File.Open(estr, FileMode.Create);
                     // Encoding.Default is the system ANSI code page. FileMode.Create overwrites
                     // any existing file of the same name.
-                    System.IO.StreamWriter myw = new System.IO.StreamWriter(fstrme, System.Text.Encoding.Default);
+                    StreamWriter myw = new StreamWriter(fstrme, Encoding.Default);
                     string strm = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
 
                     for (int i = 0; i < dvYzs.Rows.Count; i++)
@@ -368,8 +368,8 @@ namespace RalleMex
                 {
                     string estr = sd.FileName;
 
-                    System.IO.FileStream fstrme = System.IO.File.Open(estr, System.IO.FileMode.Create);
-                    System.IO.StreamWriter myw = new System.IO.StreamWriter(fstrme, System.Text.Encoding.Default);
+                    FileStream fstrme = File.Open(estr, FileMode.Create);
+                    StreamWriter myw = new StreamWriter(fstrme, Encoding.Default);
                     string strm = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
 
                     int jlS = 0;
@@ -446,7 +446,7 @@ namespace RalleMex
                     {
                         // append is false, so the file is truncated and the Seek to the end lands
                         // at position 0. Encoding.UTF8 writes a byte-order mark at the start.
-                        StreamWriter sw = new StreamWriter(fileSavePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter sw = new StreamWriter(fileSavePath, false, Encoding.UTF8);
                         sw.BaseStream.Seek(0, SeekOrigin.End);
 
                         for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
@@ -512,7 +512,7 @@ namespace RalleMex
 
                     if (fileSavePath.Length > 0)
                     {
-                        StreamWriter sw = new StreamWriter(fileSavePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter sw = new StreamWriter(fileSavePath, false, Encoding.UTF8);
                         sw.BaseStream.Seek(0, SeekOrigin.End);
 
                         for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
@@ -620,7 +620,7 @@ namespace RalleMex
             XmlNode xn = xmlDoc.SelectSingleNode("itemcats_get_response");
             XmlNode xnl = xn.SelectSingleNode("item_cats");
             XmlNodeList xml = xnl.ChildNodes;
-            System.Data.DataTable lmdt = new System.Data.DataTable();
+            DataTable lmdt = new DataTable();
             lmdt.Columns.Add("lmName", Type.GetType("System.String"));
             lmdt.Columns.Add("lmID", Type.GetType("System.String"));
 
@@ -660,7 +660,7 @@ namespace RalleMex
             XmlNode xn = xmlDoc.SelectSingleNode("itemcats_get_response");
             XmlNode xnl = xn.SelectSingleNode("item_cats");
             XmlNodeList xml = xnl.ChildNodes;
-            System.Data.DataTable lmdt = new System.Data.DataTable();
+            DataTable lmdt = new DataTable();
             lmdt.Columns.Add("lmName", Type.GetType("System.String"));
             lmdt.Columns.Add("lmID", Type.GetType("System.String"));
 

@@ -22,13 +22,13 @@ namespace RalleMex
         {
             DataTable dt = new DataTable();
 
-            dt.Columns.Add("Yzs_ID", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_GJC", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_SsTimes", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_BBCounts", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZHL", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
-            dt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
+            dt.Columns.Add("Yzs_ID", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_SsTimes", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_BBCounts", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZHL", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZTC", Type.GetType("System.Decimal"));
+            dt.Columns.Add("Yzs_Jq", Type.GetType("System.Double"));
 
 
             // Rows are taken in descending search-count order, so when a keyword appears more than
@@ -68,8 +68,8 @@ namespace RalleMex
             DataRow[] Yzsdr1 = dt.Select("1=1", "Yzs_ZTC DESC");
 
             DataTable dt1b = new DataTable();
-            dt1b.Columns.Add("JqXh", System.Type.GetType("System.Int32"));
-            dt1b.Columns.Add("JqZtcXh", System.Type.GetType("System.Int32"));
+            dt1b.Columns.Add("JqXh", Type.GetType("System.Int32"));
+            dt1b.Columns.Add("JqZtcXh", Type.GetType("System.Int32"));
 
             for (int k = 0; k < Yzsdr1.Length; k++)
             {
@@ -202,13 +202,13 @@ namespace RalleMex
         {
             // Rows are built in the same column layout that YzsDataBind reads by position.
             DataTable dt = new DataTable();
-            dt.Columns.Add("Yzs_ID", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_GJC", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_SsTimes", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_BBCounts", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZHL", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
-            dt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
+            dt.Columns.Add("Yzs_ID", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_SsTimes", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_BBCounts", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZHL", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZTC", Type.GetType("System.Decimal"));
+            dt.Columns.Add("Yzs_Jq", Type.GetType("System.Double"));
 
             string QjGjc1 = QjGjc;
 
@@ -293,7 +293,7 @@ namespace RalleMex
                                 // Fields are cut at each `,"` and read by position, and position 7
                                 // is never read. If the field order or count in the response
                                 // changes, every value shifts or the read throws.
-                                string[] b0123 = System.Text.RegularExpressions.Regex.Split(stAll[0], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                string[] b0123 = Regex.Split(stAll[0], @",""", RegexOptions.IgnoreCase);
                                 // Segment 0 has three more leading characters before its keyword
                                 // field than later segments, hence 8 here and 5 below.
                                 // Substring(4) drops a four-character field prefix, and the
@@ -329,7 +329,7 @@ namespace RalleMex
                                 dt.Rows.Add(dr1);
                             }
 
-                            string[] aa3 = System.Text.RegularExpressions.Regex.Split(stAll[i], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] aa3 = Regex.Split(stAll[i], @",""", RegexOptions.IgnoreCase);
 
                             // YzsMfXh ends up holding the index of the last segment reached.
                             YzsMfXh = i;
@@ -448,7 +448,7 @@ namespace RalleMex
                         {
                             DataRow dr1 = dt.NewRow();
 
-                            string[] b0123 = System.Text.RegularExpressions.Regex.Split(stAll[0], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] b0123 = Regex.Split(stAll[0], @",""", RegexOptions.IgnoreCase);
                             string MfGjc = ConvertHelper.GetString(b0123[0].Substring(8));
                             int YzsScTimes = ConvertHelper.GetInteger(b0123[1].Substring(4));
                             int YzsSsTimes = ConvertHelper.GetInteger(b0123[2].Substring(4));
@@ -473,7 +473,7 @@ namespace RalleMex
                             dt.Rows.Add(dr1);
                         }
 
-                        string[] aa3 = System.Text.RegularExpressions.Regex.Split(stAll[i], @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                        string[] aa3 = Regex.Split(stAll[i], @",""", RegexOptions.IgnoreCase);
 
                         YzsMfXh = i;
 
@@ -604,7 +604,7 @@ namespace RalleMex
             // A failed or empty response adds no rows, and YzsEnd still runs.
             if (Resut != null)
             {
-                strZtcAll = System.Text.Encoding.UTF8.GetString(Resut);
+                strZtcAll = Encoding.UTF8.GetString(Resut);
             }
             if (strZtcAll != "")
             {

@@ -82,7 +82,7 @@ namespace RalleMex
 
                     // Encoding.Default is the system ANSI code page, unlike the UTF-8 text
                     // exports.
-                    StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
+                    StreamWriter sw = new StreamWriter(fs, Encoding.Default);
                     string xlsData = "序列,相关词,搜索量,市场平均价,逐鹿推荐指数" + "\r\n";
                     int num = 0;
                     for (int i = 0; i < dtZTC.Rows.Count; i++)
@@ -145,7 +145,7 @@ namespace RalleMex
                     string localFilePath = Save.FileName;
                     if (localFilePath.Length > 0)
                     {
-                        StreamWriter fs = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter fs = new StreamWriter(localFilePath, false, Encoding.UTF8);
                         fs.BaseStream.Seek(0, SeekOrigin.End);
                         // Every row's column 1 is written whether ticked or not, except the last
                         // row.
@@ -219,7 +219,7 @@ namespace RalleMex
                     string localFilePath = Save.FileName;
                     if (localFilePath.Length > 0)
                     {
-                        StreamWriter fs = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter fs = new StreamWriter(localFilePath, false, Encoding.UTF8);
                         fs.BaseStream.Seek(0, SeekOrigin.End);
                        
        
@@ -439,14 +439,14 @@ namespace RalleMex
 
         private void dtZTC_CellFormatting(object sender, Telerik.WinControls.UI.CellFormattingEventArgs e)
         {
-            e.CellElement.Font = new System.Drawing.Font("宋体", 10.0F);
+            e.CellElement.Font = new Font("宋体", 10.0F);
 
 
             // Index 4 counts grid columns as shown, so adding or moving a column moves the red
             // highlight.
             if (e.CellElement.ColumnIndex.ToString() == "4")
             {
-                e.CellElement.ForeColor = System.Drawing.Color.Red;
+                e.CellElement.ForeColor = Color.Red;
             }
         }
         #endregion

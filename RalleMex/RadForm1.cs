@@ -12,22 +12,22 @@ namespace RalleMex
 {
     public partial class RadForm1 : Telerik.WinControls.UI.RadForm
     {
-        private Telerik.WinControls.UI.RadGridView radGridView1;
-        private Telerik.WinControls.UI.RadButton radButton1;
-        private Telerik.WinControls.UI.RadGridView radGridView2;
-        private Telerik.WinControls.Themes.VistaTheme vistaTheme1;
-        private Telerik.WinControls.Themes.Office2010Theme office2010Theme1;
-        private Telerik.WinControls.Themes.AquaTheme aquaTheme1;
-        private Telerik.WinControls.Themes.BreezeTheme breezeTheme1;
-        private Telerik.WinControls.Themes.BreezeExtendedTheme breezeExtendedTheme1;
-        private Telerik.WinControls.Themes.DesertTheme desertTheme1;
-        private Telerik.WinControls.UI.RadTabStrip radTabStrip1;
-        private Telerik.WinControls.UI.TabItem tabItem1;
-        private Telerik.WinControls.UI.TabItem tabItem2;
-        private Telerik.WinControls.UI.TabItem tabItem3;
-        private Telerik.WinControls.UI.TabItem tabItem4;
+        private RadGridView radGridView1;
+        private RadButton radButton1;
+        private RadGridView radGridView2;
+        private VistaTheme vistaTheme1;
+        private Office2010Theme office2010Theme1;
+        private AquaTheme aquaTheme1;
+        private BreezeTheme breezeTheme1;
+        private BreezeExtendedTheme breezeExtendedTheme1;
+        private DesertTheme desertTheme1;
+        private RadTabStrip radTabStrip1;
+        private TabItem tabItem1;
+        private TabItem tabItem2;
+        private TabItem tabItem3;
+        private TabItem tabItem4;
 
-        private System.ComponentModel.IContainer components = null;
+        private IContainer components = null;
 
         protected override void Dispose(bool disposing)
         {
@@ -70,8 +70,8 @@ namespace RalleMex
             radGridView2.Rows.Clear();
 
             DataTable dt = new DataTable();
-            dt.Columns.Add("dtXuhao", System.Type.GetType("System.String"));
-            dt.Columns.Add("dtValue", System.Type.GetType("System.String"));
+            dt.Columns.Add("dtXuhao", Type.GetType("System.String"));
+            dt.Columns.Add("dtValue", Type.GetType("System.String"));
 
 
             // Detached before it is attached, so repeated clicks never stack subscriptions. It stays
@@ -109,7 +109,7 @@ namespace RalleMex
 
         }
 
-        private void radGridView1_CellFormatting(object sender, Telerik.WinControls.UI.CellFormattingEventArgs e)
+        private void radGridView1_CellFormatting(object sender, CellFormattingEventArgs e)
         {
             // Column 1 holds the date text, and only that column is shaded.
             if (e.CellElement.ColumnIndex.ToString() == "1")
@@ -136,7 +136,7 @@ namespace RalleMex
                             e.CellElement.BackColor2 = Color.FromArgb(254, 86, 86);
                             e.CellElement.BackColor3 = Color.FromArgb(254, 55, 55);
                             e.CellElement.BackColor4 = Color.FromArgb(254, 31, 32);
-                            e.CellElement.BorderGradientStyle = Telerik.WinControls.GradientStyles.Solid;
+                            e.CellElement.BorderGradientStyle = GradientStyles.Solid;
                             e.CellElement.BorderColor = Color.FromArgb(254, 31, 32);
 
                             e.CellElement.ZIndex = 100;
