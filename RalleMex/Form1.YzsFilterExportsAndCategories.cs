@@ -37,12 +37,12 @@ namespace RalleMex
                 if (MfDLType == "p")
                 {
                     //预览期分类
-                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152"; ;
+                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152";
                 }
                 if (MfDLType == "s")
                 {
                     //上线期分类
-                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152"; ;
+                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152";
                 }
             }
 
@@ -52,11 +52,11 @@ namespace RalleMex
                 string DsE = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
                 if (MfDLType == "p")
                 {
-                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152"; ; ;
+                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152";
                 }
                 if (MfDLType == "s")
                 {
-                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152"; ; ;
+                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152";
                 }
             }
 

@@ -131,7 +131,7 @@ namespace RalleMex
             try
             {
 
-                SaveFileDialog Save = new SaveFileDialog(); ;
+                SaveFileDialog Save = new SaveFileDialog();
                 Save.Filter = "导出Txt (*.txt)|*.txt";
                 Save.FilterIndex = 0;
                 Save.RestoreDirectory = true;
@@ -198,7 +198,7 @@ namespace RalleMex
             try
             {
 
-                SaveFileDialog Save = new SaveFileDialog(); ;
+                SaveFileDialog Save = new SaveFileDialog();
                 Save.Filter = "导出Txt (*.txt)|*.txt";
                 Save.FilterIndex = 0;
                 Save.RestoreDirectory = true;
