@@ -203,7 +203,7 @@ namespace RalleMex
                 e.CellElement.ForeColor = System.Drawing.Color.Red;
             }
 
-            e.CellElement.Font = new System.Drawing.Font("宋体", 10, System.Drawing.FontStyle.Regular);
+            e.CellElement.Font = cellFont;
         }
 
         private void TaoCiOnError(string msg)

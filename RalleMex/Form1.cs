@@ -439,7 +439,7 @@ namespace RalleMex
 
         private void dtZTC_CellFormatting(object sender, Telerik.WinControls.UI.CellFormattingEventArgs e)
         {
-            e.CellElement.Font = new Font("宋体", 10.0F);
+            e.CellElement.Font = cellFont;
 
 
             // Index 4 counts grid columns as shown, so adding or moving a column moves the red
