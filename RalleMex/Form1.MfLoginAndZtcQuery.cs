@@ -67,10 +67,10 @@ namespace RalleMex
 
             // 页面里 cid: '50010', cname 取出 50010；没有这段字的页（如登录页、类目接口的回答）到此为止
             string strHTML = web.Document.Body.InnerHtml;
-            int ob1 = strHTML.IndexOf("cid");
-            int ob2 = strHTML.IndexOf("cname");
-            if (ob1 < 0 || ob2 - ob1 - 3 < 0) return;
-            string Cid = strHTML.Substring(ob1 + 3, ob2 - ob1 - 3).Trim();
+            int cidAt = strHTML.IndexOf("cid");
+            int cnameAt = strHTML.IndexOf("cname");
+            if (cidAt < 0 || cnameAt - cidAt - 3 < 0) return;
+            string Cid = strHTML.Substring(cidAt + 3, cnameAt - cidAt - 3).Trim();
             if (Cid.Length < 3 || Cid.IndexOf('\'', 3) < 0) return;
             Cid = Cid.Substring(3);
             PubData.MFCID = Cid.Substring(0, Cid.IndexOf('\''));
@@ -187,15 +187,15 @@ namespace RalleMex
                     httpWebAgent.PostData = "query.queryType=1&query.catId=0&query.title=0&query.catId=0&query.catId=0&query.adGroupProperties=&pageInfo.orderBy=3&query.keyWord=" + PubData.UrlToHex(key) + "&query.adGroupTitle=";
                     string pageSource = Encoding.UTF8.GetString(httpWebAgent.UploadData());
                     // [["相关词","搜索量","平均出价"],...]
-                    string[] hb = pageSource.Replace("[[", "").Replace("]]", "").Split(new string[] { "],[" }, StringSplitOptions.None);
-                    for (int i = 0; i < hb.Length; i++)
+                    string[] records = pageSource.Replace("[[", "").Replace("]]", "").Split(new string[] { "],[" }, StringSplitOptions.None);
+                    for (int i = 0; i < records.Length; i++)
                     {
-                        string[] hbarr = hb[i].Replace("\"", "").Split(',');
+                        string[] fields = records[i].Replace("\"", "").Split(',');
                         DataRow dr = dtJQ.NewRow();
                         dr["ZtcXh"] = (i + 1).ToString();
-                        dr["ZtcXGC"] = hbarr[0];
-                        dr["ZtcSSL"] = ConvertHelper.GetInteger(hbarr[1]);
-                        dr["ZTCSc"] = ConvertHelper.GetDouble(hbarr[2]);
+                        dr["ZtcXGC"] = fields[0];
+                        dr["ZtcSSL"] = ConvertHelper.GetInteger(fields[1]);
+                        dr["ZTCSc"] = ConvertHelper.GetDouble(fields[2]);
                         dtJQ.Rows.Add(dr);
                     }
                     // 绑定的是副本：下一个词的行还要加进 dtJQ

@@ -96,8 +96,8 @@ namespace RalleMex
                     // Cookies come from the embedded browser's current page, so the request runs in
                     // the user's logged-in session, and that page must already be loaded. The
                     // browser's address is read on the UI thread, which owns the control.
-                    string CookieCookieString = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                    html = this.GetHtml_POST(MF_Url, CookieCookieString, Encoding.UTF8);
+                    string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
+                    html = this.GetHtml_POST(MF_Url, cookies, Encoding.UTF8);
                 }
                 catch//页面与软件帐号不能同时登录!
                 {
@@ -111,7 +111,7 @@ namespace RalleMex
                     // The response is cut at every '{', so each piece after index 0 is one keyword
                     // record, and index 0 (the text before the first brace) is skipped. That is
                     // why the loop starts at 1 and Mf_ID runs 1, 2, 3 in response order.
-                    string[] RGAData = html.Split('{');
+                    string[] records = html.Split('{');
                     DataTable dt = new DataTable();
                     dt.Columns.Add("Mf_ID", Type.GetType("System.Int32"));
                     dt.Columns.Add("Mf_GJC", Type.GetType("System.String"));
@@ -125,7 +125,7 @@ namespace RalleMex
                     dt.Columns.Add("Mf_ZHL", Type.GetType("System.String"));
                     dt.Columns.Add("Mf_ZTC", Type.GetType("System.Decimal"));
                     dt.Columns.Add("Mf_Jq", Type.GetType("System.Double"));
-                    for (int i = 1; i < RGAData.Length; i++)
+                    for (int i = 1; i < records.Length; i++)
                     {
                         DataRow dr = dt.NewRow();
 
@@ -133,7 +133,7 @@ namespace RalleMex
                         // Fields inside a record are separated by a comma followed by a quote, and
                         // the nine fields are read by position, so the response must keep this
                         // field order.
-                        string[] SJsArry = Regex.Split(RGAData[i], ",\"", RegexOptions.IgnoreCase);
+                        string[] SJsArry = Regex.Split(records[i], ",\"", RegexOptions.IgnoreCase);
 
                         string gjc;
                         int hi;
@@ -149,7 +149,7 @@ namespace RalleMex
                         // Only the final record ends with "}]]", where all others end with "},".
                         // That is the sole difference between the two branches, so any change to
                         // field handling has to be made in both.
-                        if (i == RGAData.Length - 1)
+                        if (i == records.Length - 1)
                         {
                             // Substring(6) and Substring(4) drop fixed-width key prefixes. A field
                             // shorter than its prefix throws, and the outer catch then discards

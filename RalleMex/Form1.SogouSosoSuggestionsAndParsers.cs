@@ -33,10 +33,10 @@ namespace RalleMex
                 // The argument must cast to p with o1 a string and o2 the worker's
                 // DoWorkEventArgs. Otherwise the cast throws and the empty catch ends the method
                 // without a request.
-                p p = (p)obj;
-                string k = (string)p.o1;
+                p arg = (p)obj;
+                string k = (string)arg.o1;
                 System.ComponentModel.DoWorkEventArgs e =
-            (System.ComponentModel.DoWorkEventArgs)p.o2;
+            (System.ComponentModel.DoWorkEventArgs)arg.o2;
                 if (sougouCk.Checked)
                 {
                     // url2 stays empty, so each grid link is url1 followed directly by the
@@ -320,10 +320,10 @@ namespace RalleMex
         {
             try
             {
-                p p = (p)obj;
-                string k = (string)p.o1;
+                p arg = (p)obj;
+                string k = (string)arg.o1;
                 System.ComponentModel.DoWorkEventArgs e =
-            (System.ComponentModel.DoWorkEventArgs)p.o2;
+            (System.ComponentModel.DoWorkEventArgs)arg.o2;
                 if (sosoCk.Checked)
                 {
                     string url1 = "http://www.soso.com/q?pid=s.idx&w=", url2 = "", url = "http://www.soso.com/smart_web.q?w=";

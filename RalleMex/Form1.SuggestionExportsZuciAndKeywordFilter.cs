@@ -642,12 +642,12 @@ namespace RalleMex
             // inside a line also splits it, and consecutive separators stay separate and leave
             // empty entries. Example: "a\r\n\r\nb+a" becomes "a@@b@a" and splits to "a", "", "b",
             // "a".
-            string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
-            string[] dt2 = dt.Split('@');
-            if (dt2.Length > 0)
+            string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+            string[] words = text.Split('@');
+            if (words.Length > 0)
             {
                 ArrayList list = new ArrayList();
-                foreach (string s in dt2)//去除数据重复
+                foreach (string s in words)//去除数据重复
                 {
                     string s1 = s.Trim();
                     // Empty entries are dropped and the first occurrence wins, so the example
@@ -664,16 +664,16 @@ namespace RalleMex
         private void btnClearAll_Click(object sender, EventArgs e)
         {
             txtNoising.Text = txtNoising.Text.Trim().Replace("  ", " ");
-            string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+            string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
             // Spaces become separators too, so words inside a line are deduplicated one by one.
             // The result is written back on a single line with one space between words and a
             // trailing space.
-            dt = Regex.Replace(dt.Replace(" ", "@"), @"[@+]", "@");
-            string[] dt2 = dt.Split('@');
-            if (dt2.Length > 0)
+            text = Regex.Replace(text.Replace(" ", "@"), @"[@+]", "@");
+            string[] words = text.Split('@');
+            if (words.Length > 0)
             {
                 ArrayList list = new ArrayList();
-                foreach (string s in dt2)//去除数据重复
+                foreach (string s in words)//去除数据重复
                 {
                     string s1 = s.Trim();
                     if (!list.Contains(s1) && !string.IsNullOrEmpty(s1)) list.Add(s1);
@@ -705,23 +705,23 @@ namespace RalleMex
                         // The text is reparsed for every key, so each key works on what the
                         // previous keys left. string.IndexOf(string) compares using the current
                         // culture.
-                        string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
-                        string[] dt2 = dt.Split('@');
-                        if (dt2.Length > 0)
+                        string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+                        string[] words = text.Split('@');
+                        if (words.Length > 0)
                         {
-                            for (int j = 0; j < dt2.Length; j++)
+                            for (int j = 0; j < words.Length; j++)
                             {
-                                if (YingLuo.Common.ConvertHelper.GetString(dt2[j]).IndexOf(key[i]) > -1)
+                                if (YingLuo.Common.ConvertHelper.GetString(words[j]).IndexOf(key[i]) > -1)
                                 {
-                                    dt2[j] = null;
+                                    words[j] = null;
                                 }
                             }
                             txtNoising.Clear();
-                            for (int j = 0; j < dt2.Length; j++)
+                            for (int j = 0; j < words.Length; j++)
                             {
-                                if (!string.IsNullOrEmpty(YingLuo.Common.ConvertHelper.GetString(dt2[j])))
+                                if (!string.IsNullOrEmpty(YingLuo.Common.ConvertHelper.GetString(words[j])))
                                 {
-                                    txtNoising.Text = txtNoising.Text + YingLuo.Common.ConvertHelper.GetString(dt2[j]) + "\r\n";
+                                    txtNoising.Text = txtNoising.Text + YingLuo.Common.ConvertHelper.GetString(words[j]) + "\r\n";
                                 }
                             }
                         }
@@ -749,13 +749,13 @@ namespace RalleMex
                         // Lines are split the same way as in the filters, so a '+' inside a line
                         // writes two lines. Blank lines come out as empty lines rather than being
                         // dropped.
-                        string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
-                        string[] dt2 = dt.Split('@');
-                        if (dt2.Length > 0)
+                        string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+                        string[] words = text.Split('@');
+                        if (words.Length > 0)
                         {
-                            for (int i = 0; i < dt2.Length; i++)
+                            for (int i = 0; i < words.Length; i++)
                             {
-                                sw.WriteLine(dt2[i]);
+                                sw.WriteLine(words[i]);
                             }
                         }
                         sw.Flush();

@@ -220,13 +220,13 @@ namespace RalleMex
                     saveFileDialog1.FileName += "关键词.txt";
                     if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                     {
-                        string Url = saveFileDialog1.FileName;
+                        string filePath = saveFileDialog1.FileName;
 
-                        if (Url.Length != 0)
+                        if (filePath.Length != 0)
                         {
                             // Passing false for append truncates the file, so the stream starts
                             // empty.
-                            StreamWriter strwriter = new StreamWriter(Url, false, Encoding.UTF8);
+                            StreamWriter strwriter = new StreamWriter(filePath, false, Encoding.UTF8);
                             strwriter.BaseStream.Seek(0, SeekOrigin.End);
 
                             // Count - 1 leaves out the last grid row, matching the
@@ -296,10 +296,10 @@ namespace RalleMex
                         saveFileDialog1.FileName += ".txt";
                         if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                         {
-                            string Url = saveFileDialog1.FileName;
-                            if (Url.Length != 0)
+                            string filePath = saveFileDialog1.FileName;
+                            if (filePath.Length != 0)
                             {
-                                StreamWriter strwriter = new StreamWriter(Url, false, Encoding.UTF8);
+                                StreamWriter strwriter = new StreamWriter(filePath, false, Encoding.UTF8);
                                 strwriter.BaseStream.Seek(0, SeekOrigin.End);
 
                                 // Ticked rows are written only up to the second-to-last row, so a

@@ -36,7 +36,7 @@ namespace RalleMex
             {
                 // The depth travels as the combo box text. The crawls compare it with the strings
                 // "1" to "5", so any other text leaves their grids unchanged.
-                string R4 = comboBox1.Text;
+                string depth = comboBox1.Text;
                 // CancellationPending can only become true when this is enabled.
                 backgroundWorker1.WorkerSupportsCancellation = true;
                 backgroundWorker1.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
@@ -44,7 +44,7 @@ namespace RalleMex
                 backgroundWorker1.WorkerReportsProgress = true;
                 try
                 {
-                    backgroundWorker1.RunWorkerAsync(R4);
+                    backgroundWorker1.RunWorkerAsync(depth);
                 }
                 catch (Exception Ex)
                 {
@@ -72,7 +72,7 @@ namespace RalleMex
             // All four threads receive this same object, so they share one DoWorkEventArgs. A
             // thread that sees CancellationPending sets Cancel on the instance the worker reads
             // after DoWork returns.
-            var p = new p
+            var arg = new p
             {
                 o1 = e.Argument.ToString(),
 
@@ -95,10 +95,10 @@ namespace RalleMex
             t2.IsBackground = true;
             t3.IsBackground = true;
 
-            t.Start(p);
-            t1.Start(p);
-            t2.Start(p);
-            t3.Start(p);
+            t.Start(arg);
+            t1.Start(arg);
+            t2.Start(arg);
+            t3.Start(arg);
 
             // Joining all four keeps DoWork running until every source is done.
             // RunWorkerCompleted, which restores the button caption, therefore fires only after
@@ -190,9 +190,9 @@ namespace RalleMex
         /// </summary>
         private void result1(object obj)
         {
-            var p = (p)obj;
-            string content = (string)p.o1;
-            DoWorkEventArgs e = (DoWorkEventArgs)p.o2;
+            var arg = (p)obj;
+            string content = (string)arg.o1;
+            DoWorkEventArgs e = (DoWorkEventArgs)arg.o2;
             // Any exception inside ends this source's crawl without a message. Rows already added
             // stay in the grid, and the other threads carry on.
             try
@@ -593,9 +593,9 @@ namespace RalleMex
         {
             try
             {
-                var p = (p)obj;
-                string content = (string)p.o1;
-                DoWorkEventArgs e = (DoWorkEventArgs)p.o2;
+                var arg = (p)obj;
+                string content = (string)arg.o1;
+                DoWorkEventArgs e = (DoWorkEventArgs)arg.o2;
 
                 // Read once at the start, as in the shopping-site crawl.
                 if (baiduCk.Checked)

@@ -35,15 +35,15 @@ namespace RalleMex
             // once (for instance from several "+" parts) the occurrence with the highest count is
             // kept. The keyword comparison is exact and case-sensitive.
             DataRow[] Yzsdr = dt1.Select("1=1", "Yzs_SsTimes DESC");
-            ArrayList a = new ArrayList();
+            ArrayList seen = new ArrayList();
 
             int Yzsi = 1;
             for (int Yzsj = 0; Yzsj < Yzsdr.Length; Yzsj++)
             {
                 //判断列表中是否包括分类名
-                if (!a.Contains(Yzsdr[Yzsj][1].ToString()))
+                if (!seen.Contains(Yzsdr[Yzsj][1].ToString()))
                 {
-                    a.Add(Yzsdr[Yzsj][1].ToString());
+                    seen.Add(Yzsdr[Yzsj][1].ToString());
 
                     DataRow dr = dt.NewRow();
                     // Yzs_ID is reassigned as the search-count rank, 1 for the highest, and the

@@ -419,8 +419,8 @@ namespace RalleMex
             if (e.RowIndex == -1)
             { return; }
 
-            DataGridView ttt = (DataGridView)sender;
-            ttt.Rows[e.RowIndex].Cells["ZtcXZ"].Value = "True";
+            DataGridView grid = (DataGridView)sender;
+            grid.Rows[e.RowIndex].Cells["ZtcXZ"].Value = "True";
         }
 
         private void dtZTC_CellDoubleClick(object sender, Telerik.WinControls.UI.GridViewCellEventArgs e)
