@@ -52,8 +52,7 @@ namespace RalleMex
         private delegate void MySetGetZtc(string tmp);
 
         /// <summary>
-        /// 带 Cookie 取魔方查询结果。GoodsSystem 在同样的地方用 HtmlHelper.GetHtml（GET），这里同样交给
-        /// GetHtml；它按 UTF-8 读答复，各调用处传的也都是 UTF-8
+        /// 带 Cookie 取魔方查询结果：交给 GetHtml（GET），它按 UTF-8 读答复，各调用处传的也都是 UTF-8
         /// </summary>
         public string GetHtml_POST(string url, string cookies, Encoding encoding)
         {
@@ -61,7 +60,7 @@ namespace RalleMex
         }
 
         /// <summary>
-        /// 表头着色，同 GoodsSystem 启动时的设定：直通车价蓝色，成交（宝贝数）与转化率红色
+        /// 表头着色：直通车价蓝色，成交（宝贝数）与转化率红色
         /// </summary>
         public void GetGridViewColor()
         {

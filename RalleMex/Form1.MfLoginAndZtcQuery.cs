@@ -11,7 +11,7 @@ using YingLuo.Common;
 namespace RalleMex
 {
     /// <summary>
-    /// 启动设定、数据魔方登录页面与直通车提取，照 GoodsSystem 的 Form1_Load、魔方 DocumentCompleted 与 btnZTC_TQ_Click
+    /// 启动设定、数据魔方登录页面与直通车提取
     /// </summary>
     public partial class Form1 : RadForm
     {

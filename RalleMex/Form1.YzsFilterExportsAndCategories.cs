@@ -627,7 +627,7 @@ namespace RalleMex
             for (int i = 0; i < xml.Count; i++)
             {
                 XmlNode xn2 = xml.Item(i);
-                // Only categories whose cid equals ZL.PubData.MFCID are listed. At least one must
+                // Only categories whose cid equals PubData.MFCID are listed. At least one must
                 // match, because SelectedValue is read below.
                 if (fLmId == xn2.SelectSingleNode("cid").InnerText)
                 {

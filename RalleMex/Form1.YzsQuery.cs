@@ -571,7 +571,7 @@ namespace RalleMex
             string strxmlZtc = "";
             string strZtcAll = "";
             string Yzs_GJC = ConvertHelper.GetString(txtYzsGjc.Text.Trim());
-            // The request carries the token and campaign ID held in ZL.PubData, together with
+            // The request carries the token and campaign ID held in PubData, together with
             // loginweb's cookies.
             string URL1 = "http://subway.simba.taobao.com/bidword/recommendRelative.htm?token=" + PELDEREN.PubData.TaobaoToken + "&campaignId=" + PELDEREN.PubData.TaobaoCampId;
             // The keyword is converted with UrlToHex before it goes into the form body.

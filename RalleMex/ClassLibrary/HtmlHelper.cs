@@ -3,7 +3,7 @@ namespace RalleMex.ClassLibrary
     public static class HtmlHelper
     {
         /// <summary>
-        /// 交给本程序的 Form1.GetHtml，正如 GoodsSystem 的 ClassLibrary.HtmlHelper 交给 GoodsSystem.Form1.GetHtml
+        /// 交给本程序的 Form1.GetHtml
         /// </summary>
         public static string GetHtml(string url, bool AddCookies, string cookies)
         {
