@@ -136,13 +136,13 @@ namespace RalleMex
                         string[] SJsArry = Regex.Split(records[i], ",\"", RegexOptions.IgnoreCase);
 
                         string gjc;
-                        int hi;
-                        int hsc;
-                        int hjc;
-                        decimal jq;
-                        decimal zhl;
+                        int ssrs;
+                        int sscs;
+                        int djcs;
+                        decimal scdj;
+                        decimal djl;
                         int cjs;
-                        decimal JqH;
+                        decimal zhl;
                         decimal ztc;
 
 
@@ -155,51 +155,51 @@ namespace RalleMex
                             // shorter than its prefix throws, and the outer catch then discards
                             // every row parsed so far.
                             gjc = ConvertHelper.GetString(SJsArry[0].Substring(6)).TrimEnd('"');
-                            hi = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
-                            hsc = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
-                            hjc = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
-                            jq = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
-                            zhl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
+                            ssrs = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
+                            sscs = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
+                            djcs = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
+                            scdj = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
+                            djl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
                             cjs = ConvertHelper.GetInteger(SJsArry[6].Substring(4));
-                            JqH = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
+                            zhl = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
                             ztc = ConvertHelper.GetDecimal(SJsArry[8].Substring(4).Replace("}]]", ""));
 
                             dr["Mf_ID"] = i;
                             dr["Mf_GJC"] = gjc;
-                            dr["Mf_SsRs"] = hi;
-                            dr["Mf_SsCs"] = hsc;
-                            dr["Mf_DjTimes"] = hjc;
+                            dr["Mf_SsRs"] = ssrs;
+                            dr["Mf_SsCs"] = sscs;
+                            dr["Mf_DjTimes"] = djcs;
                             // The three ratio fields arrive as fractions and are stored as
                             // percentages rounded to two places, e.g. 0.123456 becomes 12.35.
                             // Their columns are typed String, so the number is kept as text.
-                            dr["Mf_SCDJTimes"] = Math.Round((jq * 100), 2);
-                            dr["Mf_Djl"] = Math.Round((zhl * 100), 2);
+                            dr["Mf_SCDJTimes"] = Math.Round((scdj * 100), 2);
+                            dr["Mf_Djl"] = Math.Round((djl * 100), 2);
                             dr["Mf_Cjs"] = cjs;
-                            dr["Mf_ZHL"] = Math.Round((JqH * 100), 2);
+                            dr["Mf_ZHL"] = Math.Round((zhl * 100), 2);
                             // The ad price is only rounded, not scaled, e.g. 1.2345 becomes 1.23.
                             dr["Mf_ZTC"] = Math.Round((ztc), 2);
                         }
                         else
                         {
                             gjc = ConvertHelper.GetString(SJsArry[0].Substring(6)).TrimEnd('"');
-                            hi = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
-                            hsc = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
-                            hjc = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
-                            jq = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
-                            zhl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
+                            ssrs = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
+                            sscs = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
+                            djcs = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
+                            scdj = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
+                            djl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
                             cjs = ConvertHelper.GetInteger(SJsArry[6].Substring(4));
-                            JqH = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
+                            zhl = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
                             ztc = ConvertHelper.GetDecimal(SJsArry[8].Substring(4).Replace("},", ""));
 
                             dr["Mf_ID"] = i;
                             dr["Mf_GJC"] = gjc;
-                            dr["Mf_SsRs"] = hi;
-                            dr["Mf_SsCs"] = hsc;
-                            dr["Mf_DjTimes"] = hjc;
-                            dr["Mf_SCDJTimes"] = Math.Round((jq * 100), 2);
-                            dr["Mf_Djl"] = Math.Round((zhl * 100), 2);
+                            dr["Mf_SsRs"] = ssrs;
+                            dr["Mf_SsCs"] = sscs;
+                            dr["Mf_DjTimes"] = djcs;
+                            dr["Mf_SCDJTimes"] = Math.Round((scdj * 100), 2);
+                            dr["Mf_Djl"] = Math.Round((djl * 100), 2);
                             dr["Mf_Cjs"] = cjs;
-                            dr["Mf_ZHL"] = Math.Round((JqH * 100), 2);
+                            dr["Mf_ZHL"] = Math.Round((zhl * 100), 2);
                             dr["Mf_ZTC"] = Math.Round((ztc), 2);
                         }
                         dt.Rows.Add(dr);

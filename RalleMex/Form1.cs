@@ -535,7 +535,7 @@ namespace RalleMex
 
         private void btnCxMofang_Click(object sender, EventArgs e)
         {
-            string gjc = cbMoFang.Text.Trim();
+            string period = cbMoFang.Text.Trim();
             #region 类目
 
 
@@ -569,7 +569,7 @@ namespace RalleMex
             QjCid = gjclmtj;
 
             #endregion
-            if (gjc == "")   //关键词为空
+            if (period == "")   //时间为空
             {
 
 
@@ -589,9 +589,9 @@ namespace RalleMex
                         // A background thread does not keep the process alive once the form
                         // closes.
                         myThread.IsBackground = true;
-                        // The trimmed keyword is passed as the thread argument; the category is
+                        // The trimmed period is passed as the thread argument; the category is
                         // left in QjCid.
-                        myThread.Start(gjc);
+                        myThread.Start(period);
                     }
                     catch { }
                 }
