@@ -314,8 +314,8 @@ namespace RalleMex
                         string FilePath = sd.FileName;
                         // FileMode.Create overwrites an existing file. Encoding.Default is the
                         // system ANSI code page, unlike the UTF-8 text exports.
-                        FileStream FileStream = File.Open(FilePath, FileMode.Create);
-                        StreamWriter StreamWriter = new StreamWriter(FileStream, Encoding.Default);
+                        FileStream fileStream = File.Open(FilePath, FileMode.Create);
+                        StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.Default);
                         string sOutput = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车" + "\r\n";
                         for (int i = 0; i < dvMofang.Rows.Count; i++)
                         {
@@ -337,11 +337,11 @@ namespace RalleMex
                                 sOutput += "\r\n";
                             }
                         }
-                        StreamWriter.Write(sOutput);
-                        StreamWriter.Close();
-                        StreamWriter.Dispose();
-                        FileStream.Close();
-                        FileStream.Dispose();
+                        streamWriter.Write(sOutput);
+                        streamWriter.Close();
+                        streamWriter.Dispose();
+                        fileStream.Close();
+                        fileStream.Dispose();
                         MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
@@ -392,8 +392,8 @@ namespace RalleMex
                         {
                             //save the file to the path
                             string FilePath = sd.FileName;
-                            FileStream FileStream = File.Open(FilePath, FileMode.Create);
-                            StreamWriter StreamWriter = new StreamWriter(FileStream, Encoding.Default);
+                            FileStream fileStream = File.Open(FilePath, FileMode.Create);
+                            StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.Default);
 
                             string sOutput = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车,逐鹿推荐指数" + "\r\n";
                             int XlNum = 0;
@@ -422,11 +422,11 @@ namespace RalleMex
                                 }
 
                             }
-                            StreamWriter.Write(sOutput);
-                            StreamWriter.Close();
-                            StreamWriter.Dispose();
-                            FileStream.Close();
-                            FileStream.Dispose();
+                            streamWriter.Write(sOutput);
+                            streamWriter.Close();
+                            streamWriter.Dispose();
+                            fileStream.Close();
+                            fileStream.Dispose();
                             MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                     }

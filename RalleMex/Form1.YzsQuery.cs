@@ -592,19 +592,19 @@ namespace RalleMex
             PostDataTaoci += "&query.keyWord=" + Yzs_GJC;
             PostDataTaoci += "&query.adGroupTitle=";
             wa.PostData = PostDataTaoci;
-            byte[] Resut = null;
+            byte[] response = null;
             try
             {
-                Resut = wa.UploadData();
+                response = wa.UploadData();
             }
             catch
             {
             }
 
             // A failed or empty response adds no rows, and YzsEnd still runs.
-            if (Resut != null)
+            if (response != null)
             {
-                strZtcAll = Encoding.UTF8.GetString(Resut);
+                strZtcAll = Encoding.UTF8.GetString(response);
             }
             if (strZtcAll != "")
             {
