@@ -54,7 +54,7 @@ namespace RalleMex
         /// <summary>
         /// 带 Cookie 取魔方查询结果：交给 GetHtml（GET），它按 UTF-8 读答复，各调用处传的也都是 UTF-8
         /// </summary>
-        public string GetHtml_POST(string url, string cookies, Encoding encoding)
+        public string GetMfHtml(string url, string cookies, Encoding encoding)
         {
             return GetHtml(url, true, cookies);
         }
@@ -62,7 +62,7 @@ namespace RalleMex
         /// <summary>
         /// 表头着色：直通车价蓝色，成交（宝贝数）与转化率红色
         /// </summary>
-        public void GetGridViewColor()
+        public void SetGridViewColor()
         {
             dtZTC.Columns["ZTCSc"].HeaderCell.Style.ForeColor = Color.Blue;
             dvMofang.Columns["mfZtc"].HeaderCell.Style.ForeColor = Color.Blue;

@@ -274,7 +274,7 @@ namespace RalleMex
             // This binds the grid, so it must run on the UI thread; TaoCiThread reaches it through
             // Invoke.
             dtTaoCi.DataSource = dt;
-            GetGridViewColor();
+            SetGridViewColor();
         }
 
         #region 浏览器淘词
@@ -359,7 +359,7 @@ namespace RalleMex
                 // This takes the cookies of the page currently loaded in webBrowser1, so the request
                 // runs under the browser's logged-in session. The address is read on the UI thread.
                 string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                strHtml = GetHtml_POST(url, cookies, Encoding.UTF8);
+                strHtml = GetMfHtml(url, cookies, Encoding.UTF8);
                 // An empty body is read as the account's edition lacking access to this query.
                 if (strHtml == "")
                 {

@@ -236,7 +236,7 @@ namespace RalleMex
                 drs1[j]["ZtcJq"] = ConvertHelper.GetDouble(jq - ConvertHelper.GetInteger(drs1[j]["ZtcXh"]));
             }
             dtZTC.DataSource = dt;
-            GetGridViewColor();
+            SetGridViewColor();
         }
 
         #endregion

@@ -97,7 +97,7 @@ namespace RalleMex
                     // the user's logged-in session, and that page must already be loaded. The
                     // browser's address is read on the UI thread, which owns the control.
                     string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                    html = this.GetHtml_POST(MF_Url, cookies, Encoding.UTF8);
+                    html = this.GetMfHtml(MF_Url, cookies, Encoding.UTF8);
                 }
                 catch//页面与软件帐号不能同时登录!
                 {

@@ -67,7 +67,7 @@ namespace RalleMex
                 // query is only answered for that browser session. This runs on the query's worker
                 // thread, so the browser's address is read on the UI thread.
                 string Cookiesc = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                strl = GetHtml_POST(balanceUrl, Cookiesc, Encoding.UTF8);
+                strl = GetMfHtml(balanceUrl, Cookiesc, Encoding.UTF8);
             }
             catch (Exception ex)
             {

@@ -108,7 +108,7 @@ namespace RalleMex
             }
 
             dvYzs.DataSource = dt;
-            GetGridViewColor();
+            SetGridViewColor();
         }
 
         /// <summary>
@@ -430,7 +430,7 @@ namespace RalleMex
                 try
                 {
                     string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                    b1 = GetHtml_POST(Urlq, Cookies, Encoding.UTF8);
+                    b1 = GetMfHtml(Urlq, Cookies, Encoding.UTF8);
                 }
                 catch
                 {

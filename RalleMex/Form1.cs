@@ -530,7 +530,7 @@ namespace RalleMex
             dvMofang.DataSource = dt;
 
            
-            GetGridViewColor();
+            SetGridViewColor();
         }
 
         private void btnCxMofang_Click(object sender, EventArgs e)
