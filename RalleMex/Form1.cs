@@ -1,13 +1,10 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Threading;
-using System.Web.Services.Description;
 using System.Windows.Forms;
-using RalleMex.ClassLibrary;
 using RalleMex.HuaZhi;
 using zhuyici.Common.Adapter;
 using zhuyici.Common.Entity;
@@ -16,12 +13,8 @@ using RalleMex.ZL.DAL.Model;
 using RalleMex.ZL.Model;
 using PELDEREN;
 using YingLuo.Common;
-using System.Data.Common;
-using ICSharpCode.SharpZipLib.Zip;
 using ZL.Seo;
 using SEOTool.Core;
-using System.Net.Mail;
-using System.Web;
 
 namespace RalleMex
 {
@@ -89,7 +82,7 @@ namespace RalleMex
 
                     // Encoding.Default is the system ANSI code page, unlike the UTF-8 text
                     // exports.
-                    StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
+                    StreamWriter sw = new StreamWriter(fs, Encoding.Default);
                     string xlsData = "序列,相关词,搜索量,市场平均价,逐鹿推荐指数" + "\r\n";
                     int num = 0;
                     for (int i = 0; i < dtZTC.Rows.Count; i++)
@@ -138,7 +131,7 @@ namespace RalleMex
             try
             {
 
-                SaveFileDialog Save = new SaveFileDialog(); ;
+                SaveFileDialog Save = new SaveFileDialog();
                 Save.Filter = "导出Txt (*.txt)|*.txt";
                 Save.FilterIndex = 0;
                 Save.RestoreDirectory = true;
@@ -152,7 +145,7 @@ namespace RalleMex
                     string localFilePath = Save.FileName;
                     if (localFilePath.Length > 0)
                     {
-                        StreamWriter fs = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter fs = new StreamWriter(localFilePath, false, Encoding.UTF8);
                         fs.BaseStream.Seek(0, SeekOrigin.End);
                         // Every row's column 1 is written whether ticked or not, except the last
                         // row.
@@ -205,7 +198,7 @@ namespace RalleMex
             try
             {
 
-                SaveFileDialog Save = new SaveFileDialog(); ;
+                SaveFileDialog Save = new SaveFileDialog();
                 Save.Filter = "导出Txt (*.txt)|*.txt";
                 Save.FilterIndex = 0;
                 Save.RestoreDirectory = true;
@@ -226,7 +219,7 @@ namespace RalleMex
                     string localFilePath = Save.FileName;
                     if (localFilePath.Length > 0)
                     {
-                        StreamWriter fs = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter fs = new StreamWriter(localFilePath, false, Encoding.UTF8);
                         fs.BaseStream.Seek(0, SeekOrigin.End);
                        
        
@@ -426,8 +419,8 @@ namespace RalleMex
             if (e.RowIndex == -1)
             { return; }
 
-            DataGridView ttt = (DataGridView)sender;
-            ttt.Rows[e.RowIndex].Cells["ZtcXZ"].Value = "True";
+            DataGridView grid = (DataGridView)sender;
+            grid.Rows[e.RowIndex].Cells["ZtcXZ"].Value = "True";
         }
 
         private void dtZTC_CellDoubleClick(object sender, Telerik.WinControls.UI.GridViewCellEventArgs e)
@@ -446,14 +439,14 @@ namespace RalleMex
 
         private void dtZTC_CellFormatting(object sender, Telerik.WinControls.UI.CellFormattingEventArgs e)
         {
-            ((Telerik.WinControls.VisualElement)(e.CellElement)).Font = new System.Drawing.Font("宋体", 10.0F);
+            e.CellElement.Font = cellFont;
 
 
             // Index 4 counts grid columns as shown, so adding or moving a column moves the red
             // highlight.
             if (e.CellElement.ColumnIndex.ToString() == "4")
             {
-                ((Telerik.WinControls.VisualElement)(e.CellElement)).ForeColor = System.Drawing.Color.Red;
+                e.CellElement.ForeColor = Color.Red;
             }
         }
         #endregion
@@ -537,12 +530,12 @@ namespace RalleMex
             dvMofang.DataSource = dt;
 
            
-            GetGridViewColor();
+            SetGridViewColor();
         }
 
         private void btnCxMofang_Click(object sender, EventArgs e)
         {
-            string gjc = cbMoFang.Text.ToString().Trim();
+            string period = cbMoFang.Text.Trim();
             #region 类目
 
 
@@ -576,7 +569,7 @@ namespace RalleMex
             QjCid = gjclmtj;
 
             #endregion
-            if (gjc == "")   //关键词为空
+            if (period == "")   //时间为空
             {
 
 
@@ -596,9 +589,9 @@ namespace RalleMex
                         // A background thread does not keep the process alive once the form
                         // closes.
                         myThread.IsBackground = true;
-                        // The trimmed keyword is passed as the thread argument; the category is
+                        // The trimmed period is passed as the thread argument; the category is
                         // left in QjCid.
-                        myThread.Start(gjc);
+                        myThread.Start(period);
                     }
                     catch { }
                 }

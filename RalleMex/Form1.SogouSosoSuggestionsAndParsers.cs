@@ -4,10 +4,6 @@ using System.Data;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Threading;
-using System.Windows.Forms;
-using Telerik.WinControls;
-using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
 namespace RalleMex
 {
@@ -37,10 +33,10 @@ namespace RalleMex
                 // The argument must cast to p with o1 a string and o2 the worker's
                 // DoWorkEventArgs. Otherwise the cast throws and the empty catch ends the method
                 // without a request.
-                p p = (p)obj;
-                string k = (string)p.o1;
+                p arg = (p)obj;
+                string k = (string)arg.o1;
                 System.ComponentModel.DoWorkEventArgs e =
-            (System.ComponentModel.DoWorkEventArgs)p.o2;
+            (System.ComponentModel.DoWorkEventArgs)arg.o2;
                 if (sougouCk.Checked)
                 {
                     // url2 stays empty, so each grid link is url1 followed directly by the
@@ -324,10 +320,10 @@ namespace RalleMex
         {
             try
             {
-                p p = (p)obj;
-                string k = (string)p.o1;
+                p arg = (p)obj;
+                string k = (string)arg.o1;
                 System.ComponentModel.DoWorkEventArgs e =
-            (System.ComponentModel.DoWorkEventArgs)p.o2;
+            (System.ComponentModel.DoWorkEventArgs)arg.o2;
                 if (sosoCk.Checked)
                 {
                     string url1 = "http://www.soso.com/q?pid=s.idx&w=", url2 = "", url = "http://www.soso.com/smart_web.q?w=";
@@ -606,7 +602,7 @@ namespace RalleMex
         {
 
             StringBuilder sb = new StringBuilder();
-            byte[] by = System.Text.Encoding.UTF8.GetBytes(url); for (int i = 0; i < by.Length; i++)
+            byte[] by = Encoding.UTF8.GetBytes(url); for (int i = 0; i < by.Length; i++)
             {
                 sb.Append("%" + by[i].ToString("x2"));
             }
@@ -628,8 +624,8 @@ namespace RalleMex
                 return;
             }
             DataTable dt = new DataTable();
-            dt.Columns.Add("关键词", System.Type.GetType("System.String"));
-            dt.Columns.Add("链接", System.Type.GetType("System.String"));
+            dt.Columns.Add("关键词", Type.GetType("System.String"));
+            dt.Columns.Add("链接", Type.GetType("System.String"));
             // The four engine threads add to dtKeyUrl and strkey at once; neither is thread-safe.
             lock (dtKeyUrl)
             for (int i = 0; i < strJson.Length; i++)
@@ -648,8 +644,7 @@ namespace RalleMex
             // Invoke blocks this worker thread until the UI thread has added the rows, so grid
             // order always follows request order. If the form's handle no longer exists, Invoke
             // throws and the caller's empty catch ends the walk.
-            Mydelete d = new Mydelete(BindDataSome);
-            this.Invoke(d, new object[] { dt, dgv });
+            this.Invoke(new Mydelete(BindDataSome), new object[] { dt, dgv });
 
             #endregion
             #endregion

@@ -5,14 +5,9 @@ using System.Data;
 using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
-using System.Web.Security;
-using System.Security.Cryptography;
 using YingLuo.Common;
-using ClassLibrary;
-using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using System.Xml;
-using Telerik.WinControls;
 using Telerik.WinControls.UI;
 
 namespace RalleMex
@@ -42,12 +37,12 @@ namespace RalleMex
                 if (MfDLType == "p")
                 {
                     //预览期分类
-                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152"; ;
+                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152";
                 }
                 if (MfDLType == "s")
                 {
                     //上线期分类
-                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152"; ;
+                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + Ds + "/f0:" + Ds + "/tfix:200/tid:1/dfix:1/limit:?31278-254597-376152";
                 }
             }
 
@@ -57,11 +52,11 @@ namespace RalleMex
                 string DsE = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
                 if (MfDLType == "p")
                 {
-                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152"; ; ;
+                    balanceUrl = "http://mofang.taobao.com/p/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152";
                 }
                 if (MfDLType == "s")
                 {
-                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152"; ; ;
+                    balanceUrl = "http://mofang.taobao.com/s/proxy/query/1120/cid:" + PELDEREN.PubData.MFCID + "/r1:" + Ds + "/r2:" + DsE + "/f0:" + DsE + "/tfix:0/tid:7/dfix:7/limit:?31278-254597-376152";
                 }
             }
 
@@ -72,7 +67,7 @@ namespace RalleMex
                 // query is only answered for that browser session. This runs on the query's worker
                 // thread, so the browser's address is read on the UI thread.
                 string Cookiesc = FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                strl = GetHtml_POST(balanceUrl, Cookiesc, System.Text.Encoding.UTF8);
+                strl = GetMfHtml(balanceUrl, Cookiesc, Encoding.UTF8);
             }
             catch (Exception ex)
             {
@@ -87,12 +82,11 @@ namespace RalleMex
 
                 for (int i = 1; i < sstr.Length; i++)
                 {
-                    string ss = sstr[i];
 
                     // Each record is split on ',"'. The code then reads fields purely by position:
                     // index 0 is the keyword and indexes 1 to 8 are numeric fields. Any change to
                     // the field order in the response shifts every value read below.
-                    string[] ssp = System.Text.RegularExpressions.Regex.Split(ss, @",\""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                    string[] ssp = Regex.Split(sstr[i], @",\""", RegexOptions.IgnoreCase);
 
                     DataRow myrow = yzsDt.NewRow();
 
@@ -201,13 +195,13 @@ namespace RalleMex
             }
 
             DataTable newYzsDt = new DataTable();
-            newYzsDt.Columns.Add("Yzs_ID", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_GJC", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_SsTimes", System.Type.GetType("System.Int32"));
-            newYzsDt.Columns.Add("Yzs_BBCounts", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_ZHL", System.Type.GetType("System.String"));
-            newYzsDt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
-            newYzsDt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
+            newYzsDt.Columns.Add("Yzs_ID", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_SsTimes", Type.GetType("System.Int32"));
+            newYzsDt.Columns.Add("Yzs_BBCounts", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_ZHL", Type.GetType("System.String"));
+            newYzsDt.Columns.Add("Yzs_ZTC", Type.GetType("System.Decimal"));
+            newYzsDt.Columns.Add("Yzs_Jq", Type.GetType("System.Double"));
 
             if (qzf >= 0)
             {
@@ -295,10 +289,10 @@ namespace RalleMex
                 {
                     string estr = sd.FileName;
 
-                    System.IO.FileStream fstrme = System.IO.File.Open(estr, System.IO.FileMode.Create);
+                    FileStream fstrme = File.Open(estr, FileMode.Create);
                     // Encoding.Default is the system ANSI code page. FileMode.Create overwrites
                     // any existing file of the same name.
-                    System.IO.StreamWriter myw = new System.IO.StreamWriter(fstrme, System.Text.Encoding.Default);
+                    StreamWriter myw = new StreamWriter(fstrme, Encoding.Default);
                     string strm = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
 
                     for (int i = 0; i < dvYzs.Rows.Count; i++)
@@ -364,9 +358,9 @@ namespace RalleMex
 
                 sd.Title = "导出文件保存路径";
                 sd.FileName = "一键式_";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    sd.FileName += txtYzsGjc.Text.ToString().Trim();
+                    sd.FileName += txtYzsGjc.Text.Trim();
                 }
                 sd.FileName += ".csv";
 
@@ -374,8 +368,8 @@ namespace RalleMex
                 {
                     string estr = sd.FileName;
 
-                    System.IO.FileStream fstrme = System.IO.File.Open(estr, System.IO.FileMode.Create);
-                    System.IO.StreamWriter myw = new System.IO.StreamWriter(fstrme, System.Text.Encoding.Default);
+                    FileStream fstrme = File.Open(estr, FileMode.Create);
+                    StreamWriter myw = new StreamWriter(fstrme, Encoding.Default);
                     string strm = "序列,关键词,搜索量,宝贝数量,转化率(%),直通车,逐鹿推荐指数\r\n";
 
                     int jlS = 0;
@@ -437,9 +431,9 @@ namespace RalleMex
                 dlg.CreatePrompt = true;
                 dlg.Title = "导出文件保存路径";
                 dlg.FileName = "导出";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    dlg.FileName += txtYzsGjc.Text.ToString().Trim();
+                    dlg.FileName += txtYzsGjc.Text.Trim();
                 }
                 dlg.FileName += "关键词.txt";
 
@@ -452,7 +446,7 @@ namespace RalleMex
                     {
                         // append is false, so the file is truncated and the Seek to the end lands
                         // at position 0. Encoding.UTF8 writes a byte-order mark at the start.
-                        StreamWriter sw = new StreamWriter(fileSavePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter sw = new StreamWriter(fileSavePath, false, Encoding.UTF8);
                         sw.BaseStream.Seek(0, SeekOrigin.End);
 
                         for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
@@ -506,9 +500,9 @@ namespace RalleMex
 
                 dlg.Title = "导出文件保存路径";
                 dlg.FileName = "一键式_";
-                if (txtYzsGjc.Text.ToString().Trim() != "")
+                if (txtYzsGjc.Text.Trim() != "")
                 {
-                    dlg.FileName += txtYzsGjc.Text.ToString().Trim();
+                    dlg.FileName += txtYzsGjc.Text.Trim();
                 }
                 dlg.FileName += ".txt";
 
@@ -518,7 +512,7 @@ namespace RalleMex
 
                     if (fileSavePath.Length > 0)
                     {
-                        StreamWriter sw = new StreamWriter(fileSavePath, false, System.Text.Encoding.UTF8);
+                        StreamWriter sw = new StreamWriter(fileSavePath, false, Encoding.UTF8);
                         sw.BaseStream.Seek(0, SeekOrigin.End);
 
                         for (int i = 0; i < dvYzs.Rows.Count - 1; i++)
@@ -626,14 +620,14 @@ namespace RalleMex
             XmlNode xn = xmlDoc.SelectSingleNode("itemcats_get_response");
             XmlNode xnl = xn.SelectSingleNode("item_cats");
             XmlNodeList xml = xnl.ChildNodes;
-            System.Data.DataTable lmdt = new System.Data.DataTable();
+            DataTable lmdt = new DataTable();
             lmdt.Columns.Add("lmName", Type.GetType("System.String"));
             lmdt.Columns.Add("lmID", Type.GetType("System.String"));
 
             for (int i = 0; i < xml.Count; i++)
             {
                 XmlNode xn2 = xml.Item(i);
-                // Only categories whose cid equals ZL.PubData.MFCID are listed. At least one must
+                // Only categories whose cid equals PubData.MFCID are listed. At least one must
                 // match, because SelectedValue is read below.
                 if (fLmId == xn2.SelectSingleNode("cid").InnerText)
                 {
@@ -652,8 +646,7 @@ namespace RalleMex
 
             // This needs lmdt to have at least one row. With none, SelectedValue is null and
             // ToString throws before the second-level picker is filled.
-            string s = fLm.SelectedValue.ToString();
-            sLmBind(s);
+            sLmBind(fLm.SelectedValue.ToString());
         }
 
         /// <summary>
@@ -667,7 +660,7 @@ namespace RalleMex
             XmlNode xn = xmlDoc.SelectSingleNode("itemcats_get_response");
             XmlNode xnl = xn.SelectSingleNode("item_cats");
             XmlNodeList xml = xnl.ChildNodes;
-            System.Data.DataTable lmdt = new System.Data.DataTable();
+            DataTable lmdt = new DataTable();
             lmdt.Columns.Add("lmName", Type.GetType("System.String"));
             lmdt.Columns.Add("lmID", Type.GetType("System.String"));
 
@@ -693,8 +686,7 @@ namespace RalleMex
             fLm.DisplayMember = "lmName";
             fLm.ValueMember = "lmID";
 
-            string s = fLm.SelectedValue.ToString();
-            sLmBind(s);
+            sLmBind(fLm.SelectedValue.ToString());
         }
 
         private void fLm_SelectedIndexChanged(object sender, EventArgs e)

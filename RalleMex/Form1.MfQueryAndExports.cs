@@ -4,15 +4,9 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
-using System.Net.Sockets;
-using System.Drawing.Drawing2D;
 using System.Linq;
 using YingLuo.Common;
-using ICSharpCode.SharpZipLib.Zip;
-using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
-using Telerik.WinControls;
 using skinLibrary;
 using System.Windows.Forms;
 using PELDEREN;
@@ -102,8 +96,8 @@ namespace RalleMex
                     // Cookies come from the embedded browser's current page, so the request runs in
                     // the user's logged-in session, and that page must already be loaded. The
                     // browser's address is read on the UI thread, which owns the control.
-                    string CookieCookieString = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                    html = this.GetHtml_POST(MF_Url, CookieCookieString, System.Text.Encoding.UTF8);
+                    string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
+                    html = this.GetMfHtml(MF_Url, cookies, Encoding.UTF8);
                 }
                 catch//页面与软件帐号不能同时登录!
                 {
@@ -117,96 +111,95 @@ namespace RalleMex
                     // The response is cut at every '{', so each piece after index 0 is one keyword
                     // record, and index 0 (the text before the first brace) is skipped. That is
                     // why the loop starts at 1 and Mf_ID runs 1, 2, 3 in response order.
-                    string[] RGAData = html.Split('{');
+                    string[] records = html.Split('{');
                     DataTable dt = new DataTable();
-                    dt.Columns.Add("Mf_ID", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_GJC", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_SsRs", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_SsCs", System.Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_ID", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_GJC", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_SsRs", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_SsCs", Type.GetType("System.Int32"));
 
-                    dt.Columns.Add("Mf_DjTimes", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_SCDJTimes", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_Djl", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_Cjs", System.Type.GetType("System.Int32"));
-                    dt.Columns.Add("Mf_ZHL", System.Type.GetType("System.String"));
-                    dt.Columns.Add("Mf_ZTC", System.Type.GetType("System.Decimal"));
-                    dt.Columns.Add("Mf_Jq", System.Type.GetType("System.Double"));
-                    for (int i = 1; i < RGAData.Length; i++)
+                    dt.Columns.Add("Mf_DjTimes", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_SCDJTimes", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_Djl", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_Cjs", Type.GetType("System.Int32"));
+                    dt.Columns.Add("Mf_ZHL", Type.GetType("System.String"));
+                    dt.Columns.Add("Mf_ZTC", Type.GetType("System.Decimal"));
+                    dt.Columns.Add("Mf_Jq", Type.GetType("System.Double"));
+                    for (int i = 1; i < records.Length; i++)
                     {
                         DataRow dr = dt.NewRow();
-                        string SJs = RGAData[i];
 
 
                         // Fields inside a record are separated by a comma followed by a quote, and
                         // the nine fields are read by position, so the response must keep this
                         // field order.
-                        string[] SJsArry = Regex.Split(SJs, ",\"", RegexOptions.IgnoreCase);
+                        string[] SJsArry = Regex.Split(records[i], ",\"", RegexOptions.IgnoreCase);
 
                         string gjc;
-                        int hi;
-                        int hsc;
-                        int hjc;
-                        decimal jq;
-                        decimal zhl;
+                        int ssrs;
+                        int sscs;
+                        int djcs;
+                        decimal scdj;
+                        decimal djl;
                         int cjs;
-                        decimal JqH;
+                        decimal zhl;
                         decimal ztc;
 
 
                         // Only the final record ends with "}]]", where all others end with "},".
                         // That is the sole difference between the two branches, so any change to
                         // field handling has to be made in both.
-                        if (i == RGAData.Length - 1)
+                        if (i == records.Length - 1)
                         {
                             // Substring(6) and Substring(4) drop fixed-width key prefixes. A field
                             // shorter than its prefix throws, and the outer catch then discards
                             // every row parsed so far.
                             gjc = ConvertHelper.GetString(SJsArry[0].Substring(6)).TrimEnd('"');
-                            hi = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
-                            hsc = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
-                            hjc = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
-                            jq = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
-                            zhl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
+                            ssrs = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
+                            sscs = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
+                            djcs = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
+                            scdj = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
+                            djl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
                             cjs = ConvertHelper.GetInteger(SJsArry[6].Substring(4));
-                            JqH = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
+                            zhl = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
                             ztc = ConvertHelper.GetDecimal(SJsArry[8].Substring(4).Replace("}]]", ""));
 
                             dr["Mf_ID"] = i;
                             dr["Mf_GJC"] = gjc;
-                            dr["Mf_SsRs"] = hi;
-                            dr["Mf_SsCs"] = hsc;
-                            dr["Mf_DjTimes"] = hjc;
+                            dr["Mf_SsRs"] = ssrs;
+                            dr["Mf_SsCs"] = sscs;
+                            dr["Mf_DjTimes"] = djcs;
                             // The three ratio fields arrive as fractions and are stored as
                             // percentages rounded to two places, e.g. 0.123456 becomes 12.35.
                             // Their columns are typed String, so the number is kept as text.
-                            dr["Mf_SCDJTimes"] = Math.Round((jq * 100), 2);
-                            dr["Mf_Djl"] = Math.Round((zhl * 100), 2);
+                            dr["Mf_SCDJTimes"] = Math.Round((scdj * 100), 2);
+                            dr["Mf_Djl"] = Math.Round((djl * 100), 2);
                             dr["Mf_Cjs"] = cjs;
-                            dr["Mf_ZHL"] = Math.Round((JqH * 100), 2);
+                            dr["Mf_ZHL"] = Math.Round((zhl * 100), 2);
                             // The ad price is only rounded, not scaled, e.g. 1.2345 becomes 1.23.
                             dr["Mf_ZTC"] = Math.Round((ztc), 2);
                         }
                         else
                         {
                             gjc = ConvertHelper.GetString(SJsArry[0].Substring(6)).TrimEnd('"');
-                            hi = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
-                            hsc = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
-                            hjc = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
-                            jq = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
-                            zhl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
+                            ssrs = ConvertHelper.GetInteger(SJsArry[1].Substring(4));
+                            sscs = ConvertHelper.GetInteger(SJsArry[2].Substring(4));
+                            djcs = ConvertHelper.GetInteger(SJsArry[3].Substring(4));
+                            scdj = ConvertHelper.GetDecimal(SJsArry[4].Substring(4));
+                            djl = ConvertHelper.GetDecimal(SJsArry[5].Substring(4));
                             cjs = ConvertHelper.GetInteger(SJsArry[6].Substring(4));
-                            JqH = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
+                            zhl = ConvertHelper.GetDecimal(SJsArry[7].Substring(4));
                             ztc = ConvertHelper.GetDecimal(SJsArry[8].Substring(4).Replace("},", ""));
 
                             dr["Mf_ID"] = i;
                             dr["Mf_GJC"] = gjc;
-                            dr["Mf_SsRs"] = hi;
-                            dr["Mf_SsCs"] = hsc;
-                            dr["Mf_DjTimes"] = hjc;
-                            dr["Mf_SCDJTimes"] = Math.Round((jq * 100), 2);
-                            dr["Mf_Djl"] = Math.Round((zhl * 100), 2);
+                            dr["Mf_SsRs"] = ssrs;
+                            dr["Mf_SsCs"] = sscs;
+                            dr["Mf_DjTimes"] = djcs;
+                            dr["Mf_SCDJTimes"] = Math.Round((scdj * 100), 2);
+                            dr["Mf_Djl"] = Math.Round((djl * 100), 2);
                             dr["Mf_Cjs"] = cjs;
-                            dr["Mf_ZHL"] = Math.Round((JqH * 100), 2);
+                            dr["Mf_ZHL"] = Math.Round((zhl * 100), 2);
                             dr["Mf_ZTC"] = Math.Round((ztc), 2);
                         }
                         dt.Rows.Add(dr);
@@ -219,8 +212,7 @@ namespace RalleMex
                         {
                             // An exception from binding is swallowed here so that CompleteMfThread
                             // below is still invoked.
-                            MySetMfData d = new MySetMfData(MfDataBind);
-                            this.Invoke(d, new object[] { dt });
+                            this.Invoke(new MySetMfData(MfDataBind), new object[] { dt });
                         }
                         catch
                         {
@@ -322,8 +314,8 @@ namespace RalleMex
                         string FilePath = sd.FileName;
                         // FileMode.Create overwrites an existing file. Encoding.Default is the
                         // system ANSI code page, unlike the UTF-8 text exports.
-                        FileStream FileStream = File.Open(FilePath, FileMode.Create);
-                        StreamWriter StreamWriter = new StreamWriter(FileStream, Encoding.Default);
+                        FileStream fileStream = File.Open(FilePath, FileMode.Create);
+                        StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.Default);
                         string sOutput = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车" + "\r\n";
                         for (int i = 0; i < dvMofang.Rows.Count; i++)
                         {
@@ -345,22 +337,22 @@ namespace RalleMex
                                 sOutput += "\r\n";
                             }
                         }
-                        StreamWriter.Write(sOutput);
-                        StreamWriter.Close();
-                        StreamWriter.Dispose();
-                        FileStream.Close();
-                        FileStream.Dispose();
+                        streamWriter.Write(sOutput);
+                        streamWriter.Close();
+                        streamWriter.Dispose();
+                        fileStream.Close();
+                        fileStream.Dispose();
                         MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
-                catch (System.Exception ex)
+                catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, "错误提示");
                 }
             }
         }
 
-        private void btnMfDcXz_Click(object sender, System.EventArgs e)
+        private void btnMfDcXz_Click(object sender, EventArgs e)
         {
             if (dvMofang.Rows.Count == 1)
             {
@@ -391,17 +383,17 @@ namespace RalleMex
                         // The default name joins the prefix with the trimmed combo box text, e.g.
                         // "abc" gives "魔方_abc.csv", and an empty box gives "魔方_.csv".
                         sd.FileName = "魔方_";
-                        if (cbMoFang.Text.ToString().Trim() != "")
+                        if (cbMoFang.Text.Trim() != "")
                         {
-                            sd.FileName = sd.FileName + cbMoFang.Text.ToString().Trim();
+                            sd.FileName = sd.FileName + cbMoFang.Text.Trim();
                         }
                         sd.FileName = sd.FileName + ".csv";
                         if (sd.ShowDialog() == DialogResult.OK)
                         {
                             //save the file to the path
                             string FilePath = sd.FileName;
-                            FileStream FileStream = File.Open(FilePath, FileMode.Create);
-                            StreamWriter StreamWriter = new StreamWriter(FileStream, System.Text.Encoding.Default);
+                            FileStream fileStream = File.Open(FilePath, FileMode.Create);
+                            StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.Default);
 
                             string sOutput = "序列,关键词,搜索人数,搜索次数,点击次数,商城点击占比(%),点击率(%),成交笔数,转化率(%),直通车,逐鹿推荐指数" + "\r\n";
                             int XlNum = 0;
@@ -430,11 +422,11 @@ namespace RalleMex
                                 }
 
                             }
-                            StreamWriter.Write(sOutput);
-                            StreamWriter.Close();
-                            StreamWriter.Dispose();
-                            FileStream.Close();
-                            FileStream.Dispose();
+                            streamWriter.Write(sOutput);
+                            streamWriter.Close();
+                            streamWriter.Dispose();
+                            fileStream.Close();
+                            fileStream.Dispose();
                             MessageBox.Show("数据已经成功导出!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                     }
@@ -465,9 +457,9 @@ namespace RalleMex
                     fDialog.CreatePrompt = true;
                     fDialog.Title = "导出文件保存路径";
                     fDialog.FileName = "导出魔方";
-                    if (cbMoFang.Text.ToString().Trim() != "")
+                    if (cbMoFang.Text.Trim() != "")
                     {
-                        fDialog.FileName = fDialog.FileName + cbMoFang.Text.ToString().Trim();
+                        fDialog.FileName = fDialog.FileName + cbMoFang.Text.Trim();
                     }
                     fDialog.FileName = fDialog.FileName + "关键词.txt";
                     if (fDialog.ShowDialog() == DialogResult.OK)
@@ -478,7 +470,7 @@ namespace RalleMex
                             // Passing false for append truncates the file, so the seek to the end
                             // leaves the position at 0. Encoding.UTF8 makes the writer emit a byte
                             // order mark.
-                            StreamWriter f2 = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                            StreamWriter f2 = new StreamWriter(localFilePath, false, Encoding.UTF8);
                             f2.BaseStream.Seek(0, SeekOrigin.End);
                             // One keyword is written per line, read from cell 1 by position.
                             for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
@@ -491,7 +483,7 @@ namespace RalleMex
                         }
                     }
                 }
-                catch (System.Exception ex)
+                catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, "错误提示");
                 }
@@ -529,9 +521,9 @@ namespace RalleMex
                         fDialog.RestoreDirectory = true;
                         fDialog.Title = "导出文件保存路径";
                         fDialog.FileName = "魔方_";
-                        if (cbMoFang.Text.ToString().Trim() != "")
+                        if (cbMoFang.Text.Trim() != "")
                         {
-                            fDialog.FileName = fDialog.FileName + cbMoFang.Text.ToString().Trim();
+                            fDialog.FileName = fDialog.FileName + cbMoFang.Text.Trim();
                         }
                         fDialog.FileName = fDialog.FileName + ".txt";
                         if (fDialog.ShowDialog() == DialogResult.OK)
@@ -539,7 +531,7 @@ namespace RalleMex
                             string localFilePath = fDialog.FileName;
                             if (localFilePath.Length > 0)
                             {
-                                StreamWriter f2 = new StreamWriter(localFilePath, false, System.Text.Encoding.UTF8);
+                                StreamWriter f2 = new StreamWriter(localFilePath, false, Encoding.UTF8);
                                 f2.BaseStream.Seek(0, SeekOrigin.End);
                                 for (int i = 0; i < dvMofang.Rows.Count - 1; i++)
                                 {
@@ -556,7 +548,7 @@ namespace RalleMex
                             }
                         }
                     }
-                    catch (System.Exception ex)
+                    catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message, "错误提示");
                     }

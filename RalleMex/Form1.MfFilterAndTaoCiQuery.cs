@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
@@ -9,8 +8,6 @@ using YingLuo.Common;
 using System.Net;
 using System.Data;
 using System.Threading;
-using System.Data.SqlClient;
-using ICSharpCode.SharpZipLib.Zip;
 namespace RalleMex
 {
     public partial class Form1 : Telerik.WinControls.UI.RadForm
@@ -206,7 +203,7 @@ namespace RalleMex
                 e.CellElement.ForeColor = System.Drawing.Color.Red;
             }
 
-            e.CellElement.Font = new System.Drawing.Font("宋体", 10, System.Drawing.FontStyle.Regular);
+            e.CellElement.Font = cellFont;
         }
 
         private void TaoCiOnError(string msg)
@@ -277,15 +274,15 @@ namespace RalleMex
             // This binds the grid, so it must run on the UI thread; TaoCiThread reaches it through
             // Invoke.
             dtTaoCi.DataSource = dt;
-            GetGridViewColor();
+            SetGridViewColor();
         }
 
         #region 浏览器淘词
 
         private void btnCx_Click(object sender, EventArgs e)
         {
-            string juzi = txtGjc.Text.ToString().Trim();
-            string time = ComTaoci.Text.ToString().Trim();
+            string juzi = txtGjc.Text.Trim();
+            string time = ComTaoci.Text.Trim();
 
             if (juzi == "")
             {
@@ -324,7 +321,7 @@ namespace RalleMex
         private void TaoCiThread(object times)
         {
             // The keyword box belongs to the UI thread, so it is read there.
-            string juzi = (string)Invoke(new Func<string>(() => txtGjc.Text.ToString().Trim()));
+            string juzi = (string)Invoke(new Func<string>(() => txtGjc.Text.Trim()));
             string cjrq = "";
             string url = "";
 
@@ -332,7 +329,7 @@ namespace RalleMex
             // yesterday. Any other text, or an MfDLType other than "p" or "s", leaves url empty.
             if (ConvertHelper.GetString(times) == "" || ConvertHelper.GetString(times) == "昨天")
             {
-                cjrq = ConvertHelper.GetShortDateString(System.DateTime.Now.AddDays(-1));
+                cjrq = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
                 if (MfDLType == "p")
                 {
                     // The keyword is concatenated into the path as typed, without escaping.
@@ -345,8 +342,8 @@ namespace RalleMex
             }
             if (ConvertHelper.GetString(times) == "最近7天")
             {
-                string star = ConvertHelper.GetShortDateString(System.DateTime.Now.AddDays(-7));
-                string end1 = ConvertHelper.GetShortDateString(System.DateTime.Now.AddDays(-1));
+                string star = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-7));
+                string end1 = ConvertHelper.GetShortDateString(DateTime.Now.AddDays(-1));
                 if (MfDLType == "p")
                 {
                     url = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + star + "/r2:" + end1 + "/f0:" + end1 + "/tfix:200/tid:1/dfix:1/query:" + juzi + "?31278-254597-376153";
@@ -362,7 +359,7 @@ namespace RalleMex
                 // This takes the cookies of the page currently loaded in webBrowser1, so the request
                 // runs under the browser's logged-in session. The address is read on the UI thread.
                 string cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                strHtml = GetHtml_POST(url, cookies, Encoding.UTF8);
+                strHtml = GetMfHtml(url, cookies, Encoding.UTF8);
                 // An empty body is read as the account's edition lacking access to this query.
                 if (strHtml == "")
                 {
@@ -404,11 +401,10 @@ namespace RalleMex
                     if (i - 1 == 0)
                     {
                         DataRow newRow1 = dt.NewRow();
-                        string s1 = sArray[0];
                         // Fields are split on `,"` and each value is cut at a fixed offset past
                         // its key. Field order and key lengths must therefore stay as the service
                         // sends them. a[7] is not read.
-                        string[] a1 = Regex.Split(s1, ",\"", RegexOptions.IgnoreCase);
+                        string[] a1 = Regex.Split(sArray[0], ",\"", RegexOptions.IgnoreCase);
                         // The first chunk still carries the text before the first record, so its
                         // keyword starts at offset 8 instead of 5.
                         string guanjianc = ConvertHelper.GetString(a1[0].Substring(8));
@@ -429,7 +425,6 @@ namespace RalleMex
                         // Ratios arrive as fractions and are shown as rounded percentages, so
                         // 0.03456 becomes "3.46%".
                         newRow1["Goods_ZB"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(zb) * 100), 2) + "%";
-                        int zzds = sspeoples + sstimes;
                         newRow1["Goods_DjTimes"] = djtimes;
                         newRow1["Goods_SCDJTimes"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(alldjtimes) * 100), 2) + "%";
                         newRow1["Goods_SSPeoples"] = sspeoples;
@@ -448,8 +443,7 @@ namespace RalleMex
                         dt.Rows.Add(newRow1);
                     }
 
-                    string s = sArray[i];
-                    string[] a = Regex.Split(s, ",\"", RegexOptions.IgnoreCase);
+                    string[] a = Regex.Split(sArray[i], ",\"", RegexOptions.IgnoreCase);
 
                     if (i == sArray.Length - 1)
                     {
@@ -470,7 +464,6 @@ namespace RalleMex
                         newRow["Goods_GJC"] = guanjianc;
                         newRow["Goods_SsTimes"] = sstimes;
                         newRow["Goods_ZB"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(zb) * 100), 2) + "%";
-                        int zzds = sspeoples + sstimes;
                         newRow["Goods_DjTimes"] = djtimes;
                         newRow["Goods_SCDJTimes"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(alldjtimes) * 100), 2) + "%";
                         newRow["Goods_SSPeoples"] = sspeoples;
@@ -501,7 +494,6 @@ namespace RalleMex
                         newRow["Goods_GJC"] = guanjianc;
                         newRow["Goods_SsTimes"] = sstimes;
                         newRow["Goods_ZB"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(zb) * 100), 2) + "%";
-                        int zzds = sspeoples + sstimes;
                         newRow["Goods_DjTimes"] = djtimes;
                         newRow["Goods_SCDJTimes"] = Math.Round(ConvertHelper.GetDouble(ConvertHelper.GetDouble(alldjtimes) * 100), 2) + "%";
                         newRow["Goods_SSPeoples"] = sspeoples;
@@ -522,8 +514,7 @@ namespace RalleMex
                 {
                     try
                     {
-                        MySetTaoCiData generatedPageData = new MySetTaoCiData(TaoCiDataBind);
-                        Invoke(generatedPageData, dt);
+                        Invoke(new MySetTaoCiData(TaoCiDataBind), dt);
                     }
                     catch
                     {

@@ -3,23 +3,14 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using System.IO.Compression;
 using System.Collections;
 using skinLibrary;
-using System.Web;
 using System.Net;
 using System.Text;
 using System.Diagnostics;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using System.Threading;
-using Object = System.Object;
-using Process = System.Diagnostics.Process;
-using ICSharpCode.SharpZipLib.Zip;
-using System.Runtime;
 using Telerik.WinControls.UI;
-using HtmlAgilityPack;
-using System.Linq;
 
 #endregion
 
@@ -61,10 +52,9 @@ namespace RalleMex
         {
             if (strkey.Count != 0)
             {
-                var data = new string[strkey.Count];
                 // ToArray with the string type throws InvalidCastException unless every element of
                 // strkey is a string.
-                data = (string[]) strkey.ToArray(Type.GetType("System.String"));
+                var data = (string[]) strkey.ToArray(Type.GetType("System.String"));
                 var dialog = new SaveFileDialog
                     {
                         Filter = "文本文档(*.txt)|*.txt",
@@ -90,7 +80,7 @@ namespace RalleMex
                         sw.BaseStream.Seek(0, SeekOrigin.End);
                         for (int i = 0; i < data.Length; i++)
                         {
-                            sw.WriteLine(data[i].ToString());
+                            sw.WriteLine(data[i]);
                         }
                         sw.Flush();
                         sw.Close();
@@ -131,7 +121,7 @@ namespace RalleMex
                 {
                     txt_filename = sd.FileName;
                     // FileMode.Create truncates an existing file.
-                    myFs = System.IO.File.Open(txt_filename, FileMode.Create);
+                    myFs = File.Open(txt_filename, FileMode.Create);
                     // Encoding.Default is the system ANSI code page, unlike the UTF-8 .txt
                     // exports.
                     mySw = new StreamWriter(myFs, Encoding.Default);
@@ -351,7 +341,7 @@ namespace RalleMex
             // null and throws on .Text. Blank boxes and repeats within a column are skipped.
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt1" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt1" + i] as TextBox;
                 if (tb.Text.Trim() != "")
                 {
                     if (!list1.Contains(tb.Text.Trim()))
@@ -362,7 +352,7 @@ namespace RalleMex
             }
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt2" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt2" + i] as TextBox;
                 if (tb.Text.Trim() != "")
                 {
                     if (!list2.Contains(tb.Text.Trim()))
@@ -374,7 +364,7 @@ namespace RalleMex
             }
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt3" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt3" + i] as TextBox;
                 // Column 3 skips words already in column 2, and column 4 skips words in columns 2
                 // or 3, so one word never lands in two modifier columns. Root words are not
                 // checked against them.
@@ -388,7 +378,7 @@ namespace RalleMex
             }
             for (int i = 0; i < 10; i++)
             {
-                var tb = tabItem5.ContentPanel.Controls["txt4" + i] as System.Windows.Forms.TextBox;
+                var tb = tabItem5.ContentPanel.Controls["txt4" + i] as TextBox;
                 if (tb.Text.Trim() != "" && !list2.Contains(tb.Text.Trim()) && !list3.Contains(tb.Text.Trim()))
                 {
                     if (!list4.Contains(tb.Text.Trim()))
@@ -556,8 +546,7 @@ namespace RalleMex
         {
             if (listImport.Count != 0)
             {
-                var data = new string[listImport.Count];
-                data = (string[])listImport.ToArray(Type.GetType("System.String"));
+                var data = (string[])listImport.ToArray(Type.GetType("System.String"));
                 var dialog = new SaveFileDialog
                     {
                         Filter = "文本文档(*.txt)|*.txt",
@@ -575,7 +564,7 @@ namespace RalleMex
                         {
                             for (int i = 0; i < data.Length; i++)
                             {
-                                sw.WriteLine(data[i].ToString());
+                                sw.WriteLine(data[i]);
                             }
                         }
                         sw.Flush();
@@ -640,7 +629,7 @@ namespace RalleMex
                 string s;
                 while ((s = sr.ReadLine()) != null)
                 {
-                    txtNoising.Text = txtNoising.Text + s.ToString() + "\r\n";
+                    txtNoising.Text = txtNoising.Text + s + "\r\n";
 
                 }
                 sr.Close();
@@ -653,12 +642,12 @@ namespace RalleMex
             // inside a line also splits it, and consecutive separators stay separate and leave
             // empty entries. Example: "a\r\n\r\nb+a" becomes "a@@b@a" and splits to "a", "", "b",
             // "a".
-            string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
-            string[] dt2 = dt.Split('@');
-            if (dt2.Length > 0)
+            string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+            string[] words = text.Split('@');
+            if (words.Length > 0)
             {
                 ArrayList list = new ArrayList();
-                foreach (string s in dt2)//去除数据重复
+                foreach (string s in words)//去除数据重复
                 {
                     string s1 = s.Trim();
                     // Empty entries are dropped and the first occurrence wins, so the example
@@ -675,16 +664,16 @@ namespace RalleMex
         private void btnClearAll_Click(object sender, EventArgs e)
         {
             txtNoising.Text = txtNoising.Text.Trim().Replace("  ", " ");
-            string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+            string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
             // Spaces become separators too, so words inside a line are deduplicated one by one.
             // The result is written back on a single line with one space between words and a
             // trailing space.
-            dt = Regex.Replace(dt.Replace(" ", "@"), @"[@+]", "@");
-            string[] dt2 = dt.Split('@');
-            if (dt2.Length > 0)
+            text = Regex.Replace(text.Replace(" ", "@"), @"[@+]", "@");
+            string[] words = text.Split('@');
+            if (words.Length > 0)
             {
                 ArrayList list = new ArrayList();
-                foreach (string s in dt2)//去除数据重复
+                foreach (string s in words)//去除数据重复
                 {
                     string s1 = s.Trim();
                     if (!list.Contains(s1) && !string.IsNullOrEmpty(s1)) list.Add(s1);
@@ -716,23 +705,23 @@ namespace RalleMex
                         // The text is reparsed for every key, so each key works on what the
                         // previous keys left. string.IndexOf(string) compares using the current
                         // culture.
-                        string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
-                        string[] dt2 = dt.Split('@');
-                        if (dt2.Length > 0)
+                        string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+                        string[] words = text.Split('@');
+                        if (words.Length > 0)
                         {
-                            for (int j = 0; j < dt2.Length; j++)
+                            for (int j = 0; j < words.Length; j++)
                             {
-                                if (YingLuo.Common.ConvertHelper.GetString(dt2[j]).IndexOf(key[i]) > -1)
+                                if (YingLuo.Common.ConvertHelper.GetString(words[j]).IndexOf(key[i]) > -1)
                                 {
-                                    dt2[j] = null;
+                                    words[j] = null;
                                 }
                             }
                             txtNoising.Clear();
-                            for (int j = 0; j < dt2.Length; j++)
+                            for (int j = 0; j < words.Length; j++)
                             {
-                                if (!string.IsNullOrEmpty(YingLuo.Common.ConvertHelper.GetString(dt2[j])))
+                                if (!string.IsNullOrEmpty(YingLuo.Common.ConvertHelper.GetString(words[j])))
                                 {
-                                    txtNoising.Text = txtNoising.Text + YingLuo.Common.ConvertHelper.GetString(dt2[j]) + "\r\n";
+                                    txtNoising.Text = txtNoising.Text + YingLuo.Common.ConvertHelper.GetString(words[j]) + "\r\n";
                                 }
                             }
                         }
@@ -760,13 +749,13 @@ namespace RalleMex
                         // Lines are split the same way as in the filters, so a '+' inside a line
                         // writes two lines. Blank lines come out as empty lines rather than being
                         // dropped.
-                        string dt = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
-                        string[] dt2 = dt.Split('@');
-                        if (dt2.Length > 0)
+                        string text = Regex.Replace(txtNoising.Text.Trim().Replace("\r\n", "@"), @"[@+]", "@");
+                        string[] words = text.Split('@');
+                        if (words.Length > 0)
                         {
-                            for (int i = 0; i < dt2.Length; i++)
+                            for (int i = 0; i < words.Length; i++)
                             {
-                                sw.WriteLine(dt2[i]);
+                                sw.WriteLine(words[i]);
                             }
                         }
                         sw.Flush();

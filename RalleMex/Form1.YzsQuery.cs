@@ -2,22 +2,11 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Threading;
-using System.Web;
 using System.Text.RegularExpressions;
 using System.Data;
-using System.Net;
-using System.Data.SqlClient;
-using HtmlAgilityPack;
 
-using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Data;
 using YingLuo.Common;
-using ClassLibrary;
-using ICSharpCode.SharpZipLib.GZip;
-using HtmlDocument = HtmlAgilityPack.HtmlDocument;
-using HtmlElement = HtmlAgilityPack.HtmlNode;
-using ICSharpCode.SharpZipLib.Zip;
 
 using System.Windows.Forms;
 
@@ -33,29 +22,28 @@ namespace RalleMex
         {
             DataTable dt = new DataTable();
 
-            dt.Columns.Add("Yzs_ID", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_GJC", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_SsTimes", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_BBCounts", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZHL", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
-            dt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
+            dt.Columns.Add("Yzs_ID", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_SsTimes", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_BBCounts", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZHL", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZTC", Type.GetType("System.Decimal"));
+            dt.Columns.Add("Yzs_Jq", Type.GetType("System.Double"));
 
 
             // Rows are taken in descending search-count order, so when a keyword appears more than
             // once (for instance from several "+" parts) the occurrence with the highest count is
             // kept. The keyword comparison is exact and case-sensitive.
             DataRow[] Yzsdr = dt1.Select("1=1", "Yzs_SsTimes DESC");
-            ArrayList a = new ArrayList();
+            ArrayList seen = new ArrayList();
 
             int Yzsi = 1;
             for (int Yzsj = 0; Yzsj < Yzsdr.Length; Yzsj++)
             {
                 //判断列表中是否包括分类名
-                bool HasCode = a.Contains(Yzsdr[Yzsj][1].ToString());
-                if (HasCode == false)
+                if (!seen.Contains(Yzsdr[Yzsj][1].ToString()))
                 {
-                    a.Add(Yzsdr[Yzsj][1].ToString());
+                    seen.Add(Yzsdr[Yzsj][1].ToString());
 
                     DataRow dr = dt.NewRow();
                     // Yzs_ID is reassigned as the search-count rank, 1 for the highest, and the
@@ -80,8 +68,8 @@ namespace RalleMex
             DataRow[] Yzsdr1 = dt.Select("1=1", "Yzs_ZTC DESC");
 
             DataTable dt1b = new DataTable();
-            dt1b.Columns.Add("JqXh", System.Type.GetType("System.Int32"));
-            dt1b.Columns.Add("JqZtcXh", System.Type.GetType("System.Int32"));
+            dt1b.Columns.Add("JqXh", Type.GetType("System.Int32"));
+            dt1b.Columns.Add("JqZtcXh", Type.GetType("System.Int32"));
 
             for (int k = 0; k < Yzsdr1.Length; k++)
             {
@@ -120,7 +108,7 @@ namespace RalleMex
             }
 
             dvYzs.DataSource = dt;
-            GetGridViewColor();
+            SetGridViewColor();
         }
 
         /// <summary>
@@ -145,7 +133,7 @@ namespace RalleMex
         /// <param name="e"></param>
         private void btnYzsCx_Click(object sender, EventArgs e)
         {
-            string StrMfUrl, Cktf;
+            string Cktf;
             // An empty or blank keyword starts nothing.
             if (txtYzsGjc.Text.Trim() == "")
             {
@@ -214,13 +202,13 @@ namespace RalleMex
         {
             // Rows are built in the same column layout that YzsDataBind reads by position.
             DataTable dt = new DataTable();
-            dt.Columns.Add("Yzs_ID", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_GJC", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_SsTimes", System.Type.GetType("System.Int32"));
-            dt.Columns.Add("Yzs_BBCounts", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZHL", System.Type.GetType("System.String"));
-            dt.Columns.Add("Yzs_ZTC", System.Type.GetType("System.Decimal"));
-            dt.Columns.Add("Yzs_Jq", System.Type.GetType("System.Double"));
+            dt.Columns.Add("Yzs_ID", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_GJC", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_SsTimes", Type.GetType("System.Int32"));
+            dt.Columns.Add("Yzs_BBCounts", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZHL", Type.GetType("System.String"));
+            dt.Columns.Add("Yzs_ZTC", Type.GetType("System.Decimal"));
+            dt.Columns.Add("Yzs_Jq", Type.GetType("System.Double"));
 
             string QjGjc1 = QjGjc;
 
@@ -250,22 +238,22 @@ namespace RalleMex
                         // the request fails into the catch and no rows are added.
                         if (MfDLType == "p")
                         {
-                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                         if (MfDLType == "s")
                         {
-                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duantime + "/r2:" + DuantimeE + "/f0:" + DuantimeE + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                     }
                     else
                     {
                         if (MfDLType == "p")
                         {
-                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/p/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                         if (MfDLType == "s")
                         {
-                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a].ToString() + "?31278-254597-376153";
+                            Urlq = "http://mofang.taobao.com/s/proxy/query/1128/r1:" + Duand + "/r2:" + Duand + "/f0:" + Duand + "/tfix:200/tid:1/dfix:1/query:" + QjGjczh[a] + "?31278-254597-376153";
                         }
                     }
 
@@ -302,11 +290,10 @@ namespace RalleMex
                             {
                                 DataRow dr1 = dt.NewRow();
 
-                                string tbjp = stAll[0];
                                 // Fields are cut at each `,"` and read by position, and position 7
                                 // is never read. If the field order or count in the response
                                 // changes, every value shifts or the read throws.
-                                string[] b0123 = System.Text.RegularExpressions.Regex.Split(tbjp, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                string[] b0123 = Regex.Split(stAll[0], @",""", RegexOptions.IgnoreCase);
                                 // Segment 0 has three more leading characters before its keyword
                                 // field than later segments, hence 8 here and 5 below.
                                 // Substring(4) drops a four-character field prefix, and the
@@ -342,8 +329,7 @@ namespace RalleMex
                                 dt.Rows.Add(dr1);
                             }
 
-                            string tmpMf = stAll[i];
-                            string[] aa3 = System.Text.RegularExpressions.Regex.Split(tmpMf, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] aa3 = Regex.Split(stAll[i], @",""", RegexOptions.IgnoreCase);
 
                             // YzsMfXh ends up holding the index of the last segment reached.
                             YzsMfXh = i;
@@ -444,7 +430,7 @@ namespace RalleMex
                 try
                 {
                     string Cookies = Form1.FullWebBrowserCookie.GetCookieInternal(webBrowser1, true);
-                    b1 = GetHtml_POST(Urlq, Cookies, Encoding.UTF8);
+                    b1 = GetMfHtml(Urlq, Cookies, Encoding.UTF8);
                 }
                 catch
                 {
@@ -462,8 +448,7 @@ namespace RalleMex
                         {
                             DataRow dr1 = dt.NewRow();
 
-                            string tbjp = stAll[0];
-                            string[] b0123 = System.Text.RegularExpressions.Regex.Split(tbjp, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                            string[] b0123 = Regex.Split(stAll[0], @",""", RegexOptions.IgnoreCase);
                             string MfGjc = ConvertHelper.GetString(b0123[0].Substring(8));
                             int YzsScTimes = ConvertHelper.GetInteger(b0123[1].Substring(4));
                             int YzsSsTimes = ConvertHelper.GetInteger(b0123[2].Substring(4));
@@ -488,8 +473,7 @@ namespace RalleMex
                             dt.Rows.Add(dr1);
                         }
 
-                        string tmpMf = stAll[i];
-                        string[] aa3 = System.Text.RegularExpressions.Regex.Split(tmpMf, @",""", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                        string[] aa3 = Regex.Split(stAll[i], @",""", RegexOptions.IgnoreCase);
 
                         YzsMfXh = i;
 
@@ -566,8 +550,7 @@ namespace RalleMex
             {
                 try
                 {
-                    MyYzsTaoCiData YzsDataBindEvent = new MyYzsTaoCiData(this.YzsDataBind);
-                    this.Invoke(YzsDataBindEvent, new object[] { dt });
+                    this.Invoke(new MyYzsTaoCiData(this.YzsDataBind), new object[] { dt });
                 }
                 catch
                 {
@@ -588,7 +571,7 @@ namespace RalleMex
             string strxmlZtc = "";
             string strZtcAll = "";
             string Yzs_GJC = ConvertHelper.GetString(txtYzsGjc.Text.Trim());
-            // The request carries the token and campaign ID held in ZL.PubData, together with
+            // The request carries the token and campaign ID held in PubData, together with
             // loginweb's cookies.
             string URL1 = "http://subway.simba.taobao.com/bidword/recommendRelative.htm?token=" + PELDEREN.PubData.TaobaoToken + "&campaignId=" + PELDEREN.PubData.TaobaoCampId;
             // The keyword is converted with UrlToHex before it goes into the form body.
@@ -609,19 +592,19 @@ namespace RalleMex
             PostDataTaoci += "&query.keyWord=" + Yzs_GJC;
             PostDataTaoci += "&query.adGroupTitle=";
             wa.PostData = PostDataTaoci;
-            byte[] Resut = null;
+            byte[] response = null;
             try
             {
-                Resut = wa.UploadData();
+                response = wa.UploadData();
             }
             catch
             {
             }
 
             // A failed or empty response adds no rows, and YzsEnd still runs.
-            if (Resut != null)
+            if (response != null)
             {
-                strZtcAll = System.Text.Encoding.UTF8.GetString(Resut);
+                strZtcAll = Encoding.UTF8.GetString(response);
             }
             if (strZtcAll != "")
             {
@@ -631,11 +614,10 @@ namespace RalleMex
                 strZtcAll = strZtcAll.Replace("]]", "");
                 for (int i = 0; i < strZtcAll.Split(new string[] { "],[" }, StringSplitOptions.None).Length; i++)
                 {
-                    strxmlZtc = strZtcAll.Split(new string[] { "],[" }, StringSplitOptions.None)[i].ToString();
+                    strxmlZtc = strZtcAll.Split(new string[] { "],[" }, StringSplitOptions.None)[i];
                     if (this.InvokeRequired)
                     {
-                        MySetGetZtc MySetGetztc = new MySetGetZtc(this.GetZtc);
-                        this.Invoke(MySetGetztc, new object[] { strxmlZtc });
+                        this.Invoke(new MySetGetZtc(this.GetZtc), new object[] { strxmlZtc });
                     }
                 }
             }
