@@ -10,21 +10,21 @@ namespace GoodsSystem
     public partial class Form1 : skinBaseForm
     {
         /// <summary>
-        /// Runs the Baidu part of one search on the worker thread. obj is cast to p. Its o1 must be
-        /// a string from "1" to "5" giving how many levels to follow, and its o2 must be the
+        /// Runs the Baidu part of one search on the worker thread. obj is cast to ThreadArgs. Its Input must be
+        /// a string from "1" to "5" giving how many levels to follow, and its Context must be the
         /// DoWorkEventArgs of the running worker so that a cancel can be reported. Any other level
         /// string does nothing.
         /// </summary>
-        private void result2(Object obj)
+        private void CrawlBaidu(Object obj)
         {
             // Any exception, whether from a failed cast, a failed request or parsing, is caught
             // here and ends the method without a message. Rows already handed to getDataTable
             // stay, and no later lookup is made.
             try
             {
-                p pm = (p)obj;
-                string num = (string)pm.o1;
-                DoWorkEventArgs e = (DoWorkEventArgs)pm.o2;
+                ThreadArgs pm = (ThreadArgs)obj;
+                string num = (string)pm.Input;
+                DoWorkEventArgs e = (DoWorkEventArgs)pm.Context;
                 // When the box is unchecked, the method makes no request and leaves the grid as it
                 // is.
                 if (baiduCk.Checked) 
@@ -322,19 +322,19 @@ namespace GoodsSystem
         }
 
         /// <summary>
-        /// Does the same for Sogou as result2 does for Baidu, with the same level rules, cancel
+        /// Does the same for Sogou as CrawlBaidu does for Baidu, with the same level rules, cancel
         /// checks and silent catch. It uses the Sogou URLs, AnalyStrSouGou and dataGVSouGou
         /// instead.
         /// </summary>
-        private void result3(Object obj)
+        private void CrawlSogou(Object obj)
         {
-            // As in result2, any exception ends the Sogou run quietly, and rows already added stay
+            // As in CrawlBaidu, any exception ends the Sogou run quietly, and rows already added stay
             // in the grid.
             try
             {
-                p pm = (p)obj;
-                string num = (string)pm.o1;
-                DoWorkEventArgs e = (DoWorkEventArgs)pm.o2;
+                ThreadArgs pm = (ThreadArgs)obj;
+                string num = (string)pm.Input;
+                DoWorkEventArgs e = (DoWorkEventArgs)pm.Context;
                 // Each method checks only its own box, so either engine can run alone. When this
                 // box is unchecked, no request is made.
                 if (sougouCk.Checked)
@@ -348,7 +348,7 @@ namespace GoodsSystem
                     if (num == "1")//一层
                     {
                         // This single top-level lookup has no cancel check before it, just as in
-                        // result2.
+                        // CrawlBaidu.
                         Stream htmlStream = getHtmlInfo(sugurlbase + txtSearch.Text.Trim() + sugurlparameter, null);
                         // Decoding again uses the system ANSI code page. Closing the reader also
                         // closes the stream.
@@ -516,7 +516,7 @@ namespace GoodsSystem
                     if (num == "5")//五层
                     {
                         // These lists fill one whole level at a time with repeats kept, so the
-                        // request count grows as described for level "5" in result2.
+                        // request count grows as described for level "5" in CrawlBaidu.
                         ArrayList arTwo = new ArrayList();
                         ArrayList arThree = new ArrayList();
                         ArrayList arFour = new ArrayList();

@@ -43,10 +43,10 @@ namespace GoodsSystem
                 return new StringBuilder(uri.GetComponents(uriComponents, UriFormat.SafeUnescaped), 2083).ToString();
             }
         }
-        private class p
+        private class ThreadArgs
         {
-            public object o1;
-            public object o2;
+            public object Input;
+            public object Context;
         }
         private delegate void btnNoUpdateCompleteThread();
         private delegate void btnUpdateCompleteThread();
@@ -66,7 +66,7 @@ namespace GoodsSystem
         private delegate void MySetMfData(DataTable dt);
         private delegate void MySetTaoCiData(DataTable dt);
         private delegate void MyYzsTaoCiData(DataTable dt);
-        private delegate void Mydelete(DataTable dt, DataGridView dgv);
+        private delegate void MyBindDataSome(DataTable dt, DataGridView dgv);
         private delegate void CkUpdateCompleteThread();
     }
 }

@@ -15,20 +15,20 @@ namespace GoodsSystem
     public partial class Form1 : skinLibrary.skinBaseForm
     {
         /// <summary>
-        /// Background worker body. obj carries the depth ("1" to "5") in o1 and the worker's
-        /// DoWorkEventArgs in o2. Only the Soso source is handled, and only when sosoCk is ticked.
+        /// Background worker body. obj carries the depth ("1" to "5") in Input and the worker's
+        /// DoWorkEventArgs in Context. Only the Soso source is handled, and only when sosoCk is ticked.
         /// Each depth is a breadth-first expansion: every keyword returned at one level is queried
         /// again to fill the next, and every reply is shown as it arrives.
         /// </summary>
-        private void result4(object obj)
+        private void CrawlSoso(object obj)
         {
             // Any exception ends the whole expansion without a message. Rows already added to the
             // grid, strkey and dtKeyUrl stay.
             try
             {
-                var arg = (p)obj;
-                string strType = (string)arg.o1;
-                DoWorkEventArgs e = (DoWorkEventArgs)arg.o2;
+                var arg = (ThreadArgs)obj;
+                string strType = (string)arg.Input;
+                DoWorkEventArgs e = (DoWorkEventArgs)arg.Context;
 
                 if (sosoCk.Checked)
                 {
@@ -440,8 +440,7 @@ namespace GoodsSystem
 
             // Invoke runs BindDataSome on the UI thread, since controls may only be touched there.
             // It blocks until the rows are added, so the worker never runs ahead of the grid.
-            Mydelete m_Del = new Mydelete(BindDataSome);
-            this.Invoke(m_Del, new object[] { dt, dgv });
+            this.Invoke(new MyBindDataSome(BindDataSome), new object[] { dt, dgv });
         }
 
         /// <summary>
@@ -919,7 +918,7 @@ namespace GoodsSystem
         /// </summary>
         private void txtSearch_TextChanged(object sender, EventArgs e)
         {
-            cancle();
+            ClearSuggestions();
             dataGvTaobao.Rows.Clear();
             dataGVbaidu.Rows.Clear();
             this.dataGVSouGou.DataSource = null;
@@ -935,7 +934,7 @@ namespace GoodsSystem
                 return;
             }
 
-            // CancelAsync only sets CancellationPending. result4 stops at its next check, after
+            // CancelAsync only sets CancellationPending. CrawlSoso stops at its next check, after
             // the current request finishes.
             backgroundWorker1.CancelAsync();  ////取消后台操作
             btnExtract.Text = "提取关键词";

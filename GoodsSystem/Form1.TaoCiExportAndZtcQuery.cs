@@ -450,14 +450,14 @@ namespace GoodsSystem
                 }
             }
         }
-        public void F1_Run_Complete()
+        public void Ztc_Run_Complete()
         {
             btnZTC_TQ.Text = "查  询";
         }
         private void btnZTC_TQ_Click(object sender, EventArgs e)
         {
             // The button text doubles as the run state. While it reads "停 止", a click does
-            // nothing, and only F1_Run_Complete restores it after the worker ends.
+            // nothing, and only Ztc_Run_Complete restores it after the worker ends.
             if (btnZTC_TQ.Text != "停 止")
             {
                 btnZTC_TQ.Text = "停 止";
@@ -553,7 +553,7 @@ namespace GoodsSystem
                 catch
                 {
                     // No worker started, so nothing else gives the button back.
-                    F1_Run_Complete();
+                    Ztc_Run_Complete();
                 }
             }
             else
@@ -635,7 +635,7 @@ namespace GoodsSystem
         {
             if (SourceForm != null)
             {
-                SourceForm.F1_Run_Complete();
+                SourceForm.Ztc_Run_Complete();
             }
         }
         public void RunThread()

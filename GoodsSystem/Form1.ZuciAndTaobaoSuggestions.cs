@@ -334,7 +334,7 @@ namespace GoodsSystem
         /// Clears earlier results from every grid and the URL table so a new extraction shows only
         /// its own rows.
         /// </summary>
-        private void cancle()
+        private void ClearSuggestions()
         {
             strkey.Clear();
             dtKeyUrl.Rows.Clear();
@@ -348,7 +348,7 @@ namespace GoodsSystem
             // The button label doubles as the busy flag. While it reads "正在提取..." a second click
             // is ignored, and RunWorkerCompleted restores the label.
             if (btnExtract.Text == "正在提取...") { return; }
-            cancle();
+            ClearSuggestions();
             // Removing before adding keeps exactly one DoWork handler attached however often the
             // button is pressed. Removing a handler that is not attached does nothing.
             backgroundWorker1.DoWork -= new DoWorkEventHandler(backgroundWorker1_DoWork);
@@ -356,7 +356,7 @@ namespace GoodsSystem
             btnExtract.Text = "正在提取...";
             if (txtSearch.Text.Trim() != "")
             {
-                // The combo box text is the expansion depth. result1 acts only on "1" to "5" and
+                // The combo box text is the expansion depth. CrawlTaobao acts only on "1" to "5" and
                 // does nothing for any other text.
                 string wyse = comboBox1.Text;
                 backgroundWorker1.WorkerSupportsCancellation = true;
@@ -391,16 +391,16 @@ namespace GoodsSystem
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            p arg = new p();
-            arg.o1 = e.Argument.ToString();
-            // The same argument object goes to all four threads. result1 reads the depth text from
-            // o1 and uses the DoWorkEventArgs in o2 to set Cancel when it sees
+            ThreadArgs arg = new ThreadArgs();
+            arg.Input = e.Argument.ToString();
+            // The same argument object goes to all four threads. CrawlTaobao reads the depth text from
+            // Input and uses the DoWorkEventArgs in Context to set Cancel when it sees
             // CancellationPending.
-            arg.o2 = e;
-            Thread th1 = new Thread(new ParameterizedThreadStart(result1));
-            Thread th2 = new Thread(new ParameterizedThreadStart(result2));
-            Thread th3 = new Thread(new ParameterizedThreadStart(result3));
-            Thread th4 = new Thread(new ParameterizedThreadStart(result4));
+            arg.Context = e;
+            Thread th1 = new Thread(new ParameterizedThreadStart(CrawlTaobao));
+            Thread th2 = new Thread(new ParameterizedThreadStart(CrawlBaidu));
+            Thread th3 = new Thread(new ParameterizedThreadStart(CrawlSogou));
+            Thread th4 = new Thread(new ParameterizedThreadStart(CrawlSoso));
             th1.IsBackground = true;
             th2.IsBackground = true;
             th3.IsBackground = true;
@@ -475,13 +475,13 @@ namespace GoodsSystem
 
         /// <summary>
         /// Taobao thread: fetches suggestions for the search text, fills dataGvTaobao and expands
-        /// to the depth given in o1.
+        /// to the depth given in Input.
         /// </summary>
-        void result1(object obj)
+        void CrawlTaobao(object obj)
         {
-            p arg = (p)obj;
-            string wys = (string)arg.o1;
-            DoWorkEventArgs e = (DoWorkEventArgs)arg.o2;
+            ThreadArgs arg = (ThreadArgs)obj;
+            string wys = (string)arg.Input;
+            DoWorkEventArgs e = (DoWorkEventArgs)arg.Context;
             try
             {
                 // Runs only when the Taobao checkbox is ticked. Otherwise this thread ends at once

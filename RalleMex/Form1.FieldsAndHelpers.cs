@@ -39,10 +39,10 @@ namespace RalleMex
         {
         }
 
-        private class p
+        private class ThreadArgs
         {
-            public object o1;
-            public object o2;
+            public object Input;
+            public object Context;
         }
 
         private delegate void DelegateMfCompleteThread();

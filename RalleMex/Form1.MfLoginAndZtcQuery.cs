@@ -107,7 +107,7 @@ namespace RalleMex
 
         #region 直通车提取
 
-        public void F1_Run_Complete()
+        public void Ztc_Run_Complete()
         {
             btnZTC_TQ.Text = "查  询";
         }
@@ -136,12 +136,12 @@ namespace RalleMex
                     // 工作线程不碰控件：直通车首页的地址（取 cookie 之处）也在这里取
                     Thread t = new Thread(RunThread);
                     t.IsBackground = true;
-                    t.Start(new p { o1 = keys, o2 = loginweb.Url });
+                    t.Start(new ThreadArgs { Input = keys, Context = loginweb.Url });
                 }
                 catch
                 {
                     // 直通车首页还没打开
-                    F1_Run_Complete();
+                    Ztc_Run_Complete();
                 }
             }
         }
@@ -169,20 +169,20 @@ namespace RalleMex
 
         public void RunThread(object obj)
         {
-            p arg = (p)obj;
+            ThreadArgs arg = (ThreadArgs)obj;
             DataTable dtJQ = new DataTable();
             dtJQ.Columns.Add("ZtcXh", Type.GetType("System.String"));
             dtJQ.Columns.Add("ZtcXGC", Type.GetType("System.String"));
             dtJQ.Columns.Add("ZtcSSL", Type.GetType("System.Int32"));
             dtJQ.Columns.Add("ZTCSc", Type.GetType("System.Double"));
             dtJQ.Columns.Add("ZtcJq", Type.GetType("System.Double"));
-            foreach (string key in (ArrayList)arg.o1)
+            foreach (string key in (ArrayList)arg.Input)
             {
                 try
                 {
                     WebAgent.HttpWebAgent httpWebAgent = new WebAgent.HttpWebAgent();
                     httpWebAgent.Method = "POST";
-                    httpWebAgent.Cookie = FullWebBrowserCookie.GetCookieInternal((Uri)arg.o2, true);
+                    httpWebAgent.Cookie = FullWebBrowserCookie.GetCookieInternal((Uri)arg.Context, true);
                     httpWebAgent.Url = "http://subway.simba.taobao.com/bidword/recommendRelative.htm?token=" + PubData.TaobaoToken + "&campaignId=" + PubData.TaobaoCampId;
                     httpWebAgent.PostData = "query.queryType=1&query.catId=0&query.title=0&query.catId=0&query.catId=0&query.adGroupProperties=&pageInfo.orderBy=3&query.keyWord=" + PubData.UrlToHex(key) + "&query.adGroupTitle=";
                     string pageSource = Encoding.UTF8.GetString(httpWebAgent.UploadData());
@@ -210,7 +210,7 @@ namespace RalleMex
             }
             if (this.InvokeRequired)
             {
-                this.Invoke(new MySetEnd(F1_Run_Complete));
+                this.Invoke(new MySetEnd(Ztc_Run_Complete));
             }
         }
 

@@ -15,7 +15,7 @@ namespace RalleMex
         /// Matches BindDataSome's signature so it can be handed to Control.Invoke from the worker
         /// thread.
         /// </summary>
-        delegate void Mydelete(DataTable dt, RadGridView dgv);
+        delegate void MyBindDataSome(DataTable dt, RadGridView dgv);
         #endregion
 
         #region 方法
@@ -26,17 +26,17 @@ namespace RalleMex
         /// geometrically: with ten suggestions per reply, depth 5 makes 1 + 10 + 100 + 1000 + 10000
         /// = 11111 requests. Any exception ends the walk, and rows already bound stay in the grid.
         /// </summary>
-        private void result3(object obj)
+        private void CrawlSogou(object obj)
         {
             try
             {
-                // The argument must cast to p with o1 a string and o2 the worker's
+                // The argument must cast to ThreadArgs with Input a string and Context the worker's
                 // DoWorkEventArgs. Otherwise the cast throws and the empty catch ends the method
                 // without a request.
-                p arg = (p)obj;
-                string k = (string)arg.o1;
+                ThreadArgs arg = (ThreadArgs)obj;
+                string k = (string)arg.Input;
                 System.ComponentModel.DoWorkEventArgs e =
-            (System.ComponentModel.DoWorkEventArgs)arg.o2;
+            (System.ComponentModel.DoWorkEventArgs)arg.Context;
                 if (sougouCk.Checked)
                 {
                     // url2 stays empty, so each grid link is url1 followed directly by the
@@ -313,17 +313,17 @@ namespace RalleMex
         }
 
         /// <summary>
-        /// Performs the same level walk as result3 against Soso. The keyword ends the suggestion
+        /// Performs the same level walk as CrawlSogou against Soso. The keyword ends the suggestion
         /// URL, with no suffix after it.
         /// </summary>
-        private void result4(object obj)
+        private void CrawlSoso(object obj)
         {
             try
             {
-                p arg = (p)obj;
-                string k = (string)arg.o1;
+                ThreadArgs arg = (ThreadArgs)obj;
+                string k = (string)arg.Input;
                 System.ComponentModel.DoWorkEventArgs e =
-            (System.ComponentModel.DoWorkEventArgs)arg.o2;
+            (System.ComponentModel.DoWorkEventArgs)arg.Context;
                 if (sosoCk.Checked)
                 {
                     string url1 = "http://www.soso.com/q?pid=s.idx&w=", url2 = "", url = "http://www.soso.com/smart_web.q?w=";
@@ -644,7 +644,7 @@ namespace RalleMex
             // Invoke blocks this worker thread until the UI thread has added the rows, so grid
             // order always follows request order. If the form's handle no longer exists, Invoke
             // throws and the caller's empty catch ends the walk.
-            this.Invoke(new Mydelete(BindDataSome), new object[] { dt, dgv });
+            this.Invoke(new MyBindDataSome(BindDataSome), new object[] { dt, dgv });
 
             #endregion
             #endregion

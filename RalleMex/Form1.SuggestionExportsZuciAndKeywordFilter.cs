@@ -279,7 +279,7 @@ namespace RalleMex
             // New search text makes the shown results stale. The running extraction is cancelled
             // first, then the grids are emptied: the first two by removing rows, the last two by
             // unbinding.
-            cancle();
+            ClearSuggestions();
             dataGvTaobao.Rows.Clear();
             dataGVbaidu.Rows.Clear();
             dataGVSouGou.DataSource = null;

@@ -691,7 +691,7 @@ namespace RalleMex
         /// <summary>
         /// 重置
         /// </summary>
-        private void cancle()
+        private void ClearSuggestions()
         {
             // Resets the key list and the four search-result grids. dtTaoCi is not touched.
             strkey.Clear();

@@ -23,7 +23,7 @@ namespace RalleMex
             {
                 return;
             }
-            cancle();
+            ClearSuggestions();
             // Removing before adding keeps exactly one DoWork subscription however many times the
             // button is clicked, because removing a handler that is not attached does nothing.
             // Without the removal each click would add a copy, and DoWork would run once per copy.
@@ -72,20 +72,20 @@ namespace RalleMex
             // All four threads receive this same object, so they share one DoWorkEventArgs. A
             // thread that sees CancellationPending sets Cancel on the instance the worker reads
             // after DoWork returns.
-            var arg = new p
+            var arg = new ThreadArgs
             {
-                o1 = e.Argument.ToString(),
+                Input = e.Argument.ToString(),
 
-                o2 = e
+                Context = e
 
             };
 
-            // Each thread crawls its own source. result1 fills the shopping grid and result2 the
+            // Each thread crawls its own source. CrawlTaobao fills the shopping grid and CrawlBaidu the
             // search-engine grid.
-            Thread t = new Thread(new ParameterizedThreadStart(result1));
-            Thread t1 = new Thread(new ParameterizedThreadStart(result2));
-            Thread t2 = new Thread(new ParameterizedThreadStart(result3));
-            Thread t3 = new Thread(new ParameterizedThreadStart(result4));
+            Thread t = new Thread(new ParameterizedThreadStart(CrawlTaobao));
+            Thread t1 = new Thread(new ParameterizedThreadStart(CrawlBaidu));
+            Thread t2 = new Thread(new ParameterizedThreadStart(CrawlSogou));
+            Thread t3 = new Thread(new ParameterizedThreadStart(CrawlSoso));
 
 
             // Background threads do not keep the process alive, so closing the form does not wait
@@ -188,11 +188,11 @@ namespace RalleMex
         /// before. Every term is also listed in the grid, and its result page is fetched for
         /// related searches.
         /// </summary>
-        private void result1(object obj)
+        private void CrawlTaobao(object obj)
         {
-            var arg = (p)obj;
-            string content = (string)arg.o1;
-            DoWorkEventArgs e = (DoWorkEventArgs)arg.o2;
+            var arg = (ThreadArgs)obj;
+            string content = (string)arg.Input;
+            DoWorkEventArgs e = (DoWorkEventArgs)arg.Context;
             // Any exception inside ends this source's crawl without a message. Rows already added
             // stay in the grid, and the other threads carry on.
             try
@@ -589,13 +589,13 @@ namespace RalleMex
         /// shopping-site crawl but fetches no result pages, so each level costs one request per
         /// parent term.
         /// </summary>
-        private void result2(object obj)
+        private void CrawlBaidu(object obj)
         {
             try
             {
-                var arg = (p)obj;
-                string content = (string)arg.o1;
-                DoWorkEventArgs e = (DoWorkEventArgs)arg.o2;
+                var arg = (ThreadArgs)obj;
+                string content = (string)arg.Input;
+                DoWorkEventArgs e = (DoWorkEventArgs)arg.Context;
 
                 // Read once at the start, as in the shopping-site crawl.
                 if (baiduCk.Checked)
