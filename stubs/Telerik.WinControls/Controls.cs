@@ -17,18 +17,6 @@ namespace Telerik.WinControls
     }
 }
 
-namespace Telerik.WinControls.Primitives
-{
-    // The forms import this namespace without using a type from it.
-    internal static class NamespaceMarker { }
-}
-
-namespace Telerik.WinControls.Data
-{
-    // The forms import this namespace without using a type from it.
-    internal static class NamespaceMarker { }
-}
-
 namespace Telerik.WinControls.UI
 {
     public class RadForm : Form { }
